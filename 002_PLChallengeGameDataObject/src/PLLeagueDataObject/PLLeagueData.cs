@@ -1,0 +1,13 @@
+using UnityEngine;
+
+namespace PLLeagueDataObject
+{
+	public class PLLeagueData
+	{
+		public string name;
+		public long id;
+		public PLLeagueData ()
+		{
+		}
+	}
+}

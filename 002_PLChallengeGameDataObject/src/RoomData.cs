@@ -1,0 +1,9 @@
+#region
+
+
+#endregion
+
+public abstract class RoomData
+{
+   protected string gameID;
+}

@@ -1,0 +1,27 @@
+/*
+ * When a press or first touch lands on this object's 2D collider, asks the PLManager to show
+ * "Tournament Screen", the same string SFScreen checks in parentScreenName.
+ */
+using UnityEngine;
+
+public class SFTournamentButton : MonoBehaviour {
+
+	private PLManager plManager;
+
+	// Use this for initialization
+	void Start () {
+		plManager = GameObject.FindGameObjectWithTag("PLManager").GetComponent<PLManager> ();
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		if (Input.GetMouseButtonDown (0)) {
+			Vector3 touchPoint = plManager.plCamera.ScreenToWorldPoint (Input.mousePosition);
+			Vector2 touchPoint2D = new Vector2 (touchPoint.x, touchPoint.y);
+			
+			if (GetComponent<Collider2D> () == Physics2D.OverlapPoint (touchPoint2D)) {
+				plManager.ShowScreen("Tournament Screen");
+			}
+		}
+	}
+}

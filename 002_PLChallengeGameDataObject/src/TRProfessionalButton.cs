@@ -1,0 +1,33 @@
+/*
+ * Applies the professional tier filter to the tournament standings when its 2D collider is clicked
+ * or tapped. It reloads games through PLManager with the tier "professional" and the current
+ * league, order and direction, and stores the tier in PlayerPrefs under tournamentRanking. It then
+ * closes the tier menu on the object tagged TRCurrentRankingButton and gives that object its
+ * professional sprite.
+ */
+using UnityEngine;
+public class TRProfessionalButton : MonoBehaviour
+{
+    PLManager plManager;
+    void Start()
+    {
+        plManager = GameObject.FindGameObjectWithTag ("PLManager").GetComponent<PLManager> ();
+    }
+    void Update()
+    {
+        //macbook and android support
+        if (Input.GetMouseButtonDown(0))
+        {
+            Vector3 wp = plManager.plCamera.GetComponent<Camera>().ScreenToWorldPoint(Input.mousePosition);
+            Vector2 touchPos = new Vector2 (wp.x, wp.y);
+            if (GetComponent<Collider2D>() == Physics2D.OverlapPoint (touchPos)) {
+                plManager.RetrieveTournamentGames ( plManager.trLeague, "professional", plManager.trOrder, plManager.trAsc );
+                PlayerPrefs.SetString ("tournamentRanking", "professional");
+                GameObject tournamentRanking = GameObject.FindGameObjectWithTag("TRCurrentRankingButton");
+                tournamentRanking.GetComponent<TRCurrentRanking>().isRankingFilter = false;
+                tournamentRanking.GetComponent<TRCurrentRanking>().EnableRankingButtons(false);
+                tournamentRanking.GetComponent<SpriteRenderer>().sprite = tournamentRanking.GetComponent<TRCurrentRanking>().professionalSprite;
+            }
+        }
+    }
+}

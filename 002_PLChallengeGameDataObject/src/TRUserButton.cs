@@ -1,0 +1,50 @@
+/*
+ * Toggles name sorting of the tournament standings when its collider is clicked. It reads the
+ * current order and direction from PLManager, dims itself to half alpha, swaps its own sprite
+ * between the up and down arrows, and requests a reload with ORDER_BY_NAME.
+ */
+using UnityEngine;
+public class TRUserButton : MonoBehaviour
+{
+	PLManager plManager;
+	public Sprite downFilter;
+	public Sprite upFilter;
+	void Start()
+	{
+		plManager = GameObject.FindGameObjectWithTag ("PLManager").GetComponent<PLManager> ();
+	}
+	void Update()
+	{
+		//macbook and android support
+		if (Input.GetMouseButtonDown(0))
+		{
+			Vector3 wp = plManager.plCamera.GetComponent<Camera>().ScreenToWorldPoint(Input.mousePosition);
+			Vector2 touchPos = new Vector2 (wp.x, wp.y);
+			if (GetComponent<Collider2D>() == Physics2D.OverlapPoint (touchPos)) {
+				GetComponent<SpriteRenderer>().color = new Color(1.0f,1.0f,1.0f,0.5f);
+				bool trAsc = plManager.trAsc;
+				// When the list is already sorted by name, the direction flips: ascending reloads
+				// descending with the down sprite, and descending reloads ascending with the up
+				// sprite.
+				if ( plManager.trOrder == "ORDER_BY_NAME" ) {
+					if(trAsc) {
+						GetComponent<SpriteRenderer>().sprite = downFilter;
+						plManager.RetrieveTournamentGames ( plManager.trLeague, plManager.trRanking, "ORDER_BY_NAME", false );
+					}
+					else {
+						GetComponent<SpriteRenderer>().sprite = upFilter;
+						plManager.RetrieveTournamentGames ( plManager.trLeague, plManager.trRanking, "ORDER_BY_NAME", true );
+					}
+				}
+				else {
+					// When another order is active, the down sprite is shown, and a descending
+					// reload is requested only if the current direction is ascending.
+					GetComponent<SpriteRenderer>().sprite = downFilter;
+					if(trAsc) {
+						plManager.RetrieveTournamentGames ( plManager.trLeague, plManager.trRanking, "ORDER_BY_NAME", false );
+					}
+				}
+			}
+		}
+	}
+}
