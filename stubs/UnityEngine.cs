@@ -1,0 +1,312 @@
+// Stand-in for the Unity engine (UnityEngine): a plain scene of GameObjects and components,
+// an Update loop driven by Engine.Tick, coroutines, Invoke, Input fed from a queue,
+// PlayerPrefs saved to a file, WWW doing real HTTP. Only the members the project calls.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    public class Object
+    {
+        public string name;
+        internal bool destroyed;
+        public override string ToString() { return name + " (" + GetType().Name + ")"; }
+        public static bool operator ==(Object a, Object b)
+        {
+            bool an = ReferenceEquals(a, null) || a.destroyed, bn = ReferenceEquals(b, null) || b.destroyed;
+            if (an || bn) return an && bn;
+            return ReferenceEquals(a, b);
+        }
+        public static bool operator !=(Object a, Object b) { return !(a == b); }
+        public static implicit operator bool(Object o) { return o != null; }
+        public override bool Equals(object o) { return ReferenceEquals(this, o); }
+        public override int GetHashCode() { return base.GetHashCode(); }
+        public static void Destroy(Object o) { Destroy(o, 0f); }
+        public static void Destroy(Object o, float t)
+        {
+            if (o == null) return;
+            if (o is GameObject g) { foreach (var c in g.transform.children.ToArray()) Destroy(c.gameObject); GameObject.all.Remove(g); g.transform.SetParent(null); foreach (var c in g.components) c.destroyed = true; }
+            else if (o is Component c) c.gameObject.components.Remove(c);
+            o.destroyed = true;
+        }
+        public static void DontDestroyOnLoad(Object o) { }
+        public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
+        public static Object FindObjectOfType(Type t)
+        {
+            foreach (var g in GameObject.all.ToArray()) { var c = g.GetComponent(t); if (c != null) return c; }
+            return null;
+        }
+        public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { var o = Instantiate(original); return o; }
+        public static Object Instantiate(Object original)
+        {
+            GameObject src = original is Component c ? c.gameObject : original as GameObject;
+            if (src == null) return original;
+            var copy = new GameObject(src.name + "(Clone)") { tag = src.tag };
+            foreach (var comp in src.components) if (!(comp is Transform)) copy.AddComponent(comp.GetType());
+            foreach (var child in src.transform.children.ToArray()) ((GameObject)Instantiate(child.gameObject)).transform.SetParent(copy.transform);
+            return original is Component oc ? copy.GetComponent(oc.GetType()) : (Object)copy;
+        }
+    }
+
+    public sealed class GameObject : Object
+    {
+        internal static readonly List<GameObject> all = new List<GameObject>();
+        internal readonly List<Component> components = new List<Component>();
+        public string tag = "Untagged";
+        public int layer;
+        bool active = true;
+        public Transform transform;
+        public GameObject() : this("New Game Object") { }
+        public GameObject(string name, params Type[] comps)
+        {
+            this.name = name;
+            all.Add(this);
+            transform = (Transform)AddComponent(typeof(RectTransform));
+            foreach (var t in comps) AddComponent(t);
+        }
+        public GameObject gameObject { get { return this; } }
+        public bool activeSelf { get { return active; } }
+        public bool activeInHierarchy { get { return active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
+        public bool active_ { get { return active; } }
+        public void SetActive(bool value)
+        {
+            if (active == value) return;
+            active = value;
+            foreach (var b in GetComponentsInChildren<MonoBehaviour>(true))
+                if (b.gameObject.activeInHierarchy == value) Engine.Call(b, value ? "OnEnable" : "OnDisable");
+        }
+        public Component AddComponent(Type t)
+        {
+            var c = (Component)Activator.CreateInstance(t, true);
+            c.gameObject = this;
+            c.name = name;
+            components.Add(c);
+            if (c is MonoBehaviour mb) { Engine.Register(mb); if (activeInHierarchy) { Engine.Call(mb, "Awake"); Engine.Call(mb, "OnEnable"); } }
+            return c;
+        }
+        public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
+        public Component GetComponent(Type t) { return components.FirstOrDefault(c => t.IsInstanceOfType(c)); }
+        public Component GetComponent(string type) { return components.FirstOrDefault(c => c.GetType().Name == type); }
+        public T GetComponent<T>() { return (T)(object)components.FirstOrDefault(c => c is T); }
+        public T[] GetComponents<T>() { return components.OfType<T>().ToArray(); }
+        public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>(false).FirstOrDefault(); }
+        public T GetComponentInChildren<T>(bool includeInactive) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
+        public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
+        public T[] GetComponentsInChildren<T>(bool includeInactive)
+        {
+            var list = new List<T>();
+            if (!includeInactive && !activeInHierarchy) return list.ToArray();
+            list.AddRange(components.OfType<T>());
+            foreach (var ch in transform.children) list.AddRange(ch.gameObject.GetComponentsInChildren<T>(includeInactive));
+            return list.ToArray();
+        }
+        public T GetComponentInParent<T>()
+        {
+            for (var t = transform; t != null; t = t.parent) { var c = t.gameObject.GetComponent<T>(); if (c != null) return c; }
+            return default(T);
+        }
+        public void SendMessage(string method) { SendMessage(method, null, SendMessageOptions.RequireReceiver); }
+        public void SendMessage(string method, object value) { SendMessage(method, value, SendMessageOptions.RequireReceiver); }
+        public void SendMessage(string method, object value, SendMessageOptions options)
+        {
+            foreach (var c in components.ToArray()) Engine.Call(c, method, value);
+        }
+        public void BroadcastMessage(string method, object value = null)
+        {
+            foreach (var c in GetComponentsInChildren<Component>(true)) Engine.Call(c, method, value);
+        }
+        public bool CompareTag(string t) { return tag == t; }
+        public static GameObject Find(string name)
+        {
+            if (name.Contains("/"))
+            {
+                var parts = name.Trim('/').Split('/');
+                foreach (var root in all.Where(g => g.activeInHierarchy && g.transform.parent == null && g.name == parts[0]))
+                { var t = root.transform.Find(string.Join("/", parts.Skip(1))); if (parts.Length == 1) return root; if (t != null) return t.gameObject; }
+                return null;
+            }
+            return all.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
+        }
+        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
+        public static GameObject FindGameObjectWithTag(string tag) { return all.FirstOrDefault(g => g.tag == tag && g.activeInHierarchy); }
+        public static GameObject[] FindGameObjectsWithTag(string tag) { return all.Where(g => g.tag == tag && g.activeInHierarchy).ToArray(); }
+        public static IEnumerable<GameObject> All { get { return all.ToArray(); } }
+    }
+
+    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+
+    public class Component : Object
+    {
+        public GameObject gameObject;
+        public Transform transform { get { return gameObject.transform; } }
+        public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
+        public Component GetComponent(Type t) { return gameObject.GetComponent(t); }
+        public Component GetComponent(string t) { return gameObject.GetComponent(t); }
+        public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
+        public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
+        public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
+        public T[] GetComponentsInChildren<T>() { return gameObject.GetComponentsInChildren<T>(); }
+        public T[] GetComponentsInChildren<T>(bool inactive) { return gameObject.GetComponentsInChildren<T>(inactive); }
+        public T GetComponentInParent<T>() { return gameObject.GetComponentInParent<T>(); }
+        public void SendMessage(string m, object v = null) { gameObject.SendMessage(m, v); }
+        public void SendMessage(string m, object v, SendMessageOptions o) { gameObject.SendMessage(m, v, o); }
+        public bool CompareTag(string t) { return gameObject.CompareTag(t); }
+    }
+
+    public class Behaviour : Component
+    {
+        public bool enabled = true;
+        public bool isActiveAndEnabled { get { return enabled && gameObject.activeInHierarchy; } }
+    }
+
+    public class Coroutine : YieldInstruction
+    {
+        internal IEnumerator routine;
+        internal bool done;
+        internal object waitingOn;
+        internal float resumeAt;
+        internal MonoBehaviour owner;
+    }
+    public class YieldInstruction { }
+    public class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds(float s) { seconds = s; } }
+    public class WaitForEndOfFrame : YieldInstruction { }
+    public class WaitForFixedUpdate : YieldInstruction { }
+
+    public class MonoBehaviour : Behaviour
+    {
+        internal bool started;
+        internal readonly List<Coroutine> routines = new List<Coroutine>();
+        internal readonly List<(string method, float at, float repeat)> invokes = new List<(string, float, float)>();
+        public Coroutine StartCoroutine(IEnumerator routine)
+        {
+            var c = new Coroutine { routine = routine, owner = this };
+            routines.Add(c);
+            Engine.Step(c);
+            return c;
+        }
+        public Coroutine StartCoroutine(string method) { return StartCoroutine((IEnumerator)Engine.Call(this, method)); }
+        public Coroutine StartCoroutine(string method, object value) { return StartCoroutine((IEnumerator)Engine.Call(this, method, value)); }
+        public void StopCoroutine(IEnumerator routine) { foreach (var c in routines.Where(c => c.routine == routine)) c.done = true; }
+        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
+        public void StopCoroutine(string method) { foreach (var c in routines.Where(c => c.routine.GetType().Name.Contains("<" + method + ">"))) c.done = true; }
+        public void StopAllCoroutines() { foreach (var c in routines) c.done = true; }
+        public void Invoke(string method, float time) { invokes.Add((method, Time.time + time, -1)); }
+        public void InvokeRepeating(string method, float time, float repeat) { invokes.Add((method, Time.time + time, repeat)); }
+        public void CancelInvoke() { invokes.Clear(); }
+        public void CancelInvoke(string method) { invokes.RemoveAll(i => i.method == method); }
+        public bool IsInvoking(string method) { return invokes.Any(i => i.method == method); }
+        public static void print(object message) { Debug.Log(message); }
+    }
+
+    /// <summary>The frame loop that the scene ran in the engine: the start calls Tick once a frame.</summary>
+    public static class Engine
+    {
+        static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
+        internal static void Register(MonoBehaviour b) { behaviours.Add(b); }
+
+        public static object Call(object target, string method, object arg = null)
+        {
+            for (var t = target.GetType(); t != null && t != typeof(Component); t = t.BaseType)
+            {
+                var ms = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).Where(m => m.Name == method).ToArray();
+                var m0 = ms.FirstOrDefault(m => m.GetParameters().Length == (arg == null ? 0 : 1)) ?? ms.FirstOrDefault(m => m.GetParameters().Length <= 1);
+                if (m0 == null) continue;
+                try { return m0.Invoke(target, m0.GetParameters().Length == 0 ? null : new[] { arg }); }
+                catch (TargetInvocationException e) { Debug.LogException(e.InnerException); return null; }
+            }
+            return null;
+        }
+
+        /// <summary>One frame: Start for new behaviours, Update, Invokes, coroutines.</summary>
+        public static void Tick(float deltaTime)
+        {
+            Time.Advance(deltaTime);
+            Input.BeginFrame();
+            foreach (var b in behaviours.ToArray())
+            {
+                if (b.destroyed || !b.enabled || !b.gameObject.activeInHierarchy) continue;
+                if (!b.started) { b.started = true; Call(b, "Start"); }
+            }
+            foreach (var b in behaviours.ToArray())
+                if (!b.destroyed && b.enabled && b.gameObject.activeInHierarchy && b.started) Call(b, "Update");
+            foreach (var b in behaviours.ToArray())
+            {
+                if (b.destroyed) continue;
+                foreach (var inv in b.invokes.ToArray())
+                {
+                    if (inv.at > Time.time) continue;
+                    b.invokes.Remove(inv);
+                    if (inv.repeat >= 0) b.invokes.Add((inv.method, Time.time + inv.repeat, inv.repeat));
+                    Call(b, inv.method);
+                }
+                foreach (var c in b.routines.ToArray()) Step(c);
+                b.routines.RemoveAll(c => c.done);
+            }
+            foreach (var b in behaviours.ToArray())
+                if (!b.destroyed && b.enabled && b.gameObject.activeInHierarchy && b.started) Call(b, "LateUpdate");
+            LeanTween.Update();
+            behaviours.RemoveAll(b => b.destroyed);
+        }
+
+        internal static void Step(Coroutine c)
+        {
+            if (c.done) return;
+            if (c.waitingOn is WWW w && !w.isDone) return;
+            if (c.waitingOn is Coroutine inner && !inner.done) return;
+            if (c.resumeAt > Time.time) return;
+            c.waitingOn = null;
+            bool more;
+            try { more = c.routine.MoveNext(); }
+            catch (Exception e) { Debug.LogException(e); c.done = true; return; }
+            if (!more) { c.done = true; return; }
+            var y = c.routine.Current;
+            if (y is WaitForSeconds ws) c.resumeAt = Time.time + ws.seconds;
+            else if (y is IEnumerator ie) c.waitingOn = c.owner.StartCoroutine(ie);
+            else c.waitingOn = y;
+        }
+
+        /// <summary>Runs frames until the condition holds or the time runs out (real seconds).</summary>
+        public static bool RunUntil(Func<bool> done, float seconds = 10f, float deltaTime = 1f / 30f)
+        {
+            var until = DateTime.UtcNow.AddSeconds(seconds);
+            while (!done())
+            {
+                if (DateTime.UtcNow > until) return false;
+                Tick(deltaTime);
+                System.Threading.Thread.Sleep(1);
+            }
+            return true;
+        }
+
+        /// <summary>Empties the scene (for a new start).</summary>
+        public static void Reset()
+        {
+            foreach (var g in GameObject.all.ToArray()) Object.Destroy(g);
+            behaviours.Clear();
+            Time.Reset();
+        }
+    }
+
+    public static class Time
+    {
+        public static float time, deltaTime = 1f / 30f, timeScale = 1f, unscaledDeltaTime;
+        public static int frameCount;
+        static readonly System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+        public static float realtimeSinceStartup { get { return (float)clock.Elapsed.TotalSeconds; } }
+        internal static void Advance(float dt) { unscaledDeltaTime = dt; deltaTime = dt * timeScale; time += deltaTime; frameCount++; }
+        internal static void Reset() { time = 0; frameCount = 0; timeScale = 1f; }
+    }
+
+    public static class Debug
+    {
+        public static void Log(object message) { Console.WriteLine(message); }
+        public static void Log(object message, Object context) { Console.WriteLine(message); }
+        public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
+        public static void LogError(object message) { Console.WriteLine("Error: " + message); }
+        public static void LogException(Exception e) { Console.WriteLine("Exception: " + e); }
+    }
+}
