@@ -19,10 +19,12 @@ public class LTDescr
     internal float start, duration, delay;
     internal Action<float> apply;
     internal Action onComplete;
+    internal object onUpdateParam;
     internal LeanTweenType ease;
     public LTDescr setEase(LeanTweenType t) { ease = t; return this; }
     public LTDescr setDelay(float d) { delay = d; return this; }
     public LTDescr setOnComplete(Action a) { onComplete = a; return this; }
+    public LTDescr setOnUpdateParam(object p) { onUpdateParam = p; return this; }
 }
 
 public static class LeanTween
@@ -54,6 +56,11 @@ public static class LeanTween
     public static LTDescr value(GameObject go, Action<float> callOnUpdate, float from, float to, float time)
     {
         return Add(go, time, f => callOnUpdate(from + (to - from) * f));
+    }
+    public static LTDescr value(GameObject go, Action<float, object> callOnUpdate, float from, float to, float time)
+    {
+        LTDescr d = null;
+        return d = Add(go, time, f => callOnUpdate(from + (to - from) * f, d.onUpdateParam));
     }
     public static bool isTweening(GameObject go) { return tweens.Exists(t => t.target == go); }
 

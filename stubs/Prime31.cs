@@ -3,7 +3,8 @@
 using System;
 using UnityEngine;
 
-namespace P31RestKit { }
+// C# knows a namespace only through a type in it; the code names this one in using lines alone.
+namespace P31RestKit { internal static class NamespaceMarker { } }
 
 public static class EtceteraAndroid
 {

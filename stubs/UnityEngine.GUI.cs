@@ -22,6 +22,9 @@ namespace UnityEngine
     {
         public GUIStyle label = new GUIStyle(), button = new GUIStyle(), textField = new GUIStyle(), box = new GUIStyle(), window = new GUIStyle();
     }
+    public enum EventType { mouseDown, mouseUp, repaint, layout }
+    /// <summary>The OnGUI pass under way; the stand-in runs one repaint pass per frame.</summary>
+    public class Event { public static Event current = new Event(); public EventType type = EventType.repaint; }
     public class GUIContent { public string text; public GUIContent(string t) { text = t; } }
     public static class GUI
     {

@@ -59,6 +59,9 @@ namespace UnityEngine
     {
         public Vector2 anchoredPosition, sizeDelta, anchorMin, anchorMax, pivot, offsetMin, offsetMax;
         public Rect rect { get { return new Rect(0, 0, sizeDelta.x, sizeDelta.y); } }
+        public enum Axis { Horizontal, Vertical }
+        public Vector3 anchoredPosition3D { get { return new Vector3(anchoredPosition.x, anchoredPosition.y, localPosition.z); } set { anchoredPosition = new Vector2(value.x, value.y); } }
+        public void SetSizeWithCurrentAnchors(Axis axis, float size) { if (axis == Axis.Horizontal) sizeDelta.x = size; else sizeDelta.y = size; }
     }
 
     public struct Vector2
@@ -113,7 +116,7 @@ namespace UnityEngine
         public float x, y, z, w;
         public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
         public static Quaternion identity { get { return new Quaternion(0, 0, 0, 1); } }
-        public Vector3 eulerAngles { get { return new Vector3(x, y, z); } }
+        public Vector3 eulerAngles { get { return new Vector3(x, y, z); } set { this = Euler(value); } }
         public static Quaternion Euler(float x, float y, float z) { return new Quaternion(x, y, z, 1); }
         public static Quaternion Euler(Vector3 e) { return Euler(e.x, e.y, e.z); }
         public static Quaternion Slerp(Quaternion a, Quaternion b, float t) { t = Mathf.Clamp01(t); return new Quaternion(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t, 1); }
@@ -194,7 +197,7 @@ namespace UnityEngine
         Mouse0, Mouse1, Mouse2, Menu, Home, End
     }
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-    public struct Touch { public Vector2 position; public TouchPhase phase; public int fingerId; public Vector2 deltaPosition; }
+    public struct Touch { public Vector2 position; public TouchPhase phase; public int fingerId; public Vector2 deltaPosition; public float deltaTime; }
 
     /// <summary>Keys come from a queue that the start fills: a queued key is down for one frame.</summary>
     public static class Input
@@ -212,6 +215,7 @@ namespace UnityEngine
         }
         public static bool GetKey(KeyCode k) { return down.Contains(k); }
         public static bool GetKeyDown(KeyCode k) { return down.Contains(k); }
+        public static bool GetKeyDown(string k) { return Enum.TryParse(k, true, out KeyCode c) && GetKeyDown(c); }
         public static bool GetKeyUp(KeyCode k) { return false; }
         public static bool GetMouseButtonDown(int b) { return down.Contains(KeyCode.Mouse0 + b); }
         public static bool GetMouseButton(int b) { return down.Contains(KeyCode.Mouse0 + b); }
@@ -337,6 +341,7 @@ namespace UnityEngine
     {
         public Texture2D texture;
         public Rect rect;
+        public static Sprite Create(Texture2D t, Rect r, Vector2 pivot, float pixelsPerUnit) { return Create(t, r, pivot); }
         public static Sprite Create(Texture2D t, Rect r, Vector2 pivot) { return new Sprite { texture = t, rect = r, name = t == null ? "" : t.name }; }
     }
     public class Material : Object { public Color color = Color.white; public Texture mainTexture; public Vector2 mainTextureOffset; public void SetColor(string n, Color c) { color = c; } }
@@ -346,10 +351,31 @@ namespace UnityEngine
     public class SpriteRenderer : Renderer { public Sprite sprite; public Color color = Color.white; public int sortingOrder; }
     public class MeshRenderer : Renderer { }
     public class Collider : Component { public bool enabled = true; public bool isTrigger; }
+    public class Collider2D : Behaviour { public Vector2 offset; }
+    public class BoxCollider2D : Collider2D
+    {
+        public Vector2 size = Vector2.one;
+        public bool OverlapPoint(Vector2 p)
+        {
+            Vector3 c = transform.position, s = transform.localScale;
+            return Math.Abs(p.x - c.x - offset.x) <= size.x * s.x / 2 && Math.Abs(p.y - c.y - offset.y) <= size.y * s.y / 2;
+        }
+    }
+    /// <summary>Point tests against the enabled box colliders of active objects, topmost (last made) first.</summary>
+    public static class Physics2D
+    {
+        public static Collider2D OverlapPoint(Vector2 p) { return OverlapPoint(p, -1, float.NegativeInfinity, float.PositiveInfinity); }
+        public static Collider2D OverlapPoint(Vector2 p, int layerMask, float minDepth, float maxDepth)
+        {
+            return GameObject.all.ToArray().Reverse().Where(g => g.activeInHierarchy && (layerMask & (1 << g.layer)) != 0 && g.transform.position.z >= minDepth && g.transform.position.z <= maxDepth)
+                .SelectMany(g => g.GetComponents<BoxCollider2D>()).FirstOrDefault(b => b.enabled && b.OverlapPoint(p));
+        }
+    }
     public class BoxCollider : Collider { public Vector3 size, center; }
     public class Rigidbody : Component { public Vector3 velocity; public bool isKinematic, useGravity; }
     public class Collision { public GameObject gameObject; public Collider collider; public Transform transform { get { return gameObject.transform; } } }
     public class ControllerColliderHit { public GameObject gameObject; public Collider collider; }
+    public class AudioListener : Behaviour { }
     public class Light : Behaviour { public float intensity = 1f, range = 10f; public Color color = Color.white; }
     public class Camera : Behaviour
     {
@@ -369,6 +395,7 @@ namespace UnityEngine
         public void Play() { isPlaying = true; }
         public void Stop() { isPlaying = false; }
         public void Pause() { isPlaying = false; }
+        public static void PlayClipAtPoint(AudioClip c, Vector3 position, float volume) { }
         public void PlayOneShot(AudioClip c) { }
         public void PlayOneShot(AudioClip c, float v) { }
     }
@@ -399,6 +426,7 @@ namespace UnityEngine
         public void CrossFade(string n) { Play(n); }
         public void Stop() { playing = null; }
         public bool IsPlaying(string n) { return playing == n; }
+        public int GetClipCount() { return states.Count; }
         public IEnumerator GetEnumerator() { return states.Values.GetEnumerator(); }
     }
     public class AnimationClip : Object { public float length = 1f; }
@@ -451,5 +479,6 @@ namespace UnityEngine.Events
         public void Invoke(T0 v) { foreach (var a in list.ToArray()) a(v); }
     }
 }
-namespace UnityEngine.Networking { }
-namespace UnityEngine.SocialPlatforms { }
+// C# knows a namespace only through a type in it; the code names these in using lines alone.
+namespace UnityEngine.Networking { internal static class NamespaceMarker { } }
+namespace UnityEngine.SocialPlatforms { internal static class NamespaceMarker { } }

@@ -32,6 +32,8 @@ namespace UnityEngine.UI
         public FontStyle fontStyle;
         public TextAnchor alignment;
         public bool resizeTextForBestFit, supportRichText;
+        public float lineSpacing = 1f;
+        public int resizeTextMinSize, resizeTextMaxSize;
         public HorizontalWrapMode horizontalOverflow;
         public VerticalWrapMode verticalOverflow;
     }
@@ -87,15 +89,19 @@ namespace UnityEngine.UI
         public Graphic placeholder;
         public string text { get { return value; } set { this.value = value ?? ""; if (textComponent != null) textComponent.text = this.value; onValueChanged.Invoke(this.value); } }
         public bool isFocused;
+        public float caretBlinkRate;
+        public Color selectionColor;
         public void ActivateInputField() { isFocused = true; }
         public void DeactivateInputField() { isFocused = false; }
     }
     public class Slider : Selectable { public float value, minValue, maxValue = 1f; public bool wholeNumbers; }
-    public class Scrollbar : Selectable { public float value, size = 1f; public int numberOfSteps; }
-    public class ScrollRect : Behaviour { public RectTransform content; public bool horizontal, vertical = true; public float verticalNormalizedPosition = 1f, horizontalNormalizedPosition; public Scrollbar verticalScrollbar, horizontalScrollbar; }
+    public class Scrollbar : Selectable { public enum Direction { LeftToRight, RightToLeft, BottomToTop, TopToBottom } public Direction direction; public float value, size = 1f; public int numberOfSteps; }
+    public class ScrollRect : Behaviour { public enum MovementType { Unrestricted, Elastic, Clamped } public MovementType movementType; public bool inertia = true; public float decelerationRate = .135f, scrollSensitivity = 1f; public RectTransform content; public bool horizontal, vertical = true; public float verticalNormalizedPosition = 1f, horizontalNormalizedPosition; public Scrollbar verticalScrollbar, horizontalScrollbar; }
     public class LayoutElement : Behaviour { public float minWidth, minHeight, preferredWidth, preferredHeight, flexibleWidth, flexibleHeight; public bool ignoreLayout; }
     public class ContentSizeFitter : Behaviour { public enum FitMode { Unconstrained, MinSize, PreferredSize } public FitMode horizontalFit, verticalFit; }
     public class CanvasScaler : Behaviour { }
+    public class Mask : Behaviour { }
+    public class VerticalLayoutGroup : Behaviour { public float spacing; public bool childForceExpandHeight, childForceExpandWidth; }
 }
 
 namespace UnityEngine

@@ -33,6 +33,11 @@ namespace UnityEngine
             o.destroyed = true;
         }
         public static void DontDestroyOnLoad(Object o) { }
+        public static void DestroyImmediate(Object o) { Destroy(o); }
+        public static T[] FindObjectsOfType<T>() where T : Object
+        {
+            return GameObject.all.ToArray().SelectMany(g => typeof(T) == typeof(GameObject) ? new Object[] { g } : g.components.Where(c => c is T).ToArray()).Cast<T>().ToArray();
+        }
         public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
         public static Object FindObjectOfType(Type t)
         {
@@ -58,7 +63,7 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         public string tag = "Untagged";
         public int layer;
-        bool active = true;
+        bool active_ = true;
         public Transform transform;
         public GameObject() : this("New Game Object") { }
         public GameObject(string name, params Type[] comps)
@@ -69,13 +74,15 @@ namespace UnityEngine
             foreach (var t in comps) AddComponent(t);
         }
         public GameObject gameObject { get { return this; } }
-        public bool activeSelf { get { return active; } }
-        public bool activeInHierarchy { get { return active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
-        public bool active_ { get { return active; } }
+        public bool activeSelf { get { return active_; } }
+        public bool activeInHierarchy { get { return active_ && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
+        public bool active { get { return active_; } set { SetActive(value); } }
+        public void SetActiveRecursively(bool value) { SetActive(value); }
+        public Camera camera { get { return GetComponent<Camera>(); } }
         public void SetActive(bool value)
         {
-            if (active == value) return;
-            active = value;
+            if (active_ == value) return;
+            active_ = value;
             foreach (var b in GetComponentsInChildren<MonoBehaviour>(true))
                 if (b.gameObject.activeInHierarchy == value) Engine.Call(b, value ? "OnEnable" : "OnDisable");
         }
@@ -155,6 +162,8 @@ namespace UnityEngine
         public void SendMessage(string m, object v = null) { gameObject.SendMessage(m, v); }
         public void SendMessage(string m, object v, SendMessageOptions o) { gameObject.SendMessage(m, v, o); }
         public bool CompareTag(string t) { return gameObject.CompareTag(t); }
+        public Collider2D collider2D { get { return GetComponent<Collider2D>(); } }
+        public AudioSource audio { get { return GetComponent<AudioSource>(); } }
     }
 
     public class Behaviour : Component
@@ -307,6 +316,7 @@ namespace UnityEngine
         public static void Log(object message, Object context) { Console.WriteLine(message); }
         public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
         public static void LogError(object message) { Console.WriteLine("Error: " + message); }
+        public static void LogError(object message, Object context) { LogError(message); }
         public static void LogException(Exception e) { Console.WriteLine("Exception: " + e); }
     }
 }

@@ -9,5 +9,6 @@ namespace UnityScript.Lang
         public Array(params object[] items) : base(items) { }
         public int length { get { return Count; } }
         public void Push(object o) { Add(o); }
+        public System.Array ToBuiltin(System.Type t) { return ToArray(t); }
     }
 }

@@ -37,7 +37,7 @@ public class commandQue {
 	}
 }
 [System.Serializable]
-public class IOManager : MonoBehaviour {
+public partial class IOManager : MonoBehaviour {
 	public GameObject[] inputsList;
 	public void initInputs() {
 		keyInputList keyInput = inputsList[inputsList.Length - 1].GetComponent(typeof(keyInputList)) as keyInputList;

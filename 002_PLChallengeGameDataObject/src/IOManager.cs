@@ -3,7 +3,7 @@ using UnityEngine.Events;
 using UnityEngine;
 using UnityEngine.UI;
 
-public class IOManager
+public partial class IOManager
 {
 	public static readonly IOManager Instance = new IOManager ();
 	

@@ -302,7 +302,10 @@ public class PLManager : MonoBehaviour {
 		GUEST_MODE,
 		SINGLE_MODE,
 		PVP_MODE,
-		GROUP_CHALLENGE_MODE
+		GROUP_CHALLENGE_MODE,
+		// Names the game's screens use for these modes.
+		ArcadePlay = SINGLE_MODE, ScoreChallenge = PVP_MODE, GrandPrize = GROUP_CHALLENGE_MODE,
+		govCOD = GUEST_MODE, gameOver = NO_MODE
 	};
 	
 	/// <summary>
@@ -313,7 +316,8 @@ public class PLManager : MonoBehaviour {
 		USER_LOGIN,
 		VIP_LOGIN,
 		MAIN_MENU,
-		GAME_OVER
+		GAME_OVER,
+		pauseResume = GUEST
 	};
 	public PLGameState plGameState = PLGameState.MAIN_MENU;
 	

@@ -1,5 +1,8 @@
 using UnityEngine;
 
+// LeanTween event ids that UISystem.SetActive dispatches: 1 on activation, 2 on deactivation.
+public enum Events { ListenerTransitionIn = 1, ListenerTransitionOut = 2 }
+
 public class UIManager : MonoBehaviour
 {
     private System.Action OnComplete;
