@@ -442,8 +442,11 @@ namespace UnityEngine
 
     public static class Resources
     {
-        public static Object Load(string path) { return new Texture2D(1, 1) { name = path }; }
-        public static Object Load(string path, Type t) { var o = t == typeof(Sprite) ? (Object)new Sprite { name = path } : Activator.CreateInstance(t, true) as Object ?? new Texture2D(1, 1); o.name = path; return o; }
+        static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
+        /// <summary>What the project's Resources folder holds; the start adds its prefabs here.</summary>
+        public static void Add(string path, Object asset) { assets[path] = asset; }
+        public static Object Load(string path) { return assets.TryGetValue(path, out var o) ? o : new Texture2D(1, 1) { name = path }; }
+        public static Object Load(string path, Type t) { if (assets.TryGetValue(path, out var a) && t.IsInstanceOfType(a)) return a; var o = t == typeof(Sprite) ? (Object)new Sprite { name = path } : Activator.CreateInstance(t, true) as Object ?? new Texture2D(1, 1); o.name = path; return o; }
         public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
     }
 }

@@ -84,7 +84,7 @@ namespace UnityEngine
             if (active_ == value) return;
             active_ = value;
             foreach (var b in GetComponentsInChildren<MonoBehaviour>(true))
-                if (b.gameObject.activeInHierarchy == value) Engine.Call(b, value ? "OnEnable" : "OnDisable");
+                if (b.gameObject.activeInHierarchy == value) { if (value && !b.awoken) { b.awoken = true; Engine.Call(b, "Awake"); } Engine.Call(b, value ? "OnEnable" : "OnDisable"); }
         }
         public Component AddComponent(Type t)
         {
@@ -92,7 +92,7 @@ namespace UnityEngine
             c.gameObject = this;
             c.name = name;
             components.Add(c);
-            if (c is MonoBehaviour mb) { Engine.Register(mb); if (activeInHierarchy) { Engine.Call(mb, "Awake"); Engine.Call(mb, "OnEnable"); } }
+            if (c is MonoBehaviour mb) { Engine.Register(mb); if (activeInHierarchy && !Engine.Loading) { mb.awoken = true; Engine.Call(mb, "Awake"); Engine.Call(mb, "OnEnable"); } }
             return c;
         }
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
@@ -187,7 +187,7 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-        internal bool started;
+        internal bool started, awoken;
         internal readonly List<Coroutine> routines = new List<Coroutine>();
         internal readonly List<(string method, float at, float repeat)> invokes = new List<(string, float, float)>();
         public Coroutine StartCoroutine(IEnumerator routine)
@@ -216,6 +216,15 @@ namespace UnityEngine
     {
         static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         internal static void Register(MonoBehaviour b) { behaviours.Add(b); }
+        /// <summary>While a scene loads, components wait; EndLoading then wakes them all, Awake before OnEnable.</summary>
+        public static bool Loading;
+        public static void EndLoading()
+        {
+            Loading = false;
+            var waking = behaviours.Where(b => !b.awoken && b.gameObject.activeInHierarchy).ToArray();
+            foreach (var b in waking) { b.awoken = true; Call(b, "Awake"); }
+            foreach (var b in waking) if (!b.destroyed) Call(b, "OnEnable");
+        }
 
         public static object Call(object target, string method, object arg = null)
         {
@@ -259,6 +268,13 @@ namespace UnityEngine
                 if (!b.destroyed && b.enabled && b.gameObject.activeInHierarchy && b.started) Call(b, "LateUpdate");
             LeanTween.Update();
             behaviours.RemoveAll(b => b.destroyed);
+        }
+
+        /// <summary>One OnGUI pass over the active behaviours.</summary>
+        public static void OnGUI()
+        {
+            foreach (var b in behaviours.ToArray())
+                if (!b.destroyed && b.enabled && b.gameObject.activeInHierarchy && b.started) Call(b, "OnGUI");
         }
 
         internal static void Step(Coroutine c)

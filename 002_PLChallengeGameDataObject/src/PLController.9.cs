@@ -32,6 +32,80 @@ public partial class PLController : MonoBehaviour {
 		PersonalRank, FriendRank, TopRank
 	}
 
+	// Number of pages that _count rows fill at _perPage rows a page.
+	private int GetNumberOfPages (int _count, int _perPage)
+	{
+		return _perPage <= 0 ? 0 : (_count + _perPage - 1) / _perPage;
+	}
+
+	// Moves the list's page counter one page on (NextList) or back (PreviousList), staying in range.
+	private void NextList (int _listPage)
+	{
+		MoveList ((ListPage)_listPage, 1);
+	}
+
+	private void PreviousList (int _listPage)
+	{
+		MoveList ((ListPage)_listPage, -1);
+	}
+
+	private void MoveList (ListPage _listPage, int _step)
+	{
+		switch (_listPage) {
+		case ListPage.GroupChallenge : currentGroupChallengePage = Mathf.Clamp (currentGroupChallengePage + _step, 1, Mathf.Max (1, maxGroupChallengePages)); break;
+		case ListPage.GroupChallengeRoom : currentOpponentPage = Mathf.Clamp (currentOpponentPage + _step, 1, Mathf.Max (1, maxOpponentPages)); break;
+		case ListPage.Notification : currentNotificationPage = Mathf.Clamp (currentNotificationPage + _step, 1, Mathf.Max (1, maxNotificationPages)); break;
+		case ListPage.News : currentNewsPage = Mathf.Clamp (currentNewsPage + _step, 1, Mathf.Max (1, maxNewsPages)); break;
+		case ListPage.History : currentHistoryPage = Mathf.Clamp (currentHistoryPage + _step, 1, Mathf.Max (1, maxHistoryPages)); break;
+		case ListPage.Friend : currentFriendPage = Mathf.Clamp (currentFriendPage + _step, 1, Mathf.Max (1, maxFriendPages)); break;
+		case ListPage.SearchUser : currentSearchUserPage = Mathf.Clamp (currentSearchUserPage + _step, 1, Mathf.Max (1, maxSearchUserPages)); break;
+		case ListPage.PersonalRank : currentPersonalRankPage = Mathf.Clamp (currentPersonalRankPage + _step, 1, Mathf.Max (1, maxPersonalRankPages)); break;
+		case ListPage.FriendRank : currentFriendRankPage = Mathf.Clamp (currentFriendRankPage + _step, 1, Mathf.Max (1, maxFriendRankPages)); break;
+		case ListPage.TopRank : currentTopRankPage = Mathf.Clamp (currentTopRankPage + _step, 1, Mathf.Max (1, maxTopRankPages)); break;
+		}
+	}
+
+	// Shows "page / pages" in the list's index text.
+	private void SetPageNumbering (string _textName, int _page, int _pages)
+	{
+		PageManager.TextSetting text = PageManager.Instance.GetTextGameObject (_textName);
+		if (text != null) {
+			text.SetText (_page + " / " + _pages);
+		}
+	}
+
+	// Gets the top rank list, in the way of the personal and friend rank lists.
+	private void GetTopRankList ()
+	{
+		SetCurrentPage (PLController.Page.TopRanking);
+		ChangeScene ("RankPage");
+		OffRankPageUi ();
+		ToggleLoadingWheel (true, false, rankPageLoadingWheelXPos, rankPageLoadingWheelYPos);
+		ToggleEventSystem (false);
+		StartCoroutine (PLEngine.Instance.RetrieveTopRankPageRequest (username, password, version, platform, isMember, world, "1", "999"));
+	}
+
+	private void RetryGetTopRankList ()
+	{
+		HideDialog ();
+		ToggleEventSystem (false);
+		ToggleLoadingWheel (true, false, rankPageLoadingWheelXPos, rankPageLoadingWheelYPos);
+		StartCoroutine (PLEngine.Instance.RetrieveTopRankPageRequest (username, password, version, platform, isMember, world, "1", "999"));
+	}
+
+	// Clears the rank page's index text before a new rank list loads.
+	private void OffRankPageUi ()
+	{
+		SetPageNumbering ("RankPage_IndexPage_Text", 0, 0);
+	}
+
+	// Called when the profile pictures of a rank page have come: shows the page again.
+	private void SetupRankDataPage ()
+	{
+		ToggleLoadingWheel (false, false, 0, 0);
+		ToggleEventSystem (true);
+	}
+
 	#endregion
 
 	private void Error (string _error, PLEngine.ErrorType _errorType)

@@ -2890,6 +2890,9 @@ public sealed class PLEngine
 	
 	private string GetBraneVioURL(string _isMember, bool _isStaging)
 	{		
+		// PL_SERVER_URL, when set, points every request at that server (e.g. the stand-in on this machine).
+		string serverURL = System.Environment.GetEnvironmentVariable("PL_SERVER_URL");
+		if(!string.IsNullOrEmpty(serverURL)) return serverURL;
 		if(_isStaging)
 		{
 			Debug.Log("Is Staging");

@@ -501,6 +501,9 @@ public class PLManager : MonoBehaviour {
 		else{
 			braneVioAPI = braneVioStagingAPI;
 		}
+		// PL_SERVER_URL, when set, points every request at that server (e.g. the stand-in on this machine).
+		string serverURL = System.Environment.GetEnvironmentVariable("PL_SERVER_URL");
+		if(!string.IsNullOrEmpty(serverURL)) braneVioAPI = serverURL.TrimEnd('/');
 		
 		Debug.Log (braneVioAPI);
 	}

@@ -1,0 +1,147 @@
+// The scene part of the start: builds the objects of scene.txt, fills the inspector fields the way the
+// engine's serializer does (serializable classes made, lists empty, references to the scene's objects
+// or to blank placeholders), builds the PageManager pages, then wakes everything as a scene load does.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+using Object = UnityEngine.Object;
+
+public static class Scene
+{
+    static readonly Assembly game = typeof(PLController).Assembly, engine = typeof(GameObject).Assembly;
+    static readonly Dictionary<string, GameObject> named = new Dictionary<string, GameObject>();
+
+    static Type TypeOf(string name)
+    {
+        return game.GetType(name) ?? engine.GetType("UnityEngine." + name) ?? engine.GetType("UnityEngine.UI." + name) ?? engine.GetType(name);
+    }
+
+    static GameObject Make(string name, GameObject parent, params Type[] comps)
+    {
+        var go = new GameObject(name);
+        if (parent != null) go.transform.SetParent(parent.transform);
+        foreach (var t in comps) go.AddComponent(t);
+        return go;
+    }
+
+    /// <summary>A UI prefab of the Resources/Prefabs folder: a root with its components and a child text.</summary>
+    static void Prefab(string name, bool childText, params Type[] comps)
+    {
+        var go = Make(name, null, comps);
+        if (childText) Make("Text", go, typeof(Text)).SetActive(true);
+        Resources.Add("Prefabs/" + name, go);
+    }
+
+    public static void Load(string path)
+    {
+        Engine.Reset();
+        Engine.Loading = true;
+        named.Clear();
+        var canvas = Make("Canvas", null, typeof(Canvas), typeof(CanvasGroup));
+        Make("Panel", canvas, typeof(Image)).SetActive(true);
+        Resources.Add("Prefabs/Canvas", canvas);
+        Prefab("Image", false, typeof(Image), typeof(CanvasGroup));
+        Prefab("Button", true, typeof(Button), typeof(Image), typeof(CanvasGroup));
+        Prefab("Toggle", true, typeof(Toggle), typeof(CanvasGroup));
+        Prefab("InputField", true, typeof(InputField), typeof(Image), typeof(CanvasGroup));
+        Prefab("Text", false, typeof(Text), typeof(CanvasGroup));
+        Prefab("DropDownMenu", true, typeof(Button), typeof(Image), typeof(CanvasGroup), typeof(ContentSizeFitter));
+        Prefab("ScrollBar", false, typeof(Scrollbar), typeof(Image));
+
+        var pages = new List<PageManager.CanvasList>();
+        var sets = new List<string[]>();
+        foreach (var raw in File.ReadAllLines(path))
+        {
+            var w = raw.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            if (w.Length == 0 || w[0].StartsWith("#")) continue;
+            if (w[0] == "object")
+            {
+                var go = named.TryGetValue(w[1], out var old) ? old : Make(w[1], null);
+                named[w[1]] = go;
+                foreach (var c in w.Skip(2))
+                    if (c.StartsWith("tag=")) go.tag = c.Substring(4); else go.AddComponent(TypeOf(c));
+            }
+            else if (w[0] == "page") pages.Add(New<PageManager.CanvasList>(p => { p.canvasName = w[1]; p.canvasParent = w.Length > 2 ? w[2] : ""; }));
+            else if (w[0] == "set") sets.Add(w);
+            else AddElement(pages.Last(), w[0], w[1]);
+        }
+        foreach (var go in named.Values.ToArray())
+            foreach (var c in go.GetComponents<Component>()) Fill(c, go, 0);
+        foreach (var w in sets) Set(w[1].Split('.'), w.Skip(3).ToArray());
+        foreach (var pm in named.Values.Select(g => g.GetComponent<PageManager>()).Where(p => p != null)) pm.pageList = pages;
+        foreach (var prefab in new[] { "Canvas", "Image", "Button", "Toggle", "InputField", "Text", "DropDownMenu", "ScrollBar" })
+            ((GameObject)Resources.Load("Prefabs/" + prefab)).SetActive(false);
+        Engine.EndLoading();
+    }
+
+    static T New<T>(Action<T> init) where T : class
+    {
+        var o = (T)Activator.CreateInstance(typeof(T), true);
+        Fill(o, null, 0);
+        init(o);
+        return o;
+    }
+
+    static void AddElement(PageManager.CanvasList page, string kind, string name)
+    {
+        var f = typeof(PageManager.CanvasList).GetField(kind + "List");
+        var list = ((Array)f.GetValue(page)).Cast<object>().ToList();
+        var el = Activator.CreateInstance(f.FieldType.GetElementType(), true);
+        Fill(el, null, 0);
+        foreach (var field in el.GetType().GetFields())
+        {
+            if (field.Name == "name") field.SetValue(el, name);
+            else if (field.FieldType == typeof(bool) && (field.Name.EndsWith("Active") || field.Name == "interactable")) field.SetValue(el, true);
+        }
+        list.Add(el);
+        var arr = Array.CreateInstance(f.FieldType.GetElementType(), list.Count);
+        for (int i = 0; i < list.Count; i++) arr.SetValue(list[i], i);
+        f.SetValue(page, arr);
+    }
+
+    static bool Serialized(FieldInfo f)
+    {
+        return !f.IsStatic && !f.IsInitOnly && !f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField)));
+    }
+
+    /// <summary>What the serializer leaves in each field that the scene saved: never null.</summary>
+    static void Fill(object target, GameObject owner, int depth)
+    {
+        if (depth > 4) return;
+        for (var t = target.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(object) && t.Assembly == game; t = t.BaseType)
+            foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).Where(Serialized))
+            {
+                if (f.GetValue(target) != null && !(f.GetValue(target) is Object o && o == null)) continue;
+                var ft = f.FieldType;
+                object v = null;
+                if (ft == typeof(string)) v = "";
+                else if (ft.IsArray) v = Array.CreateInstance(ft.GetElementType(), 0);
+                else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) v = Activator.CreateInstance(ft);
+                else if (ft == typeof(GameObject)) v = named.TryGetValue(f.Name, out var g) ? g : owner == null ? null : Make(f.Name, owner);
+                else if (typeof(Component).IsAssignableFrom(ft))
+                    v = ft.Assembly == game ? Object.FindObjectOfType(ft) : owner == null ? null : Make(f.Name, owner, ft).GetComponent(ft);
+                else if (typeof(Object).IsAssignableFrom(ft)) v = ft.IsAbstract || ft == typeof(Texture2D) ? new Texture2D(1, 1) { name = f.Name } : Activator.CreateInstance(ft, true);
+                else if (ft.IsClass && !ft.IsAbstract && ft.IsSerializable && !typeof(Delegate).IsAssignableFrom(ft) && ft.GetConstructor(Type.EmptyTypes) != null)
+                { v = Activator.CreateInstance(ft); Fill(v, owner, depth + 1); }
+                if (v != null && ft.IsInstanceOfType(v)) f.SetValue(target, v);
+            }
+    }
+
+    static void Set(string[] where, string[] values)
+    {
+        var comp = named[where[0]].GetComponent(TypeOf(where[1]));
+        var f = comp.GetType().GetField(where[2]);
+        var et = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
+        Func<string, object> one = s => et == typeof(GameObject) ? (named.TryGetValue(s, out var g) ? g : named[s] = Make(s, null))
+            : et.IsEnum ? Enum.Parse(et, s) : Convert.ChangeType(s, et);
+        if (!f.FieldType.IsArray) { f.SetValue(comp, one(values[0])); return; }
+        var arr = Array.CreateInstance(et, values.Length);
+        for (int i = 0; i < values.Length; i++) arr.SetValue(one(values[i]), i);
+        f.SetValue(comp, arr);
+    }
+}
