@@ -79,7 +79,7 @@ public static class Program
             string text = go.GetComponent<InputField>() != null ? go.GetComponent<InputField>().text
                 : go.GetComponent<Text>() != null ? go.GetComponent<Text>().text
                 : go.GetComponent<UILabel>() != null ? go.GetComponent<UILabel>().text : null;
-            bool clickable = go.GetComponent<Button>() != null || go.GetComponent<Toggle>() != null;
+            bool clickable = go.GetComponent<Button>() != null || go.GetComponent<Toggle>() != null || go.GetComponent<UIButtonMessage>() != null;
             if (text != null || clickable) Console.WriteLine("  " + go.name + (string.IsNullOrEmpty(text) ? "" : ": " + text));
         }
         foreach (var label in GUI.drawn) Console.WriteLine("  [gui] " + label);

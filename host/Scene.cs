@@ -29,12 +29,37 @@ public static class Scene
         return go;
     }
 
-    /// <summary>A UI prefab of the Resources/Prefabs folder: a root with its components and a child text.</summary>
-    static void Prefab(string name, bool childText, params Type[] comps)
+    /// <summary>A UI prefab of the Resources/Prefabs folder, kept under an inactive holder: out of the scene.</summary>
+    static GameObject Prefab(GameObject holder, string name, params Type[] comps)
     {
-        var go = Make(name, null, comps);
-        if (childText) Make("Text", go, typeof(Text)).SetActive(true);
+        var go = Make(name, holder, comps);
         Resources.Add("Prefabs/" + name, go);
+        return go;
+    }
+
+    static void Prefabs()
+    {
+        var holder = Make("Prefabs", null);
+        holder.SetActive(false);
+        Make("Panel", Prefab(holder, "Canvas", typeof(Canvas), typeof(CanvasGroup)), typeof(Image));
+        Prefab(holder, "Image", typeof(Image), typeof(CanvasGroup));
+        Make("Text", Prefab(holder, "Button", typeof(Button), typeof(Image), typeof(CanvasGroup)), typeof(Text));
+        var toggle = Prefab(holder, "Toggle", typeof(Toggle), typeof(CanvasGroup)).GetComponent<Toggle>();
+        var background = Make("Background", toggle.gameObject, typeof(Image));
+        toggle.targetGraphic = background.GetComponent<Image>();
+        toggle.graphic = Make("Checkmark", background, typeof(Image)).GetComponent<Image>();
+        Make("Label", toggle.gameObject, typeof(Text));
+        var field = Prefab(holder, "InputField", typeof(InputField), typeof(Image), typeof(CanvasGroup)).GetComponent<InputField>();
+        field.placeholder = Make("Placeholder", field.gameObject, typeof(Text)).GetComponent<Text>();
+        field.textComponent = Make("Text", field.gameObject, typeof(Text)).GetComponent<Text>();
+        Prefab(holder, "Text", typeof(Text), typeof(CanvasGroup));
+        var menu = Prefab(holder, "DropDownMenu", typeof(Button), typeof(Image), typeof(CanvasGroup));
+        Make("Text", menu, typeof(Text));
+        Make("Panel", menu, typeof(Image), typeof(ContentSizeFitter));
+        Make("Text", Prefab(holder, "DropDownButton", typeof(Button), typeof(Image), typeof(LayoutElement)), typeof(Text));
+        var bar = Prefab(holder, "ScrollBar", typeof(Scrollbar), typeof(Image)).GetComponent<Scrollbar>();
+        bar.image = Make("Handle", bar.gameObject, typeof(Image)).GetComponent<Image>();
+        foreach (var b in holder.GetComponentsInChildren<Button>(true)) b.targetGraphic = b.GetComponent<Image>();
     }
 
     public static void Load(string path)
@@ -42,19 +67,11 @@ public static class Scene
         Engine.Reset();
         Engine.Loading = true;
         named.Clear();
-        var canvas = Make("Canvas", null, typeof(Canvas), typeof(CanvasGroup));
-        Make("Panel", canvas, typeof(Image)).SetActive(true);
-        Resources.Add("Prefabs/Canvas", canvas);
-        Prefab("Image", false, typeof(Image), typeof(CanvasGroup));
-        Prefab("Button", true, typeof(Button), typeof(Image), typeof(CanvasGroup));
-        Prefab("Toggle", true, typeof(Toggle), typeof(CanvasGroup));
-        Prefab("InputField", true, typeof(InputField), typeof(Image), typeof(CanvasGroup));
-        Prefab("Text", false, typeof(Text), typeof(CanvasGroup));
-        Prefab("DropDownMenu", true, typeof(Button), typeof(Image), typeof(CanvasGroup), typeof(ContentSizeFitter));
-        Prefab("ScrollBar", false, typeof(Scrollbar), typeof(Image));
-
+        Prefabs();
         var pages = new List<PageManager.CanvasList>();
         var sets = new List<string[]>();
+        var inactive = new List<GameObject>();
+        var parents = new List<(GameObject child, string parent)>();
         foreach (var raw in File.ReadAllLines(path))
         {
             var w = raw.Split(' ', StringSplitOptions.RemoveEmptyEntries);
@@ -64,18 +81,23 @@ public static class Scene
                 var go = named.TryGetValue(w[1], out var old) ? old : Make(w[1], null);
                 named[w[1]] = go;
                 foreach (var c in w.Skip(2))
-                    if (c.StartsWith("tag=")) go.tag = c.Substring(4); else go.AddComponent(TypeOf(c));
+                    if (c.StartsWith("tag=")) go.tag = c.Substring(4);
+                    else if (c.StartsWith("in=")) parents.Add((go, c.Substring(3)));
+                    else if (c == "inactive") inactive.Add(go);
+                    else go.AddComponent(TypeOf(c));
             }
             else if (w[0] == "page") pages.Add(New<PageManager.CanvasList>(p => { p.canvasName = w[1]; p.canvasParent = w.Length > 2 ? w[2] : ""; }));
             else if (w[0] == "set") sets.Add(w);
             else AddElement(pages.Last(), w[0], w[1]);
         }
+        foreach (var (child, parent) in parents) child.transform.SetParent(named[parent].transform);
         foreach (var go in named.Values.ToArray())
             foreach (var c in go.GetComponents<Component>()) Fill(c, go, 0);
         foreach (var w in sets) Set(w[1].Split('.'), w.Skip(3).ToArray());
+        foreach (var go in inactive) go.SetActive(false);
         foreach (var pm in named.Values.Select(g => g.GetComponent<PageManager>()).Where(p => p != null)) pm.pageList = pages;
-        foreach (var prefab in new[] { "Canvas", "Image", "Button", "Toggle", "InputField", "Text", "DropDownMenu", "ScrollBar" })
-            ((GameObject)Resources.Load("Prefabs/" + prefab)).SetActive(false);
+        foreach (var button in named.Values.Select(g => g.GetComponent<Button>()).Where(x => x != null && x.targetGraphic == null))
+            button.targetGraphic = button.GetComponent<Image>();
         Engine.EndLoading();
     }
 
@@ -124,21 +146,33 @@ public static class Scene
                 else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) v = Activator.CreateInstance(ft);
                 else if (ft == typeof(GameObject)) v = named.TryGetValue(f.Name, out var g) ? g : owner == null ? null : Make(f.Name, owner);
                 else if (typeof(Component).IsAssignableFrom(ft))
-                    v = ft.Assembly == game ? Object.FindObjectOfType(ft) : owner == null ? null : Make(f.Name, owner, ft).GetComponent(ft);
-                else if (typeof(Object).IsAssignableFrom(ft)) v = ft.IsAbstract || ft == typeof(Texture2D) ? new Texture2D(1, 1) { name = f.Name } : Activator.CreateInstance(ft, true);
+                    v = named.TryGetValue(f.Name, out var n) && n.GetComponent(ft) != null ? n.GetComponent(ft) : ft.Assembly == game ? Object.FindObjectOfType(ft) : owner == null ? null : Make(f.Name, owner, ft).GetComponent(ft);
+                else if (typeof(Object).IsAssignableFrom(ft)) v = Blank(ft, f.Name);
                 else if (ft.IsClass && !ft.IsAbstract && ft.IsSerializable && !typeof(Delegate).IsAssignableFrom(ft) && ft.GetConstructor(Type.EmptyTypes) != null)
                 { v = Activator.CreateInstance(ft); Fill(v, owner, depth + 1); }
                 if (v != null && ft.IsInstanceOfType(v)) f.SetValue(target, v);
             }
     }
 
+    /// <summary>A blank placeholder for an asset of the scene (art, sound, font).</summary>
+    static Object Blank(Type t, string name)
+    {
+        var o = t.IsAbstract || t == typeof(Texture2D) ? new Texture2D(1, 1) : (Object)Activator.CreateInstance(t, true);
+        o.name = name;
+        return o;
+    }
+
     static void Set(string[] where, string[] values)
     {
-        var comp = named[where[0]].GetComponent(TypeOf(where[1]));
-        var f = comp.GetType().GetField(where[2]);
+        object comp = named[where[0]].GetComponent(TypeOf(where[1]));
+        for (int i = 2; i < where.Length - 1; i++) comp = comp.GetType().GetField(where[i]).GetValue(comp);
+        var f = comp.GetType().GetField(where[where.Length - 1]);
         var et = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
         Func<string, object> one = s => et == typeof(GameObject) ? (named.TryGetValue(s, out var g) ? g : named[s] = Make(s, null))
-            : et.IsEnum ? Enum.Parse(et, s) : Convert.ChangeType(s, et);
+            : typeof(Component).IsAssignableFrom(et) ? named[s].GetComponent(et)
+            : typeof(Object).IsAssignableFrom(et) ? Blank(et, s)
+            : et == typeof(Vector3) ? (object)new Vector3(float.Parse(s.Split(',')[0]), float.Parse(s.Split(',')[1]), float.Parse(s.Split(',')[2]))
+            : et.IsEnum ? Enum.Parse(et, s) : Convert.ChangeType(s, et, System.Globalization.CultureInfo.InvariantCulture);
         if (!f.FieldType.IsArray) { f.SetValue(comp, one(values[0])); return; }
         var arr = Array.CreateInstance(et, values.Length);
         for (int i = 0; i < values.Length; i++) arr.SetValue(one(values[i]), i);

@@ -1,4 +1,4 @@
-// Stand-in for NGUI (UISprite, UILabel, UITweener, UICamera): widgets that hold their values,
+// Stand-in for NGUI (UISprite, UILabel, UITweener, UICamera, UIButtonMessage): widgets that hold their values,
 // and a tweener that samples its OnUpdate from Time in the engine stand-in's Update loop.
 using UnityEngine;
 
@@ -6,6 +6,13 @@ public class UIWidget : MonoBehaviour { public Color color = Color.white; public
 public class UISprite : UIWidget { public string spriteName; }
 public class UILabel : UIWidget { public string text = ""; }
 public class UICamera : MonoBehaviour { }
+/// <summary>On a click, sends functionName to the target object, with the clicked object.</summary>
+public class UIButtonMessage : MonoBehaviour
+{
+    public GameObject target;
+    public string functionName;
+    void OnClick() { if (target != null) target.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver); }
+}
 public abstract class UITweener : MonoBehaviour
 {
     public enum Method { Linear, EaseIn, EaseOut, EaseInOut }

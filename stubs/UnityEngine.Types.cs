@@ -382,7 +382,8 @@ namespace UnityEngine
         public Color backgroundColor;
         public float orthographicSize = 5f, fieldOfView = 60f;
         public static Camera main { get { var g = GameObject.FindWithTag("MainCamera"); return g == null ? null : g.GetComponent<Camera>(); } }
-        public Vector3 ScreenToWorldPoint(Vector3 p) { return p; }
+        /// <summary>A camera whose world units are screen pixels, centred on its position.</summary>
+        public Vector3 ScreenToWorldPoint(Vector3 p) { return p - new Vector3(Screen.width / 2f, Screen.height / 2f) + transform.position; }
         public Vector3 WorldToScreenPoint(Vector3 p) { return p; }
         public Ray ScreenPointToRay(Vector3 p) { return new Ray { origin = p, direction = Vector3.forward }; }
     }

@@ -11,7 +11,13 @@ namespace UnityEngine
 {
     public class Object
     {
-        public string name;
+        string name_;
+        /// <summary>A component's name is its GameObject's.</summary>
+        public string name
+        {
+            get { return this is Component c && !ReferenceEquals(c.gameObject, null) ? c.gameObject.name : name_; }
+            set { if (this is Component c && !ReferenceEquals(c.gameObject, null)) c.gameObject.name = value; else name_ = value; }
+        }
         internal bool destroyed;
         public override string ToString() { return name + " (" + GetType().Name + ")"; }
         public static bool operator ==(Object a, Object b)
@@ -46,14 +52,42 @@ namespace UnityEngine
         }
         public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { var o = Instantiate(original); return o; }
+        /// <summary>A copy of the object and its children: inspector values copied, references inside the copied tree
+        /// pointed at their copies, each child as active as its original. Wakes once the whole tree is built.</summary>
         public static Object Instantiate(Object original)
         {
             GameObject src = original is Component c ? c.gameObject : original as GameObject;
             if (src == null) return original;
+            var map = new Dictionary<Object, Object>();
+            var copy = Clone(src, map);
+            foreach (var pair in map.ToArray())
+                if (pair.Key is Component from)
+                    for (var t = from.GetType(); t != typeof(MonoBehaviour) && t != typeof(Component); t = t.BaseType)
+                        foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                        {
+                            if (f.Name == "children" || f.Name == "parentT") continue;
+                            var v = f.GetValue(from);
+                            f.SetValue(pair.Value, v is Object o && map.TryGetValue(o, out var mapped) ? mapped : v);
+                        }
+            copy.SetActive(src.activeSelf);
+            return original is Component oc ? map[oc] : copy;
+        }
+
+        static GameObject Clone(GameObject src, Dictionary<Object, Object> map)
+        {
             var copy = new GameObject(src.name + "(Clone)") { tag = src.tag };
-            foreach (var comp in src.components) if (!(comp is Transform)) copy.AddComponent(comp.GetType());
-            foreach (var child in src.transform.children.ToArray()) ((GameObject)Instantiate(child.gameObject)).transform.SetParent(copy.transform);
-            return original is Component oc ? copy.GetComponent(oc.GetType()) : (Object)copy;
+            copy.SetActive(false);
+            map[src] = copy;
+            map[src.transform] = copy.transform;
+            foreach (var comp in src.components) if (!(comp is Transform)) map[comp] = copy.AddComponent(comp.GetType());
+            foreach (var child in src.transform.children.ToArray())
+            {
+                var cc = Clone(child.gameObject, map);
+                cc.name = child.gameObject.name;
+                cc.transform.SetParent(copy.transform);
+                cc.SetActive(child.gameObject.activeSelf);
+            }
+            return copy;
         }
     }
 
@@ -90,7 +124,6 @@ namespace UnityEngine
         {
             var c = (Component)Activator.CreateInstance(t, true);
             c.gameObject = this;
-            c.name = name;
             components.Add(c);
             if (c is MonoBehaviour mb) { Engine.Register(mb); if (activeInHierarchy && !Engine.Loading) { mb.awoken = true; Engine.Call(mb, "Awake"); Engine.Call(mb, "OnEnable"); } }
             return c;
@@ -264,10 +297,34 @@ namespace UnityEngine
                 foreach (var c in b.routines.ToArray()) Step(c);
                 b.routines.RemoveAll(c => c.done);
             }
+            Triggers();
             foreach (var b in behaviours.ToArray())
                 if (!b.destroyed && b.enabled && b.gameObject.activeInHierarchy && b.started) Call(b, "LateUpdate");
             LeanTween.Update();
             behaviours.RemoveAll(b => b.destroyed);
+        }
+
+        static readonly HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
+        /// <summary>The physics step: each pair of active box colliders, one a trigger, whose boxes newly overlap
+        /// sends OnTriggerEnter(other) to the behaviours on both objects.</summary>
+        static void Triggers()
+        {
+            var boxes = GameObject.all.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<BoxCollider>()).Where(b => b.enabled).ToArray();
+            var now = new HashSet<(Collider, Collider)>();
+            for (int i = 0; i < boxes.Length; i++)
+                for (int j = i + 1; j < boxes.Length; j++)
+                {
+                    BoxCollider a = boxes[i], b = boxes[j];
+                    if (!a.isTrigger && !b.isTrigger) continue;
+                    Vector3 d = a.transform.position + a.center - b.transform.position - b.center;
+                    if (Math.Abs(d.x) * 2 > a.size.x + b.size.x || Math.Abs(d.y) * 2 > a.size.y + b.size.y || Math.Abs(d.z) * 2 > a.size.z + b.size.z) continue;
+                    now.Add((a, b));
+                    if (touching.Contains((a, b))) continue;
+                    foreach (var m in a.GetComponents<MonoBehaviour>()) Call(m, "OnTriggerEnter", b);
+                    foreach (var m in b.GetComponents<MonoBehaviour>()) Call(m, "OnTriggerEnter", a);
+                }
+            touching.Clear();
+            touching.UnionWith(now);
         }
 
         /// <summary>One OnGUI pass over the active behaviours.</summary>
@@ -312,6 +369,7 @@ namespace UnityEngine
         {
             foreach (var g in GameObject.all.ToArray()) Object.Destroy(g);
             behaviours.Clear();
+            touching.Clear();
             Time.Reset();
         }
     }

@@ -1,0 +1,89 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The game as the start runs it: scene.txt loaded, commands typed in, frames ticked.</summary>
+public class GameTests
+{
+    static void Start()
+    {
+        Environment.SetEnvironmentVariable("PL_SERVER_URL", "http://127.0.0.1:8656/");
+        Scene.Load(Path.Combine(AppContext.BaseDirectory, "scene.txt"));
+        Engine.Tick(1f / 30f);
+    }
+
+    static GameObject[] Ants()
+    {
+        return GameObject.All.Where(g => g.name.StartsWith("ant") && g.name.EndsWith("(Clone)") && g.activeInHierarchy).ToArray();
+    }
+
+    static string Label(string name) { return GameObject.Find(name).GetComponent<UILabel>().text; }
+
+    static void Play()
+    {
+        Program.Run("key KeypadEnter");
+        Engine.Tick(1f / 30f);
+        Program.Run("click SkipOpening");
+        Assert.True(GameObject.Find("panelGamePlay").activeInHierarchy);
+    }
+
+    [Fact]
+    public void KeysPlayAGameWhoseHighScoreOutlivesARestart()
+    {
+        var server = new Stubs.GameServerStub("http://127.0.0.1:8656/");
+        server.Start();
+        try
+        {
+            ArrayPrefs.SetIntArray("highscore", new[] { 0 });
+            Start();
+            Play();
+            // A shoots the first chameleon's tongue when an ant walks up to it; the eaten ant scores.
+            Assert.True(Engine.RunUntil(() =>
+            {
+                if (Ants().Any(a => a.transform.localPosition.x > -380 && a.transform.localPosition.x < -330)) Program.Run("key A");
+                return int.TryParse(Label("scoreLabel"), out int points) && points > 0;
+            }, 30f));
+            int score = int.Parse(Label("scoreLabel"));
+            // Three ants that get past the chameleons end the game, which keeps the high score.
+            Assert.True(Engine.RunUntil(() => GameObject.Find("panelGameEnd") != null, 30f));
+            Assert.True(gameData.saveScore >= score);
+            Assert.Equal(gameData.saveScore.ToString(), Label("endScoreLabel"));
+            int best = gameData.saveScore;
+            gameData.saveScore = 0;
+            Start();
+            Assert.Equal(best.ToString(), Label("highScoreLabel"));
+        }
+        finally { server.Stop(); }
+    }
+
+    [Fact]
+    public void PauseStopsTheAntsAndSoundTogglesTheMusic()
+    {
+        var server = new Stubs.GameServerStub("http://127.0.0.1:8656/");
+        server.Start();
+        try
+        {
+            Start();
+            Play();
+            Assert.True(Engine.RunUntil(() => Ants().Length > 0, 30f));
+            Program.Run("click Pause");
+            var pause = GameObject.Find("panelPause");
+            Assert.NotNull(pause);
+            var ant = Ants()[0];
+            float x = ant.transform.localPosition.x;
+            for (int i = 0; i < 10; i++) Engine.Tick(1f / 30f);
+            Assert.Equal(x, ant.transform.localPosition.x);
+            bool music = gameData.music;
+            Program.Run("click Sound");
+            Assert.Equal(!music, gameData.music);
+            Assert.Equal(music ? "Button_PauseSoundOff" : "Button_PauseSoundOn", GameObject.Find("soundSprite").GetComponent<UISprite>().spriteName);
+            Program.Run("click Resume");
+            Assert.False(pause.activeInHierarchy);
+            Engine.Tick(1f / 30f);
+            Assert.NotEqual(x, ant.transform.localPosition.x);
+        }
+        finally { server.Stop(); }
+    }
+}
