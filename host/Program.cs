@@ -49,7 +49,7 @@ public static class Program
                 var go = Find(w[1]);
                 string text = w.Length > 2 ? w[2] : "";
                 if (go == null) Console.WriteLine("no object " + w[1]);
-                else if (go.GetComponent<InputField>() != null) go.GetComponent<InputField>().text = text;
+                else if (go.GetComponent<InputField>() != null) { go.GetComponent<InputField>().text = text; go.GetComponent<InputField>().onEndEdit.Invoke(text); }
                 else foreach (var c in go.GetComponents<Component>()) { var f = c.GetType().GetField("text"); if (f != null && f.FieldType == typeof(string)) f.SetValue(c, text); }
                 break;
             default: Console.WriteLine("commands: key X, click NAME, type NAME TEXT, show, quit"); break;
@@ -59,7 +59,9 @@ public static class Program
 
     static GameObject Find(string name)
     {
-        return GameObject.All.FirstOrDefault(g => g.name == name && g.activeInHierarchy) ?? GameObject.All.FirstOrDefault(g => g.name == name);
+        var active = GameObject.All.Where(g => g.activeInHierarchy).ToArray();
+        return active.FirstOrDefault(g => g.name == name) ?? GameObject.All.FirstOrDefault(g => g.name == name)
+            ?? active.FirstOrDefault(g => g.GetComponent<Button>() != null && g.GetComponentInChildren<Text>()?.text == name);
     }
 
     static void Click(string name)
@@ -80,7 +82,7 @@ public static class Program
                 : go.GetComponent<Text>() != null ? go.GetComponent<Text>().text
                 : go.GetComponent<UILabel>() != null ? go.GetComponent<UILabel>().text : null;
             bool clickable = go.GetComponent<Button>() != null || go.GetComponent<Toggle>() != null || go.GetComponent<UIButtonMessage>() != null;
-            if (text != null || clickable) Console.WriteLine("  " + go.name + (string.IsNullOrEmpty(text) ? "" : ": " + text));
+            if (!string.IsNullOrEmpty(text) || clickable) Console.WriteLine("  " + go.name + (string.IsNullOrEmpty(text) ? "" : ": " + text));
         }
         foreach (var label in GUI.drawn) Console.WriteLine("  [gui] " + label);
     }

@@ -118,7 +118,7 @@ public static class Scene
         foreach (var field in el.GetType().GetFields())
         {
             if (field.Name == "name") field.SetValue(el, name);
-            else if (field.FieldType == typeof(bool) && (field.Name.EndsWith("Active") || field.Name == "interactable")) field.SetValue(el, true);
+            else if (field.FieldType == typeof(bool) && (field.Name == kind + "Active" || field.Name == "buttonActive" || field.Name == "interactable")) field.SetValue(el, true);
         }
         list.Add(el);
         var arr = Array.CreateInstance(f.FieldType.GetElementType(), list.Count);

@@ -52,7 +52,7 @@ namespace UnityEngine
         }
         public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { var o = Instantiate(original); return o; }
-        /// <summary>A copy of the object and its children: inspector values copied, references inside the copied tree
+        /// <summary>A copy of the object and its children: inspector values (values, strings, arrays, objects) copied, references inside the copied tree
         /// pointed at their copies, each child as active as its original. Wakes once the whole tree is built.</summary>
         public static Object Instantiate(Object original)
         {
@@ -67,11 +67,15 @@ namespace UnityEngine
                         {
                             if (f.Name == "children" || f.Name == "parentT") continue;
                             var v = f.GetValue(from);
-                            f.SetValue(pair.Value, v is Object o && map.TryGetValue(o, out var mapped) ? mapped : v);
+                            if (v is Array a) { var arr = (Array)a.Clone(); for (int i = 0; i < arr.Length; i++) arr.SetValue(Remap(arr.GetValue(i), map), i); v = arr; }
+                            else if (v != null && !(v is Object) && !(v is string) && !v.GetType().IsValueType) continue; // runtime objects (events, lists) stay the copy's own
+                            f.SetValue(pair.Value, Remap(v, map));
                         }
             copy.SetActive(src.activeSelf);
             return original is Component oc ? map[oc] : copy;
         }
+
+        static object Remap(object v, Dictionary<Object, Object> map) { return v is Object o && map.TryGetValue(o, out var mapped) ? mapped : v; }
 
         static GameObject Clone(GameObject src, Dictionary<Object, Object> map)
         {

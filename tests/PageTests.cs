@@ -1,0 +1,47 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>The online pages (PLController on PageManager) from the start, against the server stand-in.</summary>
+public class PageTests : IDisposable
+{
+    readonly Stubs.GameServerStub server = new Stubs.GameServerStub("http://127.0.0.1:8657/");
+
+    public PageTests()
+    {
+        server.Start();
+        Environment.SetEnvironmentVariable("PL_SERVER_URL", "http://127.0.0.1:8657/");
+        Scene.Load(Path.Combine(AppContext.BaseDirectory, "scene.txt"));
+        Engine.Tick(1f / 30f);
+    }
+
+    public void Dispose() { server.Stop(); }
+
+    static string Text(string name) { var go = GameObject.Find(name); return go == null ? null : go.GetComponent<Text>().text; }
+
+    static void Run(params string[] commands) { foreach (var c in commands) { Program.Run(c); Engine.Tick(1f / 30f); } }
+
+    static void SignUpAndLogIn(string user)
+    {
+        Assert.True(Engine.RunUntil(() => PageManager.Instance.GetButtonGameObject("User_Register_Button").buttonRef.interactable, 20f));
+        Run("click BraneVio_UserButton", "click User_Register_Button",
+            "type RegisterPage_Username_TextField " + user, "type RegisterPage_Password_TextField pw", "type RegisterPage_Nickname_TextField Nick" + user,
+            "type RegisterPage_Mobile_TextField 0123", "type RegisterPage_Email_TextField " + user + "@mail.example",
+            "type RegisterPage_Year_TextField 2000", "type RegisterPage_Month_TextField 2", "type RegisterPage_Day_TextField 1",
+            "click RegisterPage_Country_DropDown", "click Malaysia", "click RegisterPage_Term_Toggle", "click RegisterPage_Confirm_Button");
+        Assert.True(Engine.RunUntil(() => Text("BraneVio_PopUp_Dialog_Text") == "Register Successful", 20f));
+        Run("click BraneVio_PopUp_Okay_Button", "type User_Username_InputField " + user, "type User_Password_InputField pw", "click User_Login_Button");
+        Assert.True(Engine.RunUntil(() => Text("Profile_User_Name_Text") != null, 30f));
+    }
+
+    [Fact]
+    public void SignedUpUserLogsInToTheirProfile()
+    {
+        SignUpAndLogIn("ann");
+        Assert.Equal("Nickann", Text("Profile_User_Name_Text"));
+        Assert.Equal("100", Text("Profile_Stock_User_Coin_Text"));
+    }
+}
