@@ -69,7 +69,7 @@ public static class Program
         var go = Find(name);
         if (go == null) { GUI.Click(name); return; }
         if (go.GetComponent<Button>() != null) go.GetComponent<Button>().Press();
-        else if (go.GetComponent<Toggle>() != null) go.GetComponent<Toggle>().isOn = !go.GetComponent<Toggle>().isOn;
+        else if (go.GetComponent<Toggle>() != null) go.GetComponent<Toggle>().Press();
         else go.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
     }
 

@@ -86,7 +86,7 @@ public static class Scene
                     else if (c == "inactive") inactive.Add(go);
                     else go.AddComponent(TypeOf(c));
             }
-            else if (w[0] == "page") pages.Add(New<PageManager.CanvasList>(p => { p.canvasName = w[1]; p.canvasParent = w.Length > 2 ? w[2] : ""; }));
+            else if (w[0] == "page") pages.Add(New<PageManager.CanvasList>(p => { p.canvasName = w[1]; p.canvasParent = w.Length > 2 && w[2] != "toggleGroup" ? w[2] : ""; p.toggleGroup = w.Contains("toggleGroup"); }));
             else if (w[0] == "set") sets.Add(w);
             else AddElement(pages.Last(), w[0], w[1]);
         }

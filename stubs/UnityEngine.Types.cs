@@ -472,7 +472,8 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction a) { list.Add(a); }
         public void RemoveListener(UnityAction a) { list.Remove(a); }
         public void RemoveAllListeners() { list.Clear(); }
-        public void Invoke() { foreach (var a in list.ToArray()) a(); }
+        /// <summary>As in the engine, a listener that throws is logged and the others still run.</summary>
+        public void Invoke() { foreach (var a in list.ToArray()) try { a(); } catch (Exception e) { Debug.LogException(e); } }
     }
     public class UnityEvent<T0>
     {
@@ -480,7 +481,7 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction<T0> a) { list.Add(a); }
         public void RemoveListener(UnityAction<T0> a) { list.Remove(a); }
         public void RemoveAllListeners() { list.Clear(); }
-        public void Invoke(T0 v) { foreach (var a in list.ToArray()) a(v); }
+        public void Invoke(T0 v) { foreach (var a in list.ToArray()) try { a(v); } catch (Exception e) { Debug.LogException(e); } }
     }
 }
 // C# knows a namespace only through a type in it; the code names these in using lines alone.

@@ -71,7 +71,20 @@ namespace UnityEngine.UI
         public Graphic graphic;
         public ToggleGroup group;
         bool on;
-        public bool isOn { get { return on; } set { if (on == value) return; on = value; onValueChanged.Invoke(value); } }
+        /// <summary>Turning on a toggle of a group turns the group's others off first.</summary>
+        public bool isOn
+        {
+            get { return on; }
+            set
+            {
+                if (on == value) return;
+                on = value;
+                if (value && group != null) foreach (var t in Object.FindObjectsOfType<Toggle>()) if (t != this && t.group == group) t.isOn = false;
+                onValueChanged.Invoke(value);
+            }
+        }
+        /// <summary>What a tap does: flips the toggle, or only turns it on in a group.</summary>
+        public void Press() { if (IsInteractable() && gameObject.activeInHierarchy) isOn = (group != null && !group.allowSwitchOff) || !isOn; }
     }
     public class InputField : Selectable
     {

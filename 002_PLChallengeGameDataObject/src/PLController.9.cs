@@ -38,7 +38,7 @@ public partial class PLController : MonoBehaviour {
 		return _perPage <= 0 ? 0 : (_count + _perPage - 1) / _perPage;
 	}
 
-	// Moves the list's page counter one page on (NextList) or back (PreviousList), staying in range.
+	// Shows the list's next (NextList) or previous (PreviousList) page, staying in range.
 	private void NextList (int _listPage)
 	{
 		MoveList ((ListPage)_listPage, 1);
@@ -52,17 +52,28 @@ public partial class PLController : MonoBehaviour {
 	private void MoveList (ListPage _listPage, int _step)
 	{
 		switch (_listPage) {
-		case ListPage.GroupChallenge : currentGroupChallengePage = Mathf.Clamp (currentGroupChallengePage + _step, 1, Mathf.Max (1, maxGroupChallengePages)); break;
-		case ListPage.GroupChallengeRoom : currentOpponentPage = Mathf.Clamp (currentOpponentPage + _step, 1, Mathf.Max (1, maxOpponentPages)); break;
-		case ListPage.Notification : currentNotificationPage = Mathf.Clamp (currentNotificationPage + _step, 1, Mathf.Max (1, maxNotificationPages)); break;
-		case ListPage.News : currentNewsPage = Mathf.Clamp (currentNewsPage + _step, 1, Mathf.Max (1, maxNewsPages)); break;
-		case ListPage.History : currentHistoryPage = Mathf.Clamp (currentHistoryPage + _step, 1, Mathf.Max (1, maxHistoryPages)); break;
-		case ListPage.Friend : currentFriendPage = Mathf.Clamp (currentFriendPage + _step, 1, Mathf.Max (1, maxFriendPages)); break;
-		case ListPage.SearchUser : currentSearchUserPage = Mathf.Clamp (currentSearchUserPage + _step, 1, Mathf.Max (1, maxSearchUserPages)); break;
-		case ListPage.PersonalRank : currentPersonalRankPage = Mathf.Clamp (currentPersonalRankPage + _step, 1, Mathf.Max (1, maxPersonalRankPages)); break;
-		case ListPage.FriendRank : currentFriendRankPage = Mathf.Clamp (currentFriendRankPage + _step, 1, Mathf.Max (1, maxFriendRankPages)); break;
-		case ListPage.TopRank : currentTopRankPage = Mathf.Clamp (currentTopRankPage + _step, 1, Mathf.Max (1, maxTopRankPages)); break;
+		case ListPage.GroupChallenge : ClearGroupChallengeListData (); currentGroupChallengePage = ShowListPage (_listPage, currentGroupChallengePage + _step, maxGroupChallengePages, groupChallengeCount, numberOfGroupChallengePerPage, "PlayMenu_GroupChallenge_IndexPage_Text"); break;
+		case ListPage.GroupChallengeRoom : ClearGroupChallengeRoomOpponentData (); currentOpponentPage = ShowListPage (_listPage, currentOpponentPage + _step, maxOpponentPages, opponentCount, numberOfOpponentPerPage, "PlayMenu_GroupChallengeRoom_IndexPage_Text"); break;
+		case ListPage.Notification : ClearNotificationListData (); currentNotificationPage = ShowListPage (_listPage, currentNotificationPage + _step, maxNotificationPages, notificationCount, numberOfNotificationPerPage, "Info_Notification_IndexPage_Text"); break;
+		case ListPage.News : ClearNewsListData (); currentNewsPage = ShowListPage (_listPage, currentNewsPage + _step, maxNewsPages, newsCount, numberOfNewsPerPage, "Info_News_IndexPage_Text"); break;
+		case ListPage.History : ClearHistoryListData (); currentHistoryPage = ShowListPage (_listPage, currentHistoryPage + _step, maxHistoryPages, historyCount, numberOfHistoryPerPage, "Info_History_IndexPage_Text"); break;
+		case ListPage.Friend : ClearFriendListData (); currentFriendPage = ShowListPage (_listPage, currentFriendPage + _step, maxFriendPages, friendCount, numberOfFriendPerPage, "FriendPage_IndexPage_Text"); break;
+		case ListPage.SearchUser : ClearFriendListData (); currentSearchUserPage = ShowListPage (_listPage, currentSearchUserPage + _step, maxSearchUserPages, searchUserCount, numberOfSearchUserPerPage, "FriendPage_IndexPage_Text"); break;
+		case ListPage.PersonalRank : currentPersonalRankPage = ShowListPage (_listPage, currentPersonalRankPage + _step, maxPersonalRankPages, personalRankCount, numberOfPersonalRankPerPage, "RankPage_IndexPage_Text"); break;
+		case ListPage.FriendRank : currentFriendRankPage = ShowListPage (_listPage, currentFriendRankPage + _step, maxFriendRankPages, friendRankCount, numberOfFriendRankPerPage, "RankPage_IndexPage_Text"); break;
+		case ListPage.TopRank : currentTopRankPage = ShowListPage (_listPage, currentTopRankPage + _step, maxTopRankPages, topRankCount, numberOfTopRankPerPage, "RankPage_IndexPage_Text"); break;
 		}
+	}
+
+	// Fills the rows of one page of the list through SetListData and numbers it; returns the page shown.
+	private int ShowListPage (ListPage _listPage, int _page, int _pages, int _count, int _perPage, string _indexText)
+	{
+		_page = Mathf.Clamp (_page, 1, Mathf.Max (1, _pages));
+		for (int row = 0; row < _perPage && (_page - 1) * _perPage + row < _count; row++) {
+			SetListData (row, (_page - 1) * _perPage + row, (int)_listPage);
+		}
+		SetPageNumbering (_indexText, _pages == 0 ? 0 : _page, _pages);
+		return _page;
 	}
 
 	// Shows "page / pages" in the list's index text.
@@ -99,11 +110,31 @@ public partial class PLController : MonoBehaviour {
 		SetPageNumbering ("RankPage_IndexPage_Text", 0, 0);
 	}
 
-	// Called when the profile pictures of a rank page have come: shows the page again.
+	// Called when a profile picture of a rank page has come: shows the page again with the first rows of its list.
 	private void SetupRankDataPage ()
 	{
 		ToggleLoadingWheel (false, false, 0, 0);
 		ToggleEventSystem (true);
+		switch (currentPage) {
+		case Page.PersonalRanking :
+			personalRankCount = InfoData.Instance.PersonalRankUser == null ? 0 : InfoData.Instance.PersonalRankUser.Count;
+			maxPersonalRankPages = GetNumberOfPages (personalRankCount, numberOfPersonalRankPerPage);
+			currentPersonalRankPage = 0;
+			NextList ((int)ListPage.PersonalRank);
+			break;
+		case Page.FriendsRanking :
+			friendRankCount = PlayerData.Instance.FriendList == null ? 0 : PlayerData.Instance.FriendList.Count;
+			maxFriendRankPages = GetNumberOfPages (friendRankCount, numberOfFriendRankPerPage);
+			currentFriendRankPage = 0;
+			NextList ((int)ListPage.FriendRank);
+			break;
+		case Page.TopRanking :
+			topRankCount = InfoData.Instance.TopRankUsers == null ? 0 : InfoData.Instance.TopRankUsers.Count;
+			maxTopRankPages = GetNumberOfPages (topRankCount, numberOfTopRankPerPage);
+			currentTopRankPage = 0;
+			NextList ((int)ListPage.TopRank);
+			break;
+		}
 	}
 
 	#endregion
