@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -7,12 +6,7 @@ using Xunit;
 /// <summary>The game as the start runs it: scene.txt loaded, commands typed in, frames ticked.</summary>
 public class GameTests
 {
-    static void Start()
-    {
-        Environment.SetEnvironmentVariable("PL_SERVER_URL", "http://127.0.0.1:8656/");
-        Scene.Load(Path.Combine(AppContext.BaseDirectory, "scene.txt"));
-        Engine.Tick(1f / 30f);
-    }
+    static void Start() { Restart.Program("http://127.0.0.1:8656/"); }
 
     static GameObject[] Ants()
     {

@@ -1,6 +1,4 @@
 using System;
-using System.IO;
-using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -13,9 +11,7 @@ public class PageTests : IDisposable
     public PageTests()
     {
         server.Start();
-        Environment.SetEnvironmentVariable("PL_SERVER_URL", "http://127.0.0.1:8657/");
-        Scene.Load(Path.Combine(AppContext.BaseDirectory, "scene.txt"));
-        Engine.Tick(1f / 30f);
+        Restart.Program("http://127.0.0.1:8657/");
     }
 
     public void Dispose() { server.Stop(); }
@@ -43,5 +39,33 @@ public class PageTests : IDisposable
         SignUpAndLogIn("ann");
         Assert.Equal("Nickann", Text("Profile_User_Name_Text"));
         Assert.Equal("100", Text("Profile_Stock_User_Coin_Text"));
+    }
+
+    [Fact]
+    public void GroupChallengeTabListsTheServersRooms()
+    {
+        SignUpAndLogIn("cid");
+        Run("click Profile_Play_Button", "click PlayMenu_GroupChallenge_Toggle");
+        Assert.True(Engine.RunUntil(() => Text("PlayMenu_GroupChallenge_IndexPage_Text") == "1 / 1", 20f));
+        Assert.Equal("Group of 3", Text("PlayMenu_GroupChallenge_Room1_Name_Text"));
+        Assert.Equal("0/5", Text("PlayMenu_GroupChallenge_Room2_Player_Text"));
+        Run("click PlayMenu_GroupChallenge_Room2_Button");
+        Assert.Equal("Group of 5", Text("PlayMenu_GroupChallengeRoom_Name_Text"));
+    }
+
+    [Fact]
+    public void PracticeGameSubmitsItsTimeAtTheEndAndGameOverReturnsToThePracticePage()
+    {
+        SignUpAndLogIn("dee");
+        Run("click Profile_Play_Button");
+        Assert.True(Engine.RunUntil(() => Text("PlayMenu_Practice_Qualified_Text") != null, 20f));
+        Run("click PlayMenu_Practice_Play_Button");
+        Assert.True(Engine.RunUntil(() => GameObject.Find("SkipOpening") != null, 20f));
+        Run("click SkipOpening");
+        // No key pressed: three ants walk past and the game ends; its play time goes to the server.
+        Assert.True(Engine.RunUntil(() => GameObject.Find("BraneVioGameOverButton") != null, 60f));
+        Assert.False(PlayerPrefs.HasKey("GAMEMODE"));
+        Run("click BraneVioGameOverButton");
+        Assert.True(Engine.RunUntil(() => Text("PlayMenu_Practice_Qualified_Text") != null, 20f));
     }
 }

@@ -506,6 +506,9 @@ public class gameFramework : MonoBehaviour
 					plGameOverButton.SetActive(true);
 					plManager.SubmitScore(score);
 				}
+				if (PlayerPrefs.HasKey("GAMEMODE")) { // a game started from PLController's pages
+					PLController.Instance.EndGame(score);
+				}
 
 				for (int i=0; i<antList.Length; i++) {
 					if(antList[i] != null) {
