@@ -96,6 +96,10 @@ public static class Scene
         foreach (var w in sets) Set(w[1].Split('.'), w.Skip(3).ToArray());
         foreach (var go in inactive) go.SetActive(false);
         foreach (var pm in named.Values.Select(g => g.GetComponent<PageManager>()).Where(p => p != null)) pm.pageList = pages;
+        // The scene's 2D buttons (found by a touch point) each get a place of their own.
+        int slot = 0;
+        foreach (var go in named.Values.Where(g => g.GetComponent<BoxCollider2D>() != null && g.transform.localPosition == Vector3.zero))
+            go.transform.localPosition = new Vector3(-600 + 40 * (slot % 30), 300 - 40 * (slot++ / 30), 0);
         foreach (var button in named.Values.Select(g => g.GetComponent<Button>()).Where(x => x != null && x.targetGraphic == null))
             button.targetGraphic = button.GetComponent<Image>();
         Engine.EndLoading();

@@ -1,6 +1,7 @@
 // Stand-in for Unity's uGUI (UnityEngine.UI) and UnityEngine.EventSystems: components that hold
 // their values, with Button.onClick / Toggle.onValueChanged / InputField events that the start fires.
 using System;
+using System.Linq;
 using UnityEngine.Events;
 
 namespace UnityEngine.UI
@@ -79,7 +80,7 @@ namespace UnityEngine.UI
             {
                 if (on == value) return;
                 on = value;
-                if (value && group != null) foreach (var t in Object.FindObjectsOfType<Toggle>()) if (t != this && t.group == group) t.isOn = false;
+                if (value && group != null) foreach (var t in GameObject.All.SelectMany(g => g.GetComponents<Toggle>()).ToArray()) if (t != this && t.group == group) t.isOn = false;
                 onValueChanged.Invoke(value);
             }
         }

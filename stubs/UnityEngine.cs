@@ -40,14 +40,15 @@ namespace UnityEngine
         }
         public static void DontDestroyOnLoad(Object o) { }
         public static void DestroyImmediate(Object o) { Destroy(o); }
+        /// <summary>As in the engine, only what active objects hold.</summary>
         public static T[] FindObjectsOfType<T>() where T : Object
         {
-            return GameObject.all.ToArray().SelectMany(g => typeof(T) == typeof(GameObject) ? new Object[] { g } : g.components.Where(c => c is T).ToArray()).Cast<T>().ToArray();
+            return GameObject.all.Where(g => g.activeInHierarchy).ToArray().SelectMany(g => typeof(T) == typeof(GameObject) ? new Object[] { g } : g.components.Where(c => c is T).ToArray()).Cast<T>().ToArray();
         }
         public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
         public static Object FindObjectOfType(Type t)
         {
-            foreach (var g in GameObject.all.ToArray()) { var c = g.GetComponent(t); if (c != null) return c; }
+            foreach (var g in GameObject.all.Where(g => g.activeInHierarchy).ToArray()) { var c = g.GetComponent(t); if (c != null) return c; }
             return null;
         }
         public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
