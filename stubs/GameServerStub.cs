@@ -217,6 +217,9 @@ namespace Stubs
                 }
                 catch (Fail f) { answer = Obj("Status", "Fail", "Code", f.Code, "ErrorMessage", f.Message); }
             }
+            // PLManager's requests (under "api/") read a failure from an HTTP error with the ERROR header.
+            if (path.StartsWith("/api/") && (string)answer["Status"] == "Fail")
+            { Send(ctx, 400, "text/plain", Encoding.UTF8.GetBytes((string)answer["ErrorMessage"]), answer["Code"] + "-" + answer["ErrorMessage"]); return; }
             var options = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
             Send(ctx, 200, "application/json; charset=utf-8", JsonSerializer.SerializeToUtf8Bytes<object>(answer, options), null);
         }

@@ -116,7 +116,8 @@ namespace UnityEngine
         public bool activeSelf { get { return active_; } }
         public bool activeInHierarchy { get { return active_ && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
         public bool active { get { return active_; } set { SetActive(value); } }
-        public void SetActiveRecursively(bool value) { SetActive(value); }
+        /// <summary>The object and all below it take the value.</summary>
+        public void SetActiveRecursively(bool value) { foreach (var c in transform.children.ToArray()) c.gameObject.SetActiveRecursively(value); SetActive(value); }
         public Camera camera { get { return GetComponent<Camera>(); } }
         public void SetActive(bool value)
         {

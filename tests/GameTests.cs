@@ -44,6 +44,8 @@ public class GameTests
             Assert.True(Engine.RunUntil(() => GameObject.Find("panelGameEnd") != null, 30f));
             Assert.True(gameData.saveScore >= score);
             Assert.Equal(gameData.saveScore.ToString(), Label("endScoreLabel"));
+            Program.Run("click Replay");
+            Assert.NotNull(GameObject.Find("Pause"));   // the new game's panel comes back whole
             int best = gameData.saveScore;
             gameData.saveScore = 0;
             Start();
