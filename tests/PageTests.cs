@@ -68,4 +68,18 @@ public class PageTests : IDisposable
         Run("click BraneVioGameOverButton");
         Assert.True(Engine.RunUntil(() => Text("PlayMenu_Practice_Qualified_Text") != null, 20f));
     }
+
+    [Fact]
+    public void UserWithNoFriendsFindsOneAndAsksThem()
+    {
+        SignUpAndLogIn("eve");
+        Run("click Profile_Friends_Button");
+        Assert.True(Engine.RunUntil(() => GameObject.Find("FriendPage_Search_Button") != null, 20f));
+        Run("type FriendPage_Search_TextField Demo", "click FriendPage_Search_Button");
+        Assert.True(Engine.RunUntil(() => Text("FriendPage_Friend1_Name_Text") == "Demo Player", 20f));
+        Run("click FriendPage_Friend1_Button", "click FriendProfile_AddFriend_Button");
+        Assert.True(Engine.RunUntil(() => Text("BraneVio_PopUp_Dialog_Text") == "You've successfully request to add friend.", 20f));
+        Run("click BraneVio_PopUp_Okay_Button");
+        Assert.Null(GameObject.Find("User_Login_Button"));   // the sign-up pop-up's answer is gone with it
+    }
 }

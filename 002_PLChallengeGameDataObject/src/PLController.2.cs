@@ -504,7 +504,7 @@ public partial class PLController : MonoBehaviour
 
     void RegisterSuccess()
     {
-        TogglePopUpDialog(false);
+        HideDialog();
         SetCurrentPage(Page.LoginUser);
         ChangeScene("LoginAsUserPage");
         GetRememberUsername();

@@ -755,6 +755,9 @@ public partial class PLController : MonoBehaviour {
 					StartCoroutine (PLEngine.Instance.RetrievePictureRequest (PlayerData.Instance.FriendList [i].ProfilePicURL, i, SetFriendTextureData));
 				}
 			}
+			if (PlayerData.Instance.FriendList == null || PlayerData.Instance.FriendList.Count == 0) {
+				SetupFriendPage (); // no picture to wait for
+			}
 			break;
 
 		case Page.PersonalRanking :
@@ -771,6 +774,9 @@ public partial class PLController : MonoBehaviour {
 				for (int i = 0; i < PlayerData.Instance.FriendList.Count; i++) {
 					StartCoroutine (PLEngine.Instance.RetrievePictureRequest (PlayerData.Instance.FriendList [i].ProfilePicURL, i, SetFriendTextureData));
 				}
+			}
+			if (PlayerData.Instance.FriendList == null || PlayerData.Instance.FriendList.Count == 0) {
+				SetupRankDataPage (); // no picture to wait for
 			}
 			break;
 
