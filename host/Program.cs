@@ -29,9 +29,15 @@ public static class Program
             GUI.drawn.Clear();
             Engine.OnGUI();
             if (frame == 1) Show();
-            if (commands.TryTake(out var line, 1000 / 30) && !Run(line.Trim())) break;
+            if (commands.TryTake(out var line, 1000 / 30) && !RunLogged(line.Trim())) break;
         }
         if (stub != null) stub.Stop();
+    }
+
+    static bool RunLogged(string line)
+    {
+        try { return Run(line); }
+        catch (Exception e) { Console.WriteLine("command failed: " + e.Message); return true; }
     }
 
     /// <summary>One typed command; false ends the program.</summary>
