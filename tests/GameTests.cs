@@ -33,10 +33,11 @@ public class GameTests
             ArrayPrefs.SetIntArray("highscore", new[] { 0 });
             Start();
             Play();
-            // A shoots the first chameleon's tongue when an ant walks up to it; the eaten ant scores.
+            // A, S, D shoot a chameleon's tongue when an ant walks up to it; an eaten ant scores.
             Assert.True(Engine.RunUntil(() =>
             {
-                if (Ants().Any(a => a.transform.localPosition.x > -380 && a.transform.localPosition.x < -330)) Program.Run("key A");
+                foreach (var (key, x) in new[] { ("A", -300.659f), ("S", -1.458008f), ("D", 346.3121f) })
+                    if (Ants().Any(a => a.transform.localPosition.x > x - 80 && a.transform.localPosition.x < x - 30)) Program.Run("key " + key);
                 return int.TryParse(Label("scoreLabel"), out int points) && points > 0;
             }, 30f));
             int score = int.Parse(Label("scoreLabel"));
