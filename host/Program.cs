@@ -77,8 +77,8 @@ public static class Program
         if (go.GetComponent<Button>() != null) go.GetComponent<Button>().Press();
         else if (go.GetComponent<Toggle>() != null) go.GetComponent<Toggle>().Press();
         else if (go.GetComponent<Collider2D>() != null)
-        {   // a 2D button: a touch on its place, as the cameras (at the origin) see it
-            Input.mousePosition = go.transform.position + new Vector3(Screen.width / 2f, Screen.height / 2f);
+        {   // a 2D button: a touch on its place, as the main camera sees it (the PL camera sits with it)
+            Input.mousePosition = Camera.main.WorldToScreenPoint(go.transform.position);
             Input.Press(KeyCode.Mouse0);
         }
         else go.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);

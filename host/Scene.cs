@@ -59,7 +59,6 @@ public static class Scene
         Make("Text", Prefab(holder, "DropDownButton", typeof(Button), typeof(Image), typeof(LayoutElement)), typeof(Text));
         var bar = Prefab(holder, "ScrollBar", typeof(Scrollbar), typeof(Image)).GetComponent<Scrollbar>();
         bar.image = Make("Handle", bar.gameObject, typeof(Image)).GetComponent<Image>();
-        foreach (var b in holder.GetComponentsInChildren<Button>(true)) b.targetGraphic = b.GetComponent<Image>();
     }
 
     public static void Load(string path)
@@ -100,7 +99,7 @@ public static class Scene
         int slot = 0;
         foreach (var go in named.Values.Where(g => g.GetComponent<BoxCollider2D>() != null && g.transform.localPosition == Vector3.zero))
             go.transform.localPosition = new Vector3(-600 + 40 * (slot % 30), 300 - 40 * (slot++ / 30), 0);
-        foreach (var button in named.Values.Select(g => g.GetComponent<Button>()).Where(x => x != null && x.targetGraphic == null))
+        foreach (var button in GameObject.All.Select(g => g.GetComponent<Button>()).Where(x => x != null && x.targetGraphic == null))
             button.targetGraphic = button.GetComponent<Image>();
         Engine.EndLoading();
     }

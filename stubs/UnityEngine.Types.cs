@@ -382,9 +382,9 @@ namespace UnityEngine
         public Color backgroundColor;
         public float orthographicSize = 5f, fieldOfView = 60f;
         public static Camera main { get { var g = GameObject.FindWithTag("MainCamera"); return g == null ? null : g.GetComponent<Camera>(); } }
-        /// <summary>A camera whose world units are screen pixels, centred on its position.</summary>
+        /// <summary>A camera whose world units are screen pixels, centred on its position (and the way back).</summary>
         public Vector3 ScreenToWorldPoint(Vector3 p) { return p - new Vector3(Screen.width / 2f, Screen.height / 2f) + transform.position; }
-        public Vector3 WorldToScreenPoint(Vector3 p) { return p; }
+        public Vector3 WorldToScreenPoint(Vector3 p) { return p + new Vector3(Screen.width / 2f, Screen.height / 2f) - transform.position; }
         public Ray ScreenPointToRay(Vector3 p) { return new Ray { origin = p, direction = Vector3.forward }; }
     }
     public struct Ray { public Vector3 origin, direction; }
