@@ -1,9 +1,10 @@
 // Stand-in for the online game server that PLEngine calls (the real server can't be had): an in-memory HttpListener on 127.0.0.1.
 //
 // Point PLEngine's base URL at the prefix given to the constructor (for example "http://127.0.0.1:8642/").
-// Each route is matched on the END of the request path, so "<prefix>auth/login" and "<prefix>api/auth/login"
-// both work. GET routes read the query string; POST routes read the application/x-www-form-urlencoded body
-// that a WWWForm sends (query fields are read too, so either works everywhere).
+// Each route is matched on the END of the request path ("<prefix>auth/login"); paths starting with "/api/" are
+// PLManager's older protocol, answered only by the table in GameServerStub.Api.cs. GET routes read the query
+// string; POST routes read the application/x-www-form-urlencoded body that a WWWForm sends (query fields are
+// read too, so either works everywhere).
 // Every JSON answer has "Status" = "Success" or "Fail" (what PLEngine.CheckStatus compares) and, on "Fail",
 // "Code" and "ErrorMessage" (PLEngine shows Code + "-" + ErrorMessage). An unknown route gets HTTP 404 with
 // an "ERROR" header, which PLEngine reads when www.error is set.
@@ -21,7 +22,7 @@ using System.Threading;
 
 namespace Stubs
 {
-    public class GameServerStub
+    public partial class GameServerStub
     {
         // "Code" values sent with "Status" = "Fail".
         const int CodeMissingField = 100, CodeUnknownUser = 101, CodeWrongPassword = 102, CodeUserExists = 103,
@@ -198,6 +199,7 @@ namespace Stubs
             if (ctx.Request.HasEntityBody)
                 using (var reader = new StreamReader(ctx.Request.InputStream, Encoding.UTF8))
                     ParseForm(reader.ReadToEnd(), fields);   // form fields win over query fields
+            if (path.StartsWith("/api/")) { ServeApi(ctx, path, fields); return; }   // PLManager's requests: GameServerStub.Api.cs
 
             string key = routes.Keys.FirstOrDefault(k => path.EndsWith("/" + k, StringComparison.OrdinalIgnoreCase) || path.Equals(k, StringComparison.OrdinalIgnoreCase));
             if (key == null) { Send(ctx, 404, "text/plain", Encoding.UTF8.GetBytes("Unknown route"), "Unknown route " + path); return; }
@@ -217,9 +219,6 @@ namespace Stubs
                 }
                 catch (Fail f) { answer = Obj("Status", "Fail", "Code", f.Code, "ErrorMessage", f.Message); }
             }
-            // PLManager's requests (under "api/") read a failure from an HTTP error with the ERROR header.
-            if (path.StartsWith("/api/") && (string)answer["Status"] == "Fail")
-            { Send(ctx, 400, "text/plain", Encoding.UTF8.GetBytes((string)answer["ErrorMessage"]), answer["Code"] + "-" + answer["ErrorMessage"]); return; }
             var options = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
             Send(ctx, 200, "application/json; charset=utf-8", JsonSerializer.SerializeToUtf8Bytes<object>(answer, options), null);
         }

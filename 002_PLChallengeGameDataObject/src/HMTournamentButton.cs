@@ -1,6 +1,6 @@
 /*
  * On each left mouse press, maps the pointer through the manager's camera to a world point and
- * checks whether the 2D collider found there is this object's own.
+ * checks whether the 2D collider found there is this object's own; if so it opens the tournament screen.
  */
 using UnityEngine;
 
@@ -22,7 +22,8 @@ public class HMTournamentButton : MonoBehaviour {
 			Vector2 worldPoint = new Vector2(temp.x, temp.y);
 			
 			if(collider2D == Physics2D.OverlapPoint(worldPoint))
-			{					
+			{
+				plManager.ShowScreen("Tournament Screen");
 			}
 		}
 	}

@@ -305,7 +305,7 @@ public class PLManager : MonoBehaviour {
 		GROUP_CHALLENGE_MODE,
 		// Names the game's screens use for these modes.
 		ArcadePlay = SINGLE_MODE, ScoreChallenge = PVP_MODE, GrandPrize = GROUP_CHALLENGE_MODE,
-		govCOD = GUEST_MODE, gameOver = NO_MODE
+		govCOD = NO_MODE, gameOver = NO_MODE
 	};
 	
 	/// <summary>
@@ -317,7 +317,7 @@ public class PLManager : MonoBehaviour {
 		VIP_LOGIN,
 		MAIN_MENU,
 		GAME_OVER,
-		pauseResume = GUEST
+		pauseResume = USER_LOGIN
 	};
 	public PLGameState plGameState = PLGameState.MAIN_MENU;
 	
