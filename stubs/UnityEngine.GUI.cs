@@ -2,6 +2,7 @@
 // labels are recorded for the start's "show", and GUI.Button answers true for a click the start queued.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -37,12 +38,19 @@ namespace UnityEngine
         /// <summary>What OnGUI drew in the last frame: labels, buttons and fields.</summary>
         public static readonly List<string> drawn = new List<string>();
         public static void Click(string text) { clicks.Add(text); }
-        static string Draw(string t) { if (!string.IsNullOrEmpty(t)) drawn.Add(t); return t; }
+        static readonly List<string> sinceButton = new List<string>();   // labels drawn since the last button: a click on one presses the next button (a table row)
+        static string Draw(string t) { if (!string.IsNullOrEmpty(t)) { drawn.Add(t); sinceButton.Add(t); } return t; }
         public static void Label(Rect r, string text) { Draw(text); }
         public static void Label(Rect r, string text, GUIStyle s) { Draw(text); }
         public static void Label(Rect r, Texture t) { }
         public static void Box(Rect r, string text) { Draw(text); }
-        public static bool Button(Rect r, string text) { return clicks.Remove(Draw("[" + text + "]").Trim('[', ']')); }
+        public static bool Button(Rect r, string text)
+        {
+            bool hit = clicks.Remove(text) || sinceButton.Any(l => clicks.Remove(l));
+            sinceButton.Clear();
+            drawn.Add("[" + text + "]");
+            return hit;
+        }
         public static bool Button(Rect r, string text, GUIStyle s) { return Button(r, text); }
         public static bool Button(Rect r, Texture t) { return Button(r, t == null ? "" : t.name); }
         public static bool Button(Rect r, Texture t, GUIStyle s) { return Button(r, t); }
