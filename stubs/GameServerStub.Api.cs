@@ -10,8 +10,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Text;
-using System.Text.Encodings.Web;
-using System.Text.Json;
 
 namespace Stubs
 {
@@ -77,8 +75,7 @@ namespace Stubs
                 }
                 catch (Fail f) { Send(ctx, 400, "text/plain", Encoding.UTF8.GetBytes(f.Message), f.Code + "-" + f.Message); return; }
             }
-            var options = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
-            Send(ctx, 200, "application/json; charset=utf-8", JsonSerializer.SerializeToUtf8Bytes<object>(answer, options), null);
+            SendJson(ctx, answer);
         }
 
         // The stored users or games that a PLEngine answer lists, by their id.

@@ -219,8 +219,7 @@ namespace Stubs
                 }
                 catch (Fail f) { answer = Obj("Status", "Fail", "Code", f.Code, "ErrorMessage", f.Message); }
             }
-            var options = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
-            Send(ctx, 200, "application/json; charset=utf-8", JsonSerializer.SerializeToUtf8Bytes<object>(answer, options), null);
+            SendJson(ctx, answer);
         }
 
         static void ParseForm(string text, Dictionary<string, string> into)
@@ -232,6 +231,13 @@ namespace Stubs
                 string k = WebUtility.UrlDecode(eq < 0 ? pair : pair.Substring(0, eq));
                 into[k] = eq < 0 ? "" : WebUtility.UrlDecode(pair.Substring(eq + 1));
             }
+        }
+
+        static readonly JsonSerializerOptions JsonOptions = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
+
+        static void SendJson(HttpListenerContext ctx, object answer)
+        {
+            Send(ctx, 200, "application/json; charset=utf-8", JsonSerializer.SerializeToUtf8Bytes<object>(answer, JsonOptions), null);
         }
 
         static void Send(HttpListenerContext ctx, int status, string type, byte[] body, string errorHeader)
