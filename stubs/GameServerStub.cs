@@ -44,7 +44,7 @@ namespace Stubs
             new[] { "1", "Malaysia" }, new[] { "2", "Singapore" }, new[] { "3", "Indonesia" }, new[] { "4", "Thailand" },
             new[] { "5", "Philippines" }, new[] { "6", "China" }, new[] { "7", "Other" } };
 
-        // A 1x1 transparent PNG, served for every profile picture.
+        // A 1x1 transparent PNG, served for every profile picture and the advert's image.
         static readonly byte[] BlankPng = Convert.FromBase64String(
             "iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNkYPhfDwAChwGA60e6kgAAAABJRU5ErkJggg==");
 
@@ -192,7 +192,9 @@ namespace Stubs
         void Serve(HttpListenerContext ctx)
         {
             string path = ctx.Request.Url.AbsolutePath.TrimEnd('/');
-            if (path.Contains("/user/picture/")) { Send(ctx, 200, "image/png", BlankPng, null); return; }
+            if (path.Contains("/user/picture/") || path.EndsWith("/ads/banner.png")) { Send(ctx, 200, "image/png", BlankPng, null); return; }
+            // The ad service (adsMAPI.aspx): one house advert, its image served here, its link this server's address.
+            if (path.EndsWith("/adsMAPI.aspx")) { SendJson(ctx, Obj("imageURL", publicBase + "ads/banner.png", "navigateURL", publicBase)); return; }
 
             var fields = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
             ParseForm(ctx.Request.Url.Query.TrimStart('?'), fields);

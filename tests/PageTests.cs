@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -31,6 +32,19 @@ public class PageTests : IDisposable
         Assert.True(Engine.RunUntil(() => Text("BraneVio_PopUp_Dialog_Text") == "Register Successful", 20f));
         Run("click BraneVio_PopUp_Okay_Button", "type User_Username_InputField " + user, "type User_Password_InputField pw", "click User_Login_Button");
         Assert.True(Engine.RunUntil(() => Text("Profile_User_Name_Text") != null, 30f));
+    }
+
+    [Fact]
+    public void HouseAdvertsAreFetchedShownAndATapOpensTheirLink()
+    {
+        var advert = GameObject.Find("BraneVioAdvert");
+        var screensAdvert = UnityEngine.Object.FindObjectOfType<PLManager>().advertGO.GetComponent<SpriteRenderer>();
+        Assert.Null(advert.GetComponent<Image>().sprite);
+        Assert.True(Engine.RunUntil(() => advert.GetComponent<Image>().sprite != null && screensAdvert.sprite?.texture != null, 20f));
+        var log = new StringWriter(); var console = Console.Out;
+        Console.SetOut(log);
+        try { Run("click BraneVioAdvert"); } finally { Console.SetOut(console); }
+        Assert.Contains("OpenURL: http://127.0.0.1:8657/", log.ToString());
     }
 
     [Fact]

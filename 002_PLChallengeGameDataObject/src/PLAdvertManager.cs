@@ -44,6 +44,9 @@ public class PLAdvertManager : MonoBehaviour
     public void RetrieveAdvert ()
     {
         Instantiate ();
+        // PL_SERVER_URL, when set, points the advert request at that server too.
+        string serverURL = Environment.GetEnvironmentVariable ("PL_SERVER_URL");
+        if (!string.IsNullOrEmpty (serverURL)) adSourceURL = serverURL.TrimEnd ('/') + "/adsMAPI.aspx";
         if (isAdvert)
         {
             WWW www = new WWW (adSourceURL);

@@ -2372,6 +2372,9 @@ public class PLManager : MonoBehaviour {
 	/// Retrieves the advert.
 	/// </summary>
 	private void RetrieveAdvert() {
+		// PL_SERVER_URL, when set, points the advert request at that server too.
+		string serverURL = System.Environment.GetEnvironmentVariable("PL_SERVER_URL");
+		if(!string.IsNullOrEmpty(serverURL)) adSourceURL = serverURL.TrimEnd('/') + "/adsMAPI.aspx";
 		if(isAdvert) {
 			WWW www = new WWW(adSourceURL);
 			Debug.Log("Sending request for url: " + adSourceURL);
