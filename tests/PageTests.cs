@@ -56,6 +56,20 @@ public class PageTests : IDisposable
     }
 
     [Fact]
+    public void EachRankListShowsItsOwnRowsOnly()
+    {
+        SignUpAndLogIn("gus");
+        Run("click Profile_Ranking_Button");
+        Assert.True(Engine.RunUntil(() => Text("RankPage_User2_Name_Text") == "Nickgus", 20f));
+        Run("click RankPage_TopRank_Toggle");
+        Assert.True(Engine.RunUntil(() => Text("RankPage_User1_Name_Text") == "Demo Player", 20f));
+        Run("click RankPage_FriendRank_Toggle");
+        Assert.True(Engine.RunUntil(() => Text("RankPage_IndexPage_Text") == "0 / 0" && GameObject.Find("BraneVio_LoadingWheelPage") == null, 20f));
+        Assert.Equal("", Text("RankPage_User1_Name_Text"));
+        Assert.Equal("", Text("RankPage_User2_Name_Text"));
+    }
+
+    [Fact]
     public void GroupChallengeTabListsTheServersRooms()
     {
         SignUpAndLogIn("cid");

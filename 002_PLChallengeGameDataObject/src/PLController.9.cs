@@ -104,10 +104,15 @@ public partial class PLController : MonoBehaviour {
 		StartCoroutine (PLEngine.Instance.RetrieveTopRankPageRequest (username, password, version, platform, isMember, world, "1", "999"));
 	}
 
-	// Clears the rank page's index text before a new rank list loads.
+	// Clears the rank page's index text and empties its four rows before a new rank list loads.
 	private void OffRankPageUi ()
 	{
 		SetPageNumbering ("RankPage_IndexPage_Text", 0, 0);
+		for (int i = 1; i <= 4; i++) {
+			PageManager.Instance.GetImageGameObject ("RankPage_User" + i + "_Image").SetImage (null);
+			PageManager.Instance.GetTextGameObject ("RankPage_User" + i + "_Rank_Text").SetText (string.Empty);
+			PageManager.Instance.GetTextGameObject ("RankPage_User" + i + "_Name_Text").SetText (string.Empty);
+		}
 	}
 
 	// Called when a profile picture of a rank page has come: shows the page again with the first rows of its list.
