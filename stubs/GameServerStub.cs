@@ -433,7 +433,7 @@ namespace Stubs
         Dictionary<string, object> RoomItem(Game g)
         {
             return Obj("id", g.Id, "name", g.Name, "type", g.Type, "status", g.Status, "size", g.Size, "current", g.Members.Count,
-                       "gemType", g.GemType, "gems", g.Stake, "data", Stamp(g.Date), "date", Stamp(g.Date),
+                       "gemType", g.GemType, "gems", g.Stake, "date", Stamp(g.Date),
                        "players", g.Members.Select(id => (object)UserItem(usersById[id])).ToList());
         }
 

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Net.Http;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -27,7 +28,9 @@ public class PageTests : IDisposable
         Run("click BraneVio_UserButton", "click User_Register_Button",
             "type RegisterPage_Username_TextField " + user, "type RegisterPage_Password_TextField pw", "type RegisterPage_Nickname_TextField Nick" + user,
             "type RegisterPage_Mobile_TextField 0123", "type RegisterPage_Email_TextField " + user + "@mail.example",
-            "type RegisterPage_Year_TextField 2000", "type RegisterPage_Month_TextField 2", "type RegisterPage_Day_TextField 1",
+            "type RegisterPage_Year_TextField 2000", "type RegisterPage_Month_TextField 2", "type RegisterPage_Day_TextField");
+        Assert.Equal("29", GameObject.Find("RegisterPage_Day_TextField").GetComponent<InputField>().text);   // a cleared day is set in range
+        Run("type RegisterPage_Day_TextField 1",
             "click RegisterPage_Country_DropDown", "click Malaysia", "click RegisterPage_Term_Toggle", "click RegisterPage_Confirm_Button");
         Assert.True(Engine.RunUntil(() => Text("BraneVio_PopUp_Dialog_Text") == "Register Successful", 20f));
         Run("click BraneVio_PopUp_Okay_Button", "type User_Username_InputField " + user, "type User_Password_InputField pw", "click User_Login_Button");
@@ -50,9 +53,40 @@ public class PageTests : IDisposable
     [Fact]
     public void SignedUpUserLogsInToTheirProfile()
     {
+        Run("click BraneVio_VipButton", "click Vip_Cancel_Button");   // a VIP login begun and given up
         SignUpAndLogIn("ann");
+        Assert.Equal("LZLK", UnityEngine.Object.FindObjectOfType<PLController>().world);   // the user's world, not the members'
         Assert.Equal("Nickann", Text("Profile_User_Name_Text"));
         Assert.Equal("100", Text("Profile_Stock_User_Coin_Text"));
+    }
+
+    [Fact]
+    public void AFailedLoginLeavesNoLoadingBehindForTheNextOne()
+    {
+        Assert.True(Engine.RunUntil(() => PageManager.Instance.GetButtonGameObject("User_Register_Button").buttonRef.interactable, 20f));
+        Run("click BraneVio_UserButton", "type User_Username_InputField demo", "type User_Password_InputField wrong", "click User_Login_Button");
+        Assert.True(Engine.RunUntil(() => GameObject.Find("BraneVio_PopUp_Okay_Button") != null, 20f));
+        var log = new StringWriter(); var console = Console.Out;
+        Console.SetOut(log);
+        try
+        {
+            Run("click BraneVio_PopUp_Okay_Button", "type User_Username_InputField demo", "type User_Password_InputField demo", "click User_Login_Button");
+            Assert.True(Engine.RunUntil(() => Text("Profile_User_Name_Text") != null, 30f));
+            Engine.RunUntil(() => false, 1f);
+        }
+        finally { Console.SetOut(console); }
+        Assert.Single(System.Text.RegularExpressions.Regex.Matches(log.ToString(), "Complete Loading"));
+    }
+
+    [Fact]
+    public void PlayPageOpensOnGroupChallengeWhenQuickMatchIsClosed()
+    {
+        // Alone on the server, the demo player has no quick match opponent, so the server closes quick match.
+        Assert.True(Engine.RunUntil(() => PageManager.Instance.GetButtonGameObject("User_Register_Button").buttonRef.interactable, 20f));
+        Run("click BraneVio_UserButton", "type User_Username_InputField demo", "type User_Password_InputField demo", "click User_Login_Button");
+        Assert.True(Engine.RunUntil(() => Text("Profile_User_Name_Text") != null, 30f));
+        Run("click Profile_Play_Button");
+        Assert.True(Engine.RunUntil(() => Text("PlayMenu_GroupChallenge_IndexPage_Text") == "1 / 1", 20f));
     }
 
     [Fact]
@@ -77,6 +111,7 @@ public class PageTests : IDisposable
         Assert.True(Engine.RunUntil(() => Text("PlayMenu_GroupChallenge_IndexPage_Text") == "1 / 1", 20f));
         Assert.Equal("Group of 3", Text("PlayMenu_GroupChallenge_Room1_Name_Text"));
         Assert.Equal("0/5", Text("PlayMenu_GroupChallenge_Room2_Player_Text"));
+        Assert.False(string.IsNullOrEmpty(GameData.Instance.GroupChallengeData[0].Date));   // read from the rooms' "date"
         Run("click PlayMenu_GroupChallenge_Room2_Button");
         Assert.Equal("Group of 5", Text("PlayMenu_GroupChallengeRoom_Name_Text"));
     }
@@ -95,6 +130,43 @@ public class PageTests : IDisposable
         Assert.False(PlayerPrefs.HasKey("GAMEMODE"));
         Run("click BraneVioGameOverButton");
         Assert.True(Engine.RunUntil(() => Text("PlayMenu_Practice_Qualified_Text") != null, 20f));
+    }
+
+    [Fact]
+    public void TournamentHistoryRowShowsThePlayersOwnResult()
+    {
+        SignUpAndLogIn("fay");
+        Run("click Profile_Play_Button");
+        Assert.True(Engine.RunUntil(() => Text("PlayMenu_Practice_Qualified_Text") != null, 20f));
+        Run("click PlayMenu_Tournament_Toggle");
+        Assert.True(Engine.RunUntil(() => Text("PlayMenu_Tournament_Fee_Text") == "3", 20f));
+        Run("click PlayMenu_Tournament_Play_Button");
+        Assert.True(Engine.RunUntil(() => GameObject.Find("SkipOpening") != null, 20f));
+        Run("click SkipOpening");
+        Assert.True(Engine.RunUntil(() => GameObject.Find("BraneVioGameOverButton") != null, 60f));
+        Run("click BraneVioGameOverButton");
+        Assert.True(Engine.RunUntil(() => Text("PlayMenu_Tournament_Rank_Text") == "1", 20f));
+        // Another player enters the same tournament afterwards and scores more; then the week ends.
+        using (var http = new HttpClient())
+        {
+            foreach (var (route, score) in new[] { ("play", ""), ("score", "500") })
+                http.PostAsync("http://127.0.0.1:8657/game/tournament/" + route, new FormUrlEncodedContent(new System.Collections.Generic.Dictionary<string, string>
+                    { ["username"] = "demo", ["password"] = "demo", ["isMember"] = "false", ["score"] = score })).Result.EnsureSuccessStatusCode();
+            var week = ((System.Collections.IDictionary)server.GetType().GetField("tournaments", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(server))[false];
+            week.GetType().GetField("End").SetValue(week, DateTime.UtcNow);
+            http.GetAsync("http://127.0.0.1:8657/game/tournament/detail?username=demo&password=demo&isMember=false").Result.EnsureSuccessStatusCode();
+        }
+        // Both the result notification and the history row show the player's own place and score.
+        Run("click PlayMenu_Back_Button", "click Profile_Notification_Button");
+        Assert.True(Engine.RunUntil(() => !string.IsNullOrEmpty(Text("Info_Notification_1_Description_Text")), 20f));
+        Run("click Info_Notification_1_Description_Button");
+        Assert.True(Engine.RunUntil(() => Text("TournamentResult_Rank_Text") == "2", 20f));
+        Assert.Equal("0", Text("TournamentResult_Score_Text"));
+        Run("click TournamentResult_Back_Button", "click Info_History_Toggle");
+        Assert.True(Engine.RunUntil(() => GameObject.Find("Info_History_Room1_Button") != null, 20f));
+        Run("click Info_History_Room1_Button");
+        Assert.Equal("2", Text("TournamentResult_Rank_Text"));
+        Assert.Equal("0", Text("TournamentResult_Score_Text"));
     }
 
     [Fact]

@@ -397,9 +397,9 @@ public static class DataManager
 				{
 					_groupChallengeData.GemAmount = _groupChallengeDictionary["gems"].ToString();
 				}
-				if (_groupChallengeDictionary.ContainsKey ("data"))
+				if (_groupChallengeDictionary.ContainsKey ("date"))
 				{
-					_groupChallengeData.Date = _groupChallengeDictionary["data"].ToString();
+					_groupChallengeData.Date = _groupChallengeDictionary["date"].ToString();
 				}
 				if (_groupChallengeDictionary.ContainsKey ("id"))
 				{

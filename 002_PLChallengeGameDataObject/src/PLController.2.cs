@@ -289,7 +289,7 @@ public partial class PLController : MonoBehaviour
         else
         {            
             CheckRememberUsername();
-            StartCoroutine(LoadingPage());
+            loadingCoroutine = StartCoroutine(LoadingPage());
             StartCoroutine(PLEngine.Instance.LoginRequest(username, password, version, platform, isMember, world));
         }
     }
@@ -406,7 +406,7 @@ public partial class PLController : MonoBehaviour
 
     void CheckDay(string _text)
     {
-        day = int.Parse(_text);
+        int.TryParse(_text, out day);
 
         if (day > DateTime.DaysInMonth(year, month) || day <= 0)
         {
@@ -417,7 +417,7 @@ public partial class PLController : MonoBehaviour
 
     void CheckMonth(string _text)
     {
-        month = int.Parse(_text);
+        int.TryParse(_text, out month);
 
         if (month > 12 || month <= 0)
         {
@@ -430,7 +430,7 @@ public partial class PLController : MonoBehaviour
 
     void CheckYear(string _text)
     {
-        year = int.Parse(_text);
+        int.TryParse(_text, out year);
 
         if (year > DateTime.Now.Year - 3 || year < 1900)
         {

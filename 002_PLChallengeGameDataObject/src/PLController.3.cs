@@ -52,7 +52,7 @@ public partial class PLController : MonoBehaviour
             PageManager.Instance.GetToggleGameObject("PlayMenu_Tournament_Toggle").toggleRef.interactable = false;
             if (toggleIsOff)
             {
-                playButtonAvailabilityCheck = 4;
+                playButtonAvailabilityCheck = 1;
             }
         }
         else
@@ -144,7 +144,7 @@ public partial class PLController : MonoBehaviour
         IOManager.Instance.SetToggleCallBack("PlayMenu_Practice_Toggle", ChangePlayPage);
         IOManager.Instance.SetButtonCallBack("PlayMenu_Back_Button", BackToProfilePage);
 
-        GetPracticeDetails();
+        ChangePlayPage(true);
     }
 
     void ChangePlayPage(bool _active)

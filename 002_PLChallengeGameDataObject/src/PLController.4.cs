@@ -93,6 +93,7 @@ public partial class PLController : MonoBehaviour
         PageManager.Instance.GetTextGameObject("PlayMenu_Tournament_Fee_Text").SetText("-");
         
         PageManager.Instance.GetButtonGameObject("PlayMenu_Tournament_Play_Button").buttonRef.interactable = true;
+        PageManager.Instance.GetButtonGameObject("PlayMenu_Tournament_Play_Button").buttonGO.GetComponent<Image>().color = Color.white;
     }
 
     #endregion

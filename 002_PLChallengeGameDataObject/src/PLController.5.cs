@@ -450,6 +450,7 @@ public partial class PLController : MonoBehaviour
 				_opponentDataList = _history_data.OpponentDataList;
 				for (int i = 0; i < _opponentDataList.Count; i++)
 				{
+					if (!String.Equals (_opponentDataList [i].Name, PlayerData.Instance.Name, StringComparison.OrdinalIgnoreCase)) continue;
 					PageManager.Instance.GetTextGameObject ("TournamentResult_Won_Text").SetText (_opponentDataList [i].WinAmount);
 					PageManager.Instance.GetTextGameObject ("TournamentResult_Tier_Text").SetText (_history_data.TournamentTier);
 					PageManager.Instance.GetTextGameObject ("TournamentResult_Rank_Text").SetText (_opponentDataList[i].Standing);
@@ -469,6 +470,7 @@ public partial class PLController : MonoBehaviour
 				_opponentDataList = _history_data.OpponentDataList;
 				for (int i = 0; i < _opponentDataList.Count; i++)
 				{
+					if (!String.Equals (_opponentDataList [i].Name, PlayerData.Instance.Name, StringComparison.OrdinalIgnoreCase)) continue;
 					PageManager.Instance.GetTextGameObject ("TournamentResult_Won_Text").SetText (_opponentDataList [i].WinAmount);
 					PageManager.Instance.GetTextGameObject ("TournamentResult_Tier_Text").SetText (_history_data.TournamentTier);
 					PageManager.Instance.GetTextGameObject ("TournamentResult_Rank_Text").SetText (_opponentDataList[i].Standing);

@@ -156,19 +156,19 @@ public partial class PLController : MonoBehaviour {
 			if (_errorType.Equals (PLEngine.ErrorType.Www)) {
 				errorLoading = true;
 				Debug.Log ("Www Error: " + _error);
-				StopCoroutine (LoadingPage ());
+				StopCoroutine (loadingCoroutine);
 				Debug.Log ("Stop Loading");
 				ShowAlertDialog ("Could not connect to server", BackToLoginPage);
 			} else if (_errorType.Equals (PLEngine.ErrorType.Header)) {
 				errorLoading = true;
 				Debug.Log ("Header Error: " + _error);
-				StopCoroutine (LoadingPage ());
+				StopCoroutine (loadingCoroutine);
 				Debug.Log ("Stop Loading");
 				ShowAlertDialog (_error, BackToLoginPage);
 			} else if (_errorType.Equals (PLEngine.ErrorType.Json)) {
 				errorLoading = true;
 				Debug.Log ("Json Error: " + _error);
-				StopCoroutine (LoadingPage ());
+				StopCoroutine (loadingCoroutine);
 				Debug.Log ("Stop Loading");
 				ShowAlertDialog (_error, BackToLoginPage);
 			}

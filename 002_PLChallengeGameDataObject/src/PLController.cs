@@ -49,6 +49,7 @@ public partial class PLController : MonoBehaviour {
     private bool doneNotificationRequest;
     private bool doneSubmitScoreRequest;
     private bool errorLoading;
+    private Coroutine loadingCoroutine;
 
     // Loading Wheel position variables
     private float infoPageLoadingWheelXPos;
@@ -601,7 +602,7 @@ public partial class PLController : MonoBehaviour {
         Debug.Log("User Button Clicked");
         SetCurrentPage(Page.LoginUser);
         isMember = "False";
-        world = world;
+        world = world.Replace("-M", "");
         ToggleBraneVio(true, false);
         ToggleLoadingPage(false);
         ChangeScene("LoginAsUserPage");

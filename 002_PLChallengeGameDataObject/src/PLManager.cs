@@ -335,6 +335,7 @@ public class PLManager : MonoBehaviour {
 		if(Instance != null) {
 			DestroyImmediate(gameObject);
 			Debug.Log("Destroy Immediate");
+			return;
 		}
 		else {
 			Instance = this;

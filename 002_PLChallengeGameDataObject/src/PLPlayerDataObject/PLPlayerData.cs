@@ -156,6 +156,9 @@ namespace PLPlayerDataObject
 			if (d.Contains ("loseCount")) {
 				playerData.loseCount = int.Parse (d ["loseCount"].ToString ());
 			}
+			if (d.Contains ("drawCount")) {
+				playerData.drawCount = int.Parse (d ["drawCount"].ToString ());
+			}
 			if (d.Contains ("gameCount")) {
 				playerData.gameCount = int.Parse (d ["gameCount"].ToString ());
 			}
