@@ -65,7 +65,10 @@ public class GameTests
             Start();
             Play();
             Assert.True(Engine.RunUntil(() => Ants().Length > 0, 30f));
+            var io = GameObject.Find("GameManager").GetComponent<IOManager>();
+            var pauseButton = GameObject.Find("Pause");
             Program.Run("click Pause");
+            io.inputRelease(pauseButton);   // letting go of a button fires its command no second time
             var pause = GameObject.Find("panelPause");
             Assert.NotNull(pause);
             var ant = Ants()[0];
@@ -74,6 +77,7 @@ public class GameTests
             Assert.Equal(x, ant.transform.localPosition.x);
             bool music = gameData.music;
             Program.Run("click Sound");
+            io.inputRelease(GameObject.Find("Sound"));
             Assert.Equal(!music, gameData.music);
             Assert.Equal(music ? "Button_PauseSoundOff" : "Button_PauseSoundOn", GameObject.Find("soundSprite").GetComponent<UISprite>().spriteName);
             Program.Run("click Resume");
@@ -82,5 +86,20 @@ public class GameTests
             Assert.NotEqual(x, ant.transform.localPosition.x);
         }
         finally { server.Stop(); }
+    }
+
+    [Fact]
+    public void LeftShiftTogglesTheAnimationTesterWithTwoClips()
+    {
+        Start();
+        var anim = GameObject.Find("animationTester").GetComponent<Animation>();
+        _ = anim["002"];   // a second clip beside the tester's own
+        Assert.False(anim.isPlaying);
+        Program.Run("key LeftShift");
+        Engine.Tick(1f / 30f);
+        Assert.True(anim.isPlaying);
+        Program.Run("key LeftShift");
+        Engine.Tick(1f / 30f);
+        Assert.False(anim.isPlaying);
     }
 }

@@ -61,6 +61,7 @@ public class GameController : MonoBehaviour {
 	public virtual void Exit()
 	{
 		EtceteraAndroid.showAlert("Exit Game", "Are you sure you want to exit?", "Yes", "No");
+		EtceteraAndroidManager.alertButtonClickedEvent -= ExitEvent;
 		EtceteraAndroidManager.alertButtonClickedEvent += ExitEvent;
 	}
 

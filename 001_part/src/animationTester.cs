@@ -57,7 +57,7 @@ public class animationTester : MonoBehaviour
         for (i = 0; i < animCount; i++)
         {
             if (Input.GetKeyDown("space")) animRef.Play(whichAnimation);
-            if (Input.GetKeyDown(KeyCode.LeftShift))
+            if (i == 0 && Input.GetKeyDown(KeyCode.LeftShift))
                 if (animRef.isPlaying)
                     animRef.Stop();
                 else

@@ -617,6 +617,7 @@ public class gameFramework : MonoBehaviour
 	
 	public virtual void controlLeaf(int controlId) {
 		bool music = true;
+		bool drop = false;
 		GameObject newC;
 		if(controlId == 1) {
 			if(leaf1State == leafState.Standby) {
@@ -626,6 +627,7 @@ public class gameFramework : MonoBehaviour
 				water1.transform.parent = newC.transform;
 				moveObj(water1, new Vector3(-253.2125f, 280, 469), new Vector3(0, 0, 0), new Vector3(1, 1, 1)); //moveObj(obj, move to, orient to, scale to)
 				leaf1State = leafState.Drop;
+				drop = true;
 			}
 		}
 		if(controlId == 2) {
@@ -636,9 +638,10 @@ public class gameFramework : MonoBehaviour
 				water2.transform.parent = newC.transform;
 				moveObj(water2, new Vector3(242.2125f, 280, 469), new Vector3(0, 0, 0), new Vector3(1, 1, 1)); //moveObj(obj, move to, orient to, scale to)
 				leaf2State = leafState.Drop;
+				drop = true;
 			}
 		}
-		if(gameData.music == music) {
+		if(drop && gameData.music == music) {
 					AudioSource.PlayClipAtPoint(seWater, gameManager.Get().UICamera.transform.position, 1);
 				}
 	}	
@@ -1055,6 +1058,7 @@ public class gameFramework : MonoBehaviour
 	public virtual void antEnter(int id) {
 		bool music = true;
 		life--;
+		if (antList[id].type == 6) bomberCount--;
 		if (gameData.music == music) {
 			AudioSource.PlayClipAtPoint(seLeaf, gameManager.Get().UICamera.transform.position, 1);
 		}
@@ -1110,6 +1114,9 @@ public class gameFramework : MonoBehaviour
 		else if(chaId == 2) { 
 			cha2State = chrState.Stun;
 			cha2StunStart = Time.time;
+			if (explo2 != null) {
+				Destroy(explo2);
+			}
 			explo2 = (GameObject) Object.Instantiate(explosion, newC.transform.position, newC.transform.rotation);	//Instantiate object	
 			explo2.transform.parent = newC.transform;
 			moveObj(explo2, new Vector3(24.64996f, -169.1074f, 145.0635f), new Vector3(0, 0, 0), new Vector3(1, 1, 1));
@@ -1118,6 +1125,9 @@ public class gameFramework : MonoBehaviour
 		else if(chaId == 3) { 
 			cha3State = chrState.Stun;
 			cha3StunStart = Time.time;
+			if (explo3 != null) {
+				Destroy(explo3);
+			}
 			explo3 = (GameObject) Object.Instantiate(explosion, newC.transform.position, newC.transform.rotation);	//Instantiate object	
 			explo3.transform.parent = newC.transform;
 			moveObj(explo3, new Vector3(354.64996f, -169.1074f, 145.0635f), new Vector3(0, 0, 0), new Vector3(1, 1, 1));
@@ -1189,7 +1199,7 @@ public class gameFramework : MonoBehaviour
 					
 					//Ant move and control (speed, state, depth)
 					if(antCounter > 0) {
-						for (int i=0; i<antList.Length; i++) { //ant = null
+						for (int i=antList.Length-1; i>=0; i--) { //ant = null
 							if(antList[i] != null) {
 								switch(antList[i].type) {
 									//Small Ant

@@ -87,13 +87,13 @@ public partial class IOManager : MonoBehaviour {
 					if (iObj.referenceObject != null) {
 						GameObject otherCmd = gameManager.Get().commandsList[comQueue].commands[specCom].command[cmd].referenceObject;
 						GameObject thisCmd = iObj.referenceObject;
-						if (thisCmd == otherCmd) {
+						if (thisCmd == otherCmd && gameManager.Get().commandsList[comQueue].commands[specCom].state == state) {
 							gameManager.Get().cmdProcessing(comQueue);
 						}
 					} else if (iObj.referenceObject == null) {
 						KeyCode otherCmd = gameManager.Get().commandsList[comQueue].commands[specCom].command[cmd].referenceKey;
 						KeyCode thisCmd = iObj.referenceKey;
-						if (thisCmd == otherCmd) {
+						if (thisCmd == otherCmd && gameManager.Get().commandsList[comQueue].commands[specCom].state == state) {
 							gameManager.Get().cmdProcessing(comQueue);
 						}
 					}
