@@ -68,4 +68,34 @@ public class ScreenTests : IDisposable
         Assert.True(Engine.RunUntil(() => Shown("VSScreen") && GameObject.FindWithTag("VSScreen").GetComponent<VSScreen>().gameType == "WinLose", 20f));
         Assert.Equal(90, PLManager.Instance.CurrentUser().coinCount);   // the stake of 10 paid
     }
+
+    [Fact]
+    public void GroupChallengeListCountsDownBeforeItsListArrivesAndItsPlayersTableSelectsTheTouchedRow()
+    {
+        SignUpFromTheGame();
+        var log = new System.IO.StringWriter(); var console = Console.Out;
+        Console.SetOut(log);
+        try
+        {
+            PLManager.Instance.ShowScreen("Group Challenge Screen 1");   // no button opens it
+            GameObject.Find("GCTable").GetComponent<GCTable>().groupChallengeGames = null;   // as the engine leaves it: a list of a plain class is not serialized
+            for (int i = 0; i < 40; i++) Engine.Tick(1f / 30f);   // the one-second countdown fires before a GUI pass
+            Assert.True(Engine.RunUntil(() => Gui().Contains("Group of 3"), 20f));
+            PLManager.Instance.StartGroupChallengeGame(PLManager.Instance.groupChallengeGames[0].game.id);   // zed joins it
+            Assert.True(Engine.RunUntil(() => PLManager.Instance.plGameMode == PLManager.PLGameMode.GROUP_CHALLENGE_MODE, 20f));
+            PLManager.Instance.ShowScreen("Group Challenge Screen 1");
+            Assert.True(Engine.RunUntil(() => Gui().Contains("1/3"), 20f));
+            Run("click 1");
+            Assert.True(Engine.RunUntil(() => Gui().Contains("zed"), 5f));   // the players of the group: zed alone
+            float y = Screen.height - 298f * Screen.height / 1080 - 10;   // near the top of the first row (the window's top is 298 of 1080)
+            foreach (var phase in new[] { TouchPhase.Began, TouchPhase.Ended })
+            {
+                Input.touches = new[] { new Touch { position = new Vector2(200, y), phase = phase } };
+                Engine.Tick(1f / 30f);
+            }
+        }
+        finally { Console.SetOut(console); Input.touches = new Touch[0]; }
+        Assert.DoesNotContain("NullReferenceException", log.ToString());
+        Assert.Contains("Player selected row 0", log.ToString());
+    }
 }

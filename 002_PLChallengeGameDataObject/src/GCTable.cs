@@ -144,6 +144,13 @@ public class GCTable : MonoBehaviour {
 				
 			} else if ((t.phase == TouchPhase.Ended) && (selected > -1) && inside) {
 				Debug.Log("Player selected row "+selected );
+			} else if (t.phase == TouchPhase.Ended) {
+				// A release after a drag starts the glide at the last frame's speed, if that
+				// frame moved 10 pixels or more.
+				if (Mathf.Abs(t.deltaPosition.y) >= 10.0f) {
+					scrollVelocity = (int)(t.deltaPosition.y / t.deltaTime);
+				}
+				timeTouchPhaseEnded = Time.time;
 			} else {
 				// Continue touch but stationary
 			}
@@ -241,9 +248,9 @@ public class GCTable : MonoBehaviour {
 		// flipped before the scroll offset is added and the margins are removed.
 		float row = Screen.height - touchPos.y;
 		row += scrollPosition.y;
-		row -= windowMargin.y;
+		row -= windowRect.y;
 		row -= listMargin.y;
-		// Example: Screen.height 1080 and touch y 700 give 380; with scroll 0, windowMargin.y 20,
+		// Example: Screen.height 1080 and touch y 700 give 380; with scroll 0, windowRect.y 20,
 		// listMargin.y 0 and rows 120 tall, this is 360 / 120, which is row 3.
 		int rowIndex = (int) (row / rowSize.y);
 		rowIndex = Mathf.Min(rowIndex, numRows);   // Last row might have 0 height depending
@@ -285,10 +292,10 @@ public class GCTable : MonoBehaviour {
 	public void BlinkDateline()
 	{
 		// Each call flips isBlinkDateline and takes one second off every challenge, stopping at
-		// zero.
+		// zero; before a GUI pass has copied the list there is nothing to count down.
 		isBlinkDateline = !isBlinkDateline;
 		
-		for (int i = 0; i < groupChallengeGames.Count; i++) {
+		for (int i = 0; groupChallengeGames != null && i < groupChallengeGames.Count; i++) {
 			PLChallengeGameDataObject.PLChallengeGameData challengeGame = groupChallengeGames[i];
 			
 			if (challengeGame.remainingSeconds > 0) {

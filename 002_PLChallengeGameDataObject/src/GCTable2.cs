@@ -127,6 +127,13 @@ public class GCTable2 : MonoBehaviour {
 				
 			} else if ((t.phase == TouchPhase.Ended) && (selected > -1) && inside) {
 				Debug.Log("Player selected row "+selected );
+			} else if (t.phase == TouchPhase.Ended) {
+				// A release after a drag starts the glide at the last frame's speed, if that
+				// frame moved 10 pixels or more.
+				if (Mathf.Abs(t.deltaPosition.y) >= 10.0f) {
+					scrollVelocity = (int)(t.deltaPosition.y / t.deltaTime);
+				}
+				timeTouchPhaseEnded = Time.time;
 			} else {
 				// Continue touch but stationary
 			}
@@ -207,10 +214,10 @@ public class GCTable2 : MonoBehaviour {
 	int TouchToRowIndex(Vector2 touchPos)
 	{
 		// Example: Screen.height 1080 and touch y 680 give 400; adding scroll 100 and subtracting
-		// windowMargin.y 20 and listMargin.y 0 gives 480, which with rows 120 tall is row 4.
+		// windowRect.y 20 and listMargin.y 0 gives 480, which with rows 120 tall is row 4.
 		float row = Screen.height - touchPos.y;
 		row += scrollPosition.y;
-		row -= windowMargin.y;
+		row -= windowRect.y;
 		row -= listMargin.y;
 		int rowIndex = (int) (row / rowSize.y);
 		rowIndex = Mathf.Min(rowIndex, numRows);   // Last row might have 0 height depending

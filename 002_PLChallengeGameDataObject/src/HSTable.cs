@@ -68,7 +68,7 @@ public class HSTable : MonoBehaviour
 	private int numRows;
 	private Vector2 rowSize;
 	/// <summary>
-	/// Used only by TouchToRowIndex when turning a touch into a row.
+	/// Not read: TouchToRowIndex, like the hit test, takes the window's top from windowRect.
 	/// </summary>
 	public Vector2 windowMargin;
 	/// <summary>
@@ -157,6 +157,14 @@ public class HSTable : MonoBehaviour
 		} else if (touch.phase == TouchPhase.Ended && selected > -1 && isInside) 
 		{
 			Debug.Log ("Player selected row " + selected);
+		} else if (touch.phase == TouchPhase.Ended) 
+		{
+			// A release after a drag starts the glide at the last frame's speed, if that
+			// frame moved 10 pixels or more.
+			if (Mathf.Abs (touch.deltaPosition.y) >= 10.0f) {
+				scrollVelocity = (int)(touch.deltaPosition.y / touch.deltaTime);
+			}
+			timeTouchPhaseEnded = Time.time;
 		} else 
 		{
 		}
@@ -186,9 +194,9 @@ public class HSTable : MonoBehaviour
 			
 			// Copied on every GUI pass, so the table follows the manager's latest query results.
 			this.historyGames = plManager.historyGames;
-			this.numRows = this.historyGames.Count;	
 						
 			if (this.historyGames != null) {
+				this.numRows = this.historyGames.Count;	
 				// Window id 0 with an empty title; DoWindow fills it.
 				GUI.Window (0, windowRect, this.DoWindow, string.Empty);
 			}
@@ -242,15 +250,16 @@ public class HSTable : MonoBehaviour
 	}
 	 	
 	/// <summary>
-	/// Flips the bottom-up screen y to top-down GUI y, adds the scroll offset, subtracts both
-	/// margins and divides by row height. E.g. height 1000, touch 700, scroll 50, margins 100 and
-	/// 10, rows 60: 300 + 50 - 110 = 240, row 4. The cap is numRows, one past the last index.
+	/// Flips the bottom-up screen y to top-down GUI y, adds the scroll offset, subtracts the
+	/// window's top and the list margin and divides by row height. E.g. height 1000, touch 700,
+	/// scroll 50, top 100 and margin 10, rows 60: 300 + 50 - 110 = 240, row 4. The cap is numRows,
+	/// one past the last index.
 	/// </summary>
 	int TouchToRowIndex (Vector2 touchPos)
 	{
 		float y = Screen.height - touchPos.y;
 		y += this.scrollPosition.y;
-		y -= this.windowMargin.y;
+		y -= this.windowRect.y;
 		y -= this.listMargin.y;
 		
 		int line = (int)(y / rowSize.y);

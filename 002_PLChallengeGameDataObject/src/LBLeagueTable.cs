@@ -118,6 +118,14 @@ public class LBLeagueTable : MonoBehaviour
 		else if (touch.phase == TouchPhase.Ended && selected > -1 && isInside) {
 			Debug.Log("Player selected row " + selected);	
 		} 
+		else if (touch.phase == TouchPhase.Ended) {
+			// A release after a drag starts the glide at the last frame's speed, if that
+			// frame moved 10 pixels or more.
+			if (Mathf.Abs(touch.deltaPosition.y) >= 10.0f) {
+				scrollVelocity = (int)(touch.deltaPosition.y / touch.deltaTime);
+			}
+			timeTouchPhaseEnded = Time.time;
+		} 
 		else {
 
 		}	
@@ -139,10 +147,10 @@ public class LBLeagueTable : MonoBehaviour
 			this.listSize = new Vector2(this.windowRect.width, this.windowRect.height);
 
 			leagues = plManager.leagues;
-			numRows = leagues.Count;
 			
 			if (leagues != null)
 			{		
+				numRows = leagues.Count;
 				GUI.Window(0, this.windowRect, this.DoWindow, "");
 			}
 		}	
@@ -200,9 +208,9 @@ public class LBLeagueTable : MonoBehaviour
 	
 	/// <summary>
 	/// GUI y runs downward while touch y runs upward, so the point is flipped, shifted by the
-	/// scroll and both margins, then divided by the row height. For example, with screen height
-	/// 1080, touch y 600, scroll 50, margins 0 and 20 and rows 90: 1080 - 600 + 50 - 20 = 510, and
-	/// 510 / 90 truncates to row 5.
+	/// scroll, the window's top and the list margin, then divided by the row height. For example,
+	/// with screen height 1080, touch y 600, scroll 50, top 0, margin 20 and rows 90: 1080 - 600 +
+	/// 50 - 20 = 510, and 510 / 90 truncates to row 5.
 	/// </summary>
 	private int TouchToRowIndex(Vector2 touchPos)
 	{
@@ -211,7 +219,7 @@ public class LBLeagueTable : MonoBehaviour
 		
 		// Translate the flipped position to align with the scroll position
 		flippedPos += scrollPosition.y;
-		flippedPos = flippedPos - windowMargin.y;
+		flippedPos = flippedPos - windowRect.y;
 		flippedPos = flippedPos - listMargin.y ;				
 		int rowIndex = (int)(flippedPos / rowSize.y);
 		// Make sure the index doesn't exceed the number of rows (which would index error)

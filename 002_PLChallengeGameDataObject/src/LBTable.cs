@@ -129,6 +129,14 @@ public class LBTable : MonoBehaviour
 		else if (touch.phase == TouchPhase.Ended && selected > -1 && isInside) {
 			Debug.Log("Player selected row " + selected);	
 		} 
+		else if (touch.phase == TouchPhase.Ended) {
+			// A release after a drag starts the glide at the last frame's speed, if that
+			// frame moved 10 pixels or more.
+			if (Mathf.Abs(touch.deltaPosition.y) >= 10.0f) {
+				scrollVelocity = (int)(touch.deltaPosition.y / touch.deltaTime);
+			}
+			timeTouchPhaseEnded = Time.time;
+		} 
 		else {
 
 		}	
@@ -155,10 +163,10 @@ public class LBTable : MonoBehaviour
 			this.listSize = new Vector2(this.windowRect.width, this.windowRect.height);
 
 			leaderboardPlayers = plManager.leaderboardPlayers;
-			numRows = leaderboardPlayers.Count;
 			
 			if (leaderboardPlayers != null)
 			{		
+				numRows = leaderboardPlayers.Count;
 				GUI.Window(0, this.windowRect, this.DoWindow, "");
 			}
 		}	
@@ -216,9 +224,9 @@ public class LBTable : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Flips touch y to GUI's downward axis, adds the scroll, removes both margins and divides by
-	/// the row height. For example, with screen height 1080, touch y 500, scroll 240 and margins 0
-	/// and 30: 580 + 240 - 30 = 790, and 790 / 120 truncates to row 6.
+	/// Flips touch y to GUI's downward axis, adds the scroll, removes the window's top and the list
+	/// margin and divides by the row height. For example, with screen height 1080, touch y 500,
+	/// scroll 240, top 0 and margin 30: 580 + 240 - 30 = 790, and 790 / 120 truncates to row 6.
 	/// </summary>
 	private int TouchToRowIndex(Vector2 touchPos)
 	{
@@ -227,7 +235,7 @@ public class LBTable : MonoBehaviour
 		
 		// Translate the flipped position to align with the scroll position
 		flippedPos += scrollPosition.y;
-		flippedPos = flippedPos - windowMargin.y;
+		flippedPos = flippedPos - windowRect.y;
 		flippedPos = flippedPos - listMargin.y ;				
 		int rowIndex = (int)(flippedPos / rowSize.y);
 		// Make sure the index doesn't exceed the number of rows (which would index error)

@@ -123,6 +123,16 @@ public class SFSearchFriendsTable : MonoBehaviour
 			{
 				Debug.Log ("Player selected row " + selected);
 			}
+			else if (touch.phase == TouchPhase.Ended)
+			{
+				// A release after a drag starts the glide at the last frame's speed, if that
+				// frame moved 10 pixels or more.
+				if (Mathf.Abs (touch.deltaPosition.y) >= 10.0f)
+				{
+					scrollVelocity = (int)(touch.deltaPosition.y / touch.deltaTime);
+				}
+				timeTouchPhaseEnded = Time.time;
+			}
 		}
 	}
 	
@@ -141,9 +151,8 @@ public class SFSearchFriendsTable : MonoBehaviour
 			
 			searchFriendsPlayers = plManager.searchFriendsPlayers;
 
-			numRows = searchFriendsPlayers.Count;
-
 			if (searchFriendsPlayers != null) {
+				numRows = searchFriendsPlayers.Count;
 				GUI.Window (0, windowRect, DoWindow, string.Empty);
 			}
 		}
@@ -197,12 +206,12 @@ public class SFSearchFriendsTable : MonoBehaviour
 	
 	int TouchToRowIndex (Vector2 touchPos)
 	{																		//converts the touch input position to which index it may be referring to
-		// Flips the touch y to GUI coordinates, then shifts it by the scroll position and margins.
-		// Example on a 1080-high screen with zero margins, touch y 500 and scroll 100: 580 + 100 =
-		// 680, and 680 / 120 gives row 5.
+		// Flips the touch y to GUI coordinates, then shifts it by the scroll position, the window's
+		// top and the list margin. Example on a 1080-high screen with those two at zero, touch y
+		// 500 and scroll 100: 580 + 100 = 680, and 680 / 120 gives row 5.
 		float realY = Screen.height - touchPos.y;
 		realY += scrollPosition.y;
-		realY -= windowMargin.y;
+		realY -= windowRect.y;
 		realY -= listMargin.y;
 		
 		int index = (int)(realY / rowSize.y);

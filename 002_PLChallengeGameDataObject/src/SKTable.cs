@@ -104,6 +104,15 @@ public class SKTable : MonoBehaviour {
 			
 			Debug.Log("Player selected row " + selected);
 			
+		} else if (touch.phase == TouchPhase.Ended) {
+			
+			// A release after a drag starts the glide at the last frame's speed, if that
+			// frame moved 10 pixels or more.
+			if (Mathf.Abs(touch.deltaPosition.y) >= 10.0f) {
+				scrollVelocity = (int)(touch.deltaPosition.y / touch.deltaTime);
+			}
+			timeTouchPhaseEnded = Time.time;
+			
 		}
 	}
 	
@@ -187,14 +196,14 @@ public class SKTable : MonoBehaviour {
 	
 	/// <summary>
 	/// Turns a bottom-origin touch y into a row index. For example, with a screen height of 1080, a
-	/// touch at y 700, a scroll of 100, window and list margins of 200 and 40, and a row height of
-	/// 120: 380 + 100 - 240 = 240, which gives row 2.
+	/// touch at y 700, a scroll of 100, a window top of 200, a list margin of 40 and a row height
+	/// of 120: 380 + 100 - 240 = 240, which gives row 2.
 	/// </summary>
 	int TouchToRowIndex (Vector2 touchPos) {
 		
 		float offsetY = Screen.height-touchPos.y; // Flip sign because touch coords and GUI coords are reversed
 		offsetY += scrollPosition.y; // To account for the current scrolling offset
-		offsetY -= windowMargin.y; // The window pixel offset in GUI coords
+		offsetY -= windowRect.y; // The window pixel offset in GUI coords
 		offsetY -= listMargin.y;  // The list pixel offset inside the window
 		
 		int touchIndex = (int) (offsetY / rowSize.y);

@@ -139,9 +139,8 @@ public class TRTable : MonoBehaviour
 			
 			tournamentGames = plManager.tournamentGames;
 			
-			numRows = tournamentGames.Count;
-			
 			if( (tournamentGames != null) ) {
+				numRows = tournamentGames.Count;
 				GUI.Window(0, windowRect,  DoWindow, string.Empty);
 			}
 		}
@@ -183,14 +182,15 @@ public class TRTable : MonoBehaviour
 	
 	/// <summary>
 	/// Turns a bottom-left touch position into a row index: flip y to top-down, add the scroll
-	/// offset, subtract both margins, then divide by the row height. For example, with a screen
-	/// height of 1080, touch y 780, scroll 240, margins 100 and 20 and a row height of 120, the
-	/// result is 1080−780+240−100−20 = 420, which gives row 3. The index is capped at numRows.
+	/// offset, subtract the window's top and the list margin, then divide by the row height. For
+	/// example, with a screen height of 1080, touch y 780, scroll 240, top 100, margin 20 and a
+	/// row height of 120, the result is 1080−780+240−100−20 = 420, which gives row 3. The index is
+	/// capped at numRows.
 	/// </summary>
 	int TouchToRowIndex(Vector2 touchPos) {
 		float yOffset = Screen.height - touchPos.y;
 		yOffset += scrollPosition.y;
-		yOffset -= windowMargin.y;
+		yOffset -= windowRect.y;
 		yOffset -= listMargin.y;
 		int index = (int)(yOffset / rowSize.y);
 		index = Mathf.Min( index, numRows );
