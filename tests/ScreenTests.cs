@@ -98,4 +98,62 @@ public class ScreenTests : IDisposable
         Assert.DoesNotContain("NullReferenceException", log.ToString());
         Assert.Contains("Player selected row 0", log.ToString());
     }
+
+    [Fact]
+    public void TournamentAndLeaderboardPanelsOpenAndCloseSortButtonsReloadAndTheDeadlineStopsAtZero()
+    {
+        SignUpFromTheGame();
+        Engine.Tick(86400f);   // a day on the home screen: the practice deadline has passed
+        Assert.Contains("00h    00m", Gui());
+        Run("click HMTournamentButton");
+        Assert.True(Engine.RunUntil(() => Gui().Contains("Demo Player"), 20f));
+        Run("click TRUserButton");   // by name, while by position descending is in use
+        Assert.Equal("ORDER_BY_NAME", PLManager.Instance.trOrder);
+        Run("click TRPOSButton");    // back by position, while by name descending is in use
+        Assert.Equal("ORDER_BY_POS", PLManager.Instance.trOrder);
+        Run("click TRCurrentRanking", "click TRCurrentRanking");   // the ranking list opens and closes
+        Assert.True(!Shown("TRRankingFilter") && Shown("TRTable"));
+        Run("click World"); Gui(); Run("click World"); Gui();   // the league list opens and closes
+        Assert.True(!Shown("TRLeagueTable") && Shown("TRTable"));
+        Run("click TRLeaderboardButton");
+        Assert.True(Engine.RunUntil(() => Shown("LBScreen"), 20f));
+        Run("click LBCurrentType", "click LBCurrentType");   // the period picker opens and closes
+        Assert.True(!Shown("LBTypeFilter") && Shown("LBTable"));
+        var log = new System.IO.StringWriter(); var console = Console.Out;
+        Console.SetOut(log);
+        try { Run("click World"); Gui(); Run("click World"); Gui(); } finally { Console.SetOut(console); }
+        Assert.True(!Shown("LBLeagueTable") && Shown("LBTable"));
+        Assert.DoesNotContain("Exception", log.ToString());
+    }
+
+    [Fact]
+    public void VersusScreenKeepsItsGemSpriteAndShowsVersusAndResultMarksAgainAfterAGroupChallengeResult()
+    {
+        SignUpFromTheGame();
+        Run("click HMTournamentButton");
+        Assert.True(Engine.RunUntil(() => Gui().Contains("Demo Player"), 20f));
+        Run("click 1");
+        Gui();
+        Engine.Tick(1f / 30f);
+        var gem = GameObject.FindWithTag("VSGuestGem").GetComponent<SpriteRenderer>();
+        var sprite = gem.sprite;
+        Engine.Tick(1f / 30f);
+        Assert.Same(sprite, gem.sprite);   // no new sprite each frame
+        var game = GameObject.FindWithTag("VSScreen").GetComponent<VSScreen>().game;
+        var result = new PLHistoryDataObject.PLHistoryData();
+        result.game.status = "COMPLETED";
+        PLManager.Instance.ShowVersusScreen(null, result, null, null, null, "WinLoseChallenge");
+        Engine.Tick(1f / 30f);
+        Assert.False(Shown("VSVersus") || Shown("VSHostStatus"));
+        var history = new PLHistoryDataObject.PLHistoryData();
+        history.host.id = PLManager.Instance.CurrentUser().id;
+        history.host.status = "WIN";
+        history.guest.status = "LOSE";
+        PLManager.Instance.ShowVersusScreen(null, history, null, null, null, "HistoryPVP");
+        Engine.Tick(1f / 30f);
+        Assert.True(Shown("VSHostStatus") && Shown("VSGuestStatus"));
+        PLManager.Instance.ShowVersusScreen(game, null, null, null, null, "Tournament");
+        Engine.Tick(1f / 30f);
+        Assert.True(Shown("VSVersus"));
+    }
 }

@@ -79,8 +79,7 @@ public class HMPracticeScreen : MonoBehaviour {
 
 	/// <summary>
 	/// Swaps the sprite on the tagged object for one cut from the member or non-member gem texture,
-	/// reusing the old sprite's rect. The pivot is normalized, so a 100-pixel-wide rect gives
-	/// 100/200 = 0.5, the centre.
+	/// reusing the old sprite's rect. The pivot is normalized, so (0.5, 0.5) is the centre.
 	/// </summary>
 	public void setGemSpriteForTag (string tag)
 	{
@@ -94,9 +93,9 @@ public class HMPracticeScreen : MonoBehaviour {
 		bool isMember = PlayerPrefs.GetString ("_isMember") == "true";
 
 		if (!isMember) {
-			gemGOSR.sprite = Sprite.Create (plManager.gemNonMemberTexture, gemGORect, new Vector2 (gemGORect.width/200, gemGORect.height/200));
+			gemGOSR.sprite = Sprite.Create (plManager.gemNonMemberTexture, gemGORect, new Vector2 (0.5f, 0.5f));
 		} else {
-			gemGOSR.sprite = Sprite.Create (plManager.gemGrade1Texture, gemGORect, new Vector2 (gemGORect.width/200, gemGORect.height/200));
+			gemGOSR.sprite = Sprite.Create (plManager.gemGrade1Texture, gemGORect, new Vector2 (0.5f, 0.5f));
 		}
 	}
 	
@@ -159,8 +158,8 @@ public class HMPracticeScreen : MonoBehaviour {
 	
 	private void UpdateDateline ()
 	{
-		// Nothing clamps this at zero, so after the deadline the value keeps decreasing.
-		dateline = dateline - Time.deltaTime;
+		// Clamped at zero, so after the deadline the countdown stays at 00h 00m.
+		dateline = Mathf.Max (0f, dateline - Time.deltaTime);
 		
 		datelineString = FormatTimeToHourMinBlink (Mathf.RoundToInt (dateline));
 	}

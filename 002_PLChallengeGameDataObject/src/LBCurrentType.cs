@@ -69,7 +69,9 @@ public class LBCurrentType : MonoBehaviour
 			if(GetComponent<Collider2D>() == Physics2D.OverlapPoint(touchPos))
 			{
 				EnableTypeButtons(!isTypeFilter);	
-				GameObject.FindGameObjectWithTag("LBLeagueTable").SetActive( false );
+				// Tag lookup finds only active objects, so a league table already hidden is not found.
+				GameObject lbLeagueTableGO = GameObject.FindGameObjectWithTag("LBLeagueTable");
+				if(lbLeagueTableGO != null) lbLeagueTableGO.SetActive( false );
 				isTypeFilter = (!isTypeFilter);
 			}
 			

@@ -41,9 +41,11 @@ public class LBLeagueButton : MonoBehaviour
 		GUI.skin.label.normal.textColor = Color.black;
 		if(GUI.Button(PLScreenFunctions.PLScreenHelper.PLRect(1000, 115, 400, 70), ""))
 		{			
+			// A league row or LBCurrentType may have hidden the list since the last click.
+			isLeagueTable = lbLeagueTable.activeSelf;
 			lbLeagueTable.SetActive( !isLeagueTable );
 			lbTable.SetActive( isLeagueTable );
-			GameObject.FindGameObjectWithTag("LBTypeFilter").SetActive(false);
+			GameObject.FindGameObjectWithTag("LBCurrentType").GetComponent<LBCurrentType>().LBTypeFilterGO.SetActive(false);
 			
 			isLeagueTable = !isLeagueTable;
 		}

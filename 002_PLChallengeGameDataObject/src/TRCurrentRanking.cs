@@ -80,8 +80,8 @@ public class TRCurrentRanking : MonoBehaviour
 				EnableRankingButtons(!isRankingFilter);
 				GameObject TRLeagueTable = GameObject.FindGameObjectWithTag("TRLeagueTable");
 				// The league table is hidden on every toggle, so only one panel is shown at a
-				// time.
-				TRLeagueTable.SetActive(false);
+				// time. Tag lookup finds only active objects, so a hidden table is not found.
+				if (TRLeagueTable != null) TRLeagueTable.SetActive(false);
 				isRankingFilter = !isRankingFilter;
 			}
 		}

@@ -40,7 +40,7 @@ public class TRLeagueButton : MonoBehaviour
 		{
 			trLeagueTable.SetActive(!isLeagueTable);
 			trTable.SetActive(isLeagueTable);
-			GameObject.FindGameObjectWithTag("TRRankingFilter").SetActive(false);
+			GameObject.FindGameObjectWithTag("TRCurrentRankingButton").GetComponent<TRCurrentRanking>().TRRankingFilterGO.SetActive(false);
 			// isLeagueTable starts false, so the first click shows the league table and hides the
 			// tournament table.
 			isLeagueTable = !isLeagueTable;

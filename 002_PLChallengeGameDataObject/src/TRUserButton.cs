@@ -37,12 +37,10 @@ public class TRUserButton : MonoBehaviour
 					}
 				}
 				else {
-					// When another order is active, the down sprite is shown, and a descending
-					// reload is requested only if the current direction is ascending.
+					// When another order is active, the down sprite is shown and a descending
+					// reload is requested, whatever the current direction.
 					GetComponent<SpriteRenderer>().sprite = downFilter;
-					if(trAsc) {
-						plManager.RetrieveTournamentGames ( plManager.trLeague, plManager.trRanking, "ORDER_BY_NAME", false );
-					}
+					plManager.RetrieveTournamentGames ( plManager.trLeague, plManager.trRanking, "ORDER_BY_NAME", false );
 				}
 			}
 		}

@@ -152,8 +152,9 @@ public class VSScreen : MonoBehaviour
     
     /// <summary>
     /// Replaces the sprite on every object with this tag with a new one cut from the non-member or
-    /// member gem texture, keeping the current sprite's rect and so its size. Each object needs a
-    /// SpriteRenderer that already holds a sprite, because the rect is read from it.
+    /// member gem texture, keeping the current sprite's rect and so its size, unless the sprite is
+    /// already cut from that texture. Each object needs a SpriteRenderer that already holds a
+    /// sprite, because the rect is read from it.
     /// </summary>
     public void setGemSpritesForTag(string tag)
     {
@@ -166,17 +167,17 @@ public class VSScreen : MonoBehaviour
             // Only the exact stored string "true" counts as a member; any other value, including
             // an unset key, selects the non-member texture.
             bool isMember = (PlayerPrefs.GetString("_isMember") == "true");
+            if(spriteRenderer.sprite.texture == (isMember ? plManager.gemGrade1Texture : plManager.gemNonMemberTexture)) continue;
             if(!isMember)
             {
-                // Sprite.Create takes the pivot as a fraction of the rect, so dividing by 200
-                // centres it only for a 100-pixel side. A 100x100 rect gives (0.5, 0.5), while a
-                // 200x200 rect gives (1, 1), the top-right corner.
-                spriteRenderer.sprite = Sprite.Create(plManager.gemNonMemberTexture, rect, new Vector2(rect.width/200, rect.height/200));
+                // Sprite.Create takes the pivot as a fraction of the rect, so (0.5, 0.5) is the
+                // centre whatever the rect's size.
+                spriteRenderer.sprite = Sprite.Create(plManager.gemNonMemberTexture, rect, new Vector2(0.5f, 0.5f));
             }
             else
             {
                 // Member
-                spriteRenderer.sprite = Sprite.Create(plManager.gemGrade1Texture, rect, new Vector2(rect.width/200, rect.height/200));
+                spriteRenderer.sprite = Sprite.Create(plManager.gemGrade1Texture, rect, new Vector2(0.5f, 0.5f));
             }
         }
     }
@@ -225,6 +226,7 @@ public class VSScreen : MonoBehaviour
             vsScoreGO.SetActive(false);
             vsPositionGO.SetActive(false);
             vsChallengeStatusGO.SetActive(false);
+            vsVersusGO.SetActive(true);
             vsGuestAvatarGO.SetActive(true);
             vsGuestAvatarPlaceholderGO.SetActive(true);
             vsGuestGemGO.SetActive(true);
@@ -269,6 +271,7 @@ public class VSScreen : MonoBehaviour
             vsScoreGO.SetActive(false);
             vsPositionGO.SetActive(false);
             vsChallengeStatusGO.SetActive(false);
+            vsVersusGO.SetActive(true);
             vsGuestAvatarGO.SetActive(true);
             vsGuestAvatarPlaceholderGO.SetActive(true);
             vsGuestGemGO.SetActive(true);
@@ -314,6 +317,9 @@ public class VSScreen : MonoBehaviour
 
             if(this.gameType == "HistoryPVP")
             {
+                vsVersusGO.SetActive(true);
+                vsHostStatusGO.SetActive(true);
+                vsGuestStatusGO.SetActive(true);
                 vsGuestAvatarGO.SetActive(true);
                 vsGuestAvatarPlaceholderGO.SetActive(true);
                 vsGuestGemGO.SetActive(true);
@@ -466,6 +472,7 @@ public class VSScreen : MonoBehaviour
             vsScoreGO.SetActive(false);
             vsPositionGO.SetActive(false);
             vsChallengeStatusGO.SetActive(false);
+            vsVersusGO.SetActive(true);
             vsGuestAvatarGO.SetActive(true);
             vsGuestAvatarPlaceholderGO.SetActive(true);
             vsGuestGemGO.SetActive(true);
@@ -504,6 +511,7 @@ public class VSScreen : MonoBehaviour
             vsScoreGO.SetActive(false);
             vsPositionGO.SetActive(false);
             vsChallengeStatusGO.SetActive(false);
+            vsVersusGO.SetActive(true);
             vsGuestAvatarGO.SetActive(true);
             vsGuestAvatarPlaceholderGO.SetActive(true);
             vsGuestGemGO.SetActive(true);
@@ -544,6 +552,9 @@ public class VSScreen : MonoBehaviour
             vsScoreGO.SetActive(false);
             vsPositionGO.SetActive(false);
             vsChallengeStatusGO.SetActive(false);
+            vsVersusGO.SetActive(true);
+            vsHostStatusGO.SetActive(true);
+            vsGuestStatusGO.SetActive(true);
             vsGuestAvatarGO.SetActive(true);
             vsGuestAvatarPlaceholderGO.SetActive(true);
             vsGuestGemGO.SetActive(true);
@@ -641,7 +652,7 @@ public class VSScreen : MonoBehaviour
             vsGuestAvatarPlaceholderGO.SetActive(false);
             vsGuestGemGO.SetActive(false);
             // Both per-player status renderers are deactivated rather than cleared, because the
-            // challenge-status panel shows the result instead.
+            // challenge-status panel shows the result instead; HistoryPVP and WinLose show them again.
             vsHostStatusGO.SetActive(false);
             vsGuestStatusGO.SetActive(false);
             vsPositionGO.SetActive(true);
@@ -709,8 +720,8 @@ public class VSScreen : MonoBehaviour
             currentOpponentIsFriend = plManager.IsFriendInFriendList(this.currentOpponentID);
         }
         
-        // Runs every frame, so a change to the _isMember preference shows on the next frame; each
-        // call creates new Sprite objects.
+        // Runs every frame, so a change to the _isMember preference shows on the next frame; a
+        // new Sprite is created only when that changes the texture.
         setGemSpritesForTag("VSGem");
         setGemSpritesForTag("VSGuestGem");
 	}

@@ -174,12 +174,11 @@ public class WLScreen : MonoBehaviour
 			
 			if(!isMember)
 			{
-				// The pivot is normalized, so width/200 centres it only for a 100-pixel rect; a
-				// 200-pixel-wide rect gives x = 1, its right edge.
-				sr.sprite= Sprite.Create(plManager.gemNonMemberTexture,spriteRect,new Vector2(spriteRect.width/200f,spriteRect.height/200f));
+				// The pivot is normalized, so (0.5, 0.5) centres it whatever the rect's size.
+				sr.sprite= Sprite.Create(plManager.gemNonMemberTexture,spriteRect,new Vector2(0.5f,0.5f));
 			}else
 			{
-				sr.sprite= Sprite.Create(plManager.gemGrade1Texture,spriteRect,new Vector2(spriteRect.width/200f,spriteRect.height/200f));
+				sr.sprite= Sprite.Create(plManager.gemGrade1Texture,spriteRect,new Vector2(0.5f,0.5f));
 			}
 		}
 	}
