@@ -464,9 +464,10 @@ public class PageManager : MonoBehaviour
         yield return www;
         if (www.isDone && www.error == null)
         {
+            Texture2D texture = www.texture;
             Sprite newSprite = Sprite.Create(
-                www.texture,
-                new Rect(0, 0, www.texture.width, www.texture.height),
+                texture,
+                new Rect(0, 0, texture.width, texture.height),
                 new Vector2(0.5f, 0.5f),
                 100.0f);
 
@@ -627,9 +628,7 @@ public class PageManager : MonoBehaviour
 
             if (!string.IsNullOrEmpty(callbackFunction) && targetCallbackFunction != null)
             {
-                var type = targetCallbackFunction.GetType();
-                MethodInfo info = type.GetMethod(callbackFunction);
-                buttons.onClick.AddListener(() => { info.Invoke(targetCallbackFunction, null); });
+                buttons.onClick.AddListener(() => { targetCallbackFunction.SendMessage(callbackFunction); });
             }
         }
 
@@ -944,9 +943,7 @@ public class PageManager : MonoBehaviour
             
             if (!string.IsNullOrEmpty(callbackFunction) && targetCallbackFunction != null)
             {
-                var type = targetCallbackFunction.GetType();
-                MethodInfo info = type.GetMethod(callbackFunction);
-                toggle.onValueChanged.AddListener((x) => { info.Invoke(targetCallbackFunction, new object[] { x }); });
+                toggle.onValueChanged.AddListener((x) => { targetCallbackFunction.SendMessage(callbackFunction, x); });
             }
         }
 
@@ -1105,9 +1102,7 @@ public class PageManager : MonoBehaviour
 
             if (!string.IsNullOrEmpty(callbackFunction) && targetCallbackFunction != null)
             {
-                var type = targetCallbackFunction.GetType();
-                MethodInfo info = type.GetMethod(callbackFunction);
-                field.onEndEdit.AddListener((x) => { info.Invoke(targetCallbackFunction, new object[] { x }); });
+                field.onEndEdit.AddListener((x) => { targetCallbackFunction.SendMessage(callbackFunction, x); });
             }
         }
 

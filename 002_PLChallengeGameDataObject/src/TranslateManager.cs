@@ -12,7 +12,7 @@ public class TranslateManager : MonoBehaviour
 
         public void AddTextToDictionary()
         {
-            textDictionary.Add(normalText, chineseText);
+            textDictionary[normalText] = chineseText;
         }
     }
 

@@ -161,6 +161,7 @@ public class UIController : MonoBehaviour
                     {
                         UI.uiSystem.transitionType = UI.transitionType;
                         UI.uiSystem.movementType = UI.movementType;
+                        UI.uiSystem.isCustom = UI.isCustom;
                         UI.uiSystem.transitionSlideIn = UI.transitionSlideIn;
                         UI.uiSystem.transitionSlideOut = UI.transitionSlideOut;
                         UI.uiSystem.popDirection = UI.popDirection;
@@ -178,6 +179,7 @@ public class UIController : MonoBehaviour
                         {
                             UI.uiSystems[i].transitionType = UI.transitionType;
                             UI.uiSystems[i].movementType = UI.movementType;
+                            UI.uiSystems[i].isCustom = UI.isCustom;
                             UI.uiSystems[i].transitionSlideIn = UI.transitionSlideIn;
                             UI.uiSystems[i].transitionSlideOut = UI.transitionSlideOut;
                             UI.uiSystems[i].popDirection = UI.popDirection;
@@ -497,8 +499,7 @@ public class UIController : MonoBehaviour
                     {
                         if (UI.uiSystems[i].CheckIsTweening())
                         {
-                            temp = false;
-                            break;
+                            return false;
                         }
                         else temp = true;
                     }
@@ -523,8 +524,7 @@ public class UIController : MonoBehaviour
                         {
                             if (UI.uiSystem.CheckIsTweening())
                             {
-                                temp = false;
-                                break;
+                                return false;
                             }
                             else temp = true;
                         }
@@ -537,8 +537,7 @@ public class UIController : MonoBehaviour
                             {
                                 if (UI.uiSystems[i].CheckIsTweening())
                                 {
-                                    temp = false;
-                                    break;
+                                    return false;
                                 }
                                 else temp = true;
                             }

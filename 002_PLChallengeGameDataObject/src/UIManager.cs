@@ -126,13 +126,13 @@ public class UIManager : MonoBehaviour
     void FlipIn(UISystem _go)
     {
         uiController.OnStartingTransitionCounter();
-        LeanTween.rotateAround(_go.gameObject, Vector3.up, 359f, SetSpeed(_go)).setEase(_go.movementType).setDelay(_go.delayTime).setOnComplete(OnComplete);
+        LeanTween.rotateAround(_go.gameObject, Vector3.up, 360f - _go.transform.localEulerAngles.y, SetSpeed(_go)).setEase(_go.movementType).setDelay(_go.delayTime).setOnComplete(OnComplete);
     }
 
     void FlipOut(UISystem _go)
     {
         uiController.OnStartingTransitionCounter();
-        LeanTween.rotateAround(_go.gameObject, Vector3.up, 359f, SetSpeed(_go)).setEase(_go.movementType).setDelay(_go.delayTime).setOnComplete(OnComplete);
+        LeanTween.rotateAround(_go.gameObject, Vector3.up, 90f, SetSpeed(_go)).setEase(_go.movementType).setDelay(_go.delayTime).setOnComplete(OnComplete);
     }
 
     float SetSpeed(UISystem _go)

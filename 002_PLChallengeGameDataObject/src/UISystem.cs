@@ -151,18 +151,17 @@ public class UISystem : MonoBehaviour
                 case SlideInDirection.LEFT:
                     // The centre goes half the panel width beyond the edge, so the panel's near
                     // side touches the edge. With minBoundX 0, width 200 and canvas scale 1, x is
-                    // -100. The width is scaled by the canvas scale, not the panel's, and the int
-                    // cast truncates toward zero, so -100.6 becomes -100.
-                    myRect.position = new Vector3((int)(minBoundX - (myRect.rect.width * myCanvasRectTransform.localScale.x) / 2), originPos.y, originPos.z);
+                    // -100. The width is scaled by the canvas scale, not the panel's.
+                    myRect.position = new Vector3((minBoundX - (myRect.rect.width * myCanvasRectTransform.localScale.x) / 2), originPos.y, originPos.z);
                     break;
                 case SlideInDirection.RIGHT:
-                    myRect.position = new Vector3((int)(maxBoundX + (myRect.rect.width * myCanvasRectTransform.localScale.x) / 2), originPos.y, originPos.z);
+                    myRect.position = new Vector3((maxBoundX + (myRect.rect.width * myCanvasRectTransform.localScale.x) / 2), originPos.y, originPos.z);
                     break;
                 case SlideInDirection.TOP:
-                    myRect.position = new Vector3(originPos.x, (int)(maxBoundY + (myRect.rect.height * myCanvasRectTransform.localScale.y) / 2), originPos.z);
+                    myRect.position = new Vector3(originPos.x, (maxBoundY + (myRect.rect.height * myCanvasRectTransform.localScale.y) / 2), originPos.z);
                     break;
                 case SlideInDirection.BOTTOM:
-                    myRect.position = new Vector3(originPos.x, (int)(minBoundY - (myRect.rect.height * myCanvasRectTransform.localScale.y) / 2), originPos.z);
+                    myRect.position = new Vector3(originPos.x, (minBoundY - (myRect.rect.height * myCanvasRectTransform.localScale.y) / 2), originPos.z);
                     break;
             }
         }
@@ -185,16 +184,16 @@ public class UISystem : MonoBehaviour
             switch (transitionSlideOut)
             {
                 case SlideOutDirection.LEFT:
-                    value = new Vector3((int)(minBoundX - (myRect.rect.width * myCanvasRectTransform.localScale.x) / 2), originPos.y, originPos.z);
+                    value = new Vector3((minBoundX - (myRect.rect.width * myCanvasRectTransform.localScale.x) / 2), originPos.y, originPos.z);
                     break;
                 case SlideOutDirection.RIGHT:
-                    value = new Vector3((int)(maxBoundX + (myRect.rect.width * myCanvasRectTransform.localScale.x) / 2), originPos.y, originPos.z);
+                    value = new Vector3((maxBoundX + (myRect.rect.width * myCanvasRectTransform.localScale.x) / 2), originPos.y, originPos.z);
                     break;
                 case SlideOutDirection.TOP:
-                    value = new Vector3(originPos.x, (int)(maxBoundY + (myRect.rect.height * myCanvasRectTransform.localScale.y) / 2), originPos.z);
+                    value = new Vector3(originPos.x, (maxBoundY + (myRect.rect.height * myCanvasRectTransform.localScale.y) / 2), originPos.z);
                     break;
                 case SlideOutDirection.BOTTOM:
-                    value = new Vector3(originPos.x, (int)(minBoundY - (myRect.rect.height * myCanvasRectTransform.localScale.y) / 2), originPos.z);
+                    value = new Vector3(originPos.x, (minBoundY - (myRect.rect.height * myCanvasRectTransform.localScale.y) / 2), originPos.z);
                     break;
             }
         }
