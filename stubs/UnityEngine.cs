@@ -124,7 +124,7 @@ namespace UnityEngine
             if (active_ == value) return;
             active_ = value;
             foreach (var b in GetComponentsInChildren<MonoBehaviour>(true))
-                if (b.gameObject.activeInHierarchy == value) { if (value && !b.awoken) { b.awoken = true; Engine.Call(b, "Awake"); } Engine.Call(b, value ? "OnEnable" : "OnDisable"); }
+                if (!b.destroyed && b.gameObject.activeInHierarchy == value) { if (value && !b.awoken) { b.awoken = true; Engine.Call(b, "Awake"); } Engine.Call(b, value ? "OnEnable" : "OnDisable"); }
         }
         public Component AddComponent(Type t)
         {

@@ -30,8 +30,9 @@ public class PageTests : IDisposable
             "type RegisterPage_Mobile_TextField 0123", "type RegisterPage_Email_TextField " + user + "@mail.example",
             "type RegisterPage_Year_TextField 2000", "type RegisterPage_Month_TextField 2", "type RegisterPage_Day_TextField");
         Assert.Equal("29", GameObject.Find("RegisterPage_Day_TextField").GetComponent<InputField>().text);   // a cleared day is set in range
-        Run("type RegisterPage_Day_TextField 1",
-            "click RegisterPage_Country_DropDown", "click Malaysia", "click RegisterPage_Term_Toggle", "click RegisterPage_Confirm_Button");
+        Run("type RegisterPage_Day_TextField 1", "click RegisterPage_Confirm_Button");
+        Assert.NotNull(Text("RegisterPage_Country_Missing_Text"));   // no country chosen yet
+        Run("click RegisterPage_Country_DropDown", "click Malaysia", "click RegisterPage_Term_Toggle", "click RegisterPage_Confirm_Button");
         Assert.True(Engine.RunUntil(() => Text("BraneVio_PopUp_Dialog_Text") == "Register Successful", 20f));
         Run("click BraneVio_PopUp_Okay_Button", "type User_Username_InputField " + user, "type User_Password_InputField pw", "click User_Login_Button");
         Assert.True(Engine.RunUntil(() => Text("Profile_User_Name_Text") != null, 30f));
@@ -177,7 +178,12 @@ public class PageTests : IDisposable
         Assert.True(Engine.RunUntil(() => GameObject.Find("FriendPage_Search_Button") != null, 20f));
         Run("type FriendPage_Search_TextField Demo", "click FriendPage_Search_Button");
         Assert.True(Engine.RunUntil(() => Text("FriendPage_Friend1_Name_Text") == "Demo Player", 20f));
-        Run("click FriendPage_Friend1_Button", "click FriendProfile_AddFriend_Button");
+        Run("click FriendPage_Friend1_Button");
+        server.Stop();   // the request is sent while the server can't be reached; OK sends it again
+        Run("click FriendProfile_AddFriend_Button");
+        Assert.True(Engine.RunUntil(() => Text("BraneVio_PopUp_Dialog_Text") == "Could not connect to server. Press Ok to reconnect", 20f));
+        server.Start();
+        Run("click BraneVio_PopUp_Okay_Button");
         Assert.True(Engine.RunUntil(() => Text("BraneVio_PopUp_Dialog_Text") == "You've successfully request to add friend.", 20f));
         Run("click BraneVio_PopUp_Okay_Button");
         Assert.Null(GameObject.Find("User_Login_Button"));   // the sign-up pop-up's answer is gone with it

@@ -36,7 +36,7 @@ public class ScreenTests : IDisposable
         Run("click PauseMenu");   // the end panel's menu button: back to the menu, with the login screen over it
         Assert.True(Shown("LGScreen"));
         Assert.True(GameObject.Find("panelMainMenu").activeInHierarchy);
-        Run("click LGSignUpButton", "type SUEmailConfirm zed@mail.example", "type SUPassword pw", "type SUPasswordConfirm pw",
+        Run("click LGSignUpButton", "type SUEmailConfirm zed@mail.example", "type SUPassword p&w", "type SUPasswordConfirm p&w",   // "&" in the password: the api/ GETs send it escaped
             "click SUNextButton", "type SUNickname zed", "click SUAgreeCheckbox", "click SUSignUp");
         Assert.True(Engine.RunUntil(() => Shown("HMScreen"), 20f));
     }
@@ -49,6 +49,13 @@ public class ScreenTests : IDisposable
         Run("click HMStockButton");
         Assert.True(Engine.RunUntil(() => Gui().Contains("COINS"), 20f));
         Assert.Equal("100", Gui()[1]);
+        // The scene loaded again brings a second manager, which gives way to the first: it wakes no further.
+        var log = new System.IO.StringWriter(); var console = Console.Out;
+        Console.SetOut(log);
+        try { UnityEngine.Object.Instantiate(PLManager.Instance.gameObject); Engine.Tick(1f / 30f); }
+        finally { Console.SetOut(console); }
+        Assert.DoesNotContain("Exception", log.ToString());
+        Assert.True(PlayerPrefs.HasKey("_password") && Shown("SKScreen"));
     }
 
     [Fact]

@@ -143,6 +143,14 @@ public class INTable : MonoBehaviour
 		} else if (touch.phase == TouchPhase.Ended && selected > -1 && isInside) 
 		{
 			Debug.Log ("Player selected row " + selected);
+		} else if (touch.phase == TouchPhase.Ended) 
+		{
+			// A release after a drag starts the glide at the last frame's speed, if that
+			// frame moved 10 pixels or more.
+			if (Mathf.Abs (touch.deltaPosition.y) >= 10.0f) {
+				scrollVelocity = (int)(touch.deltaPosition.y / touch.deltaTime);
+			}
+			timeTouchPhaseEnded = Time.time;
 		} else 
 		{
 		}
@@ -198,14 +206,14 @@ public class INTable : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Same mapping as the history table: GUI y plus scroll, minus both margins, over row height;
+	/// Same mapping as the history table: GUI y plus scroll, minus the window's top and the list margin, over row height;
 	/// e.g. 240 over rows of 60 gives row 4. The cap at numRows allows one past the last index.
 	/// </summary>
 	int TouchToRowIndex (Vector2 touchPos)
 	{
 		float y = Screen.height - touchPos.y;
 		y += this.scrollPosition.y;
-		y -= this.windowMargin.y;
+		y -= this.windowRect.y;
 		y -= this.listMargin.y;
 		
 		int line = (int)(y / rowSize.y);

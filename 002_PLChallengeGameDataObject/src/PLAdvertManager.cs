@@ -37,7 +37,9 @@ public class PLAdvertManager : MonoBehaviour
 
     public void Instantiate ()
     {
+        AdmobAdAgent.OnFailedToReceiveAdInterstitial -= OnFailedToReceiveAdInterstitial;
         AdmobAdAgent.OnFailedToReceiveAdInterstitial += OnFailedToReceiveAdInterstitial;
+        AdmobAdAgent.OnReceiveAdInterstitial -= OnReceiveAdInterstitial;
         AdmobAdAgent.OnReceiveAdInterstitial += OnReceiveAdInterstitial;
     }
     
@@ -65,11 +67,11 @@ public class PLAdvertManager : MonoBehaviour
             Debug.Log ("WWW Ok!: " + www.text);
             IDictionary output = MiniJSON.Json.Deserialize (www.text) as IDictionary;
             
-            if (output.Contains ("imageURL"))
+            if (output != null && output.Contains ("imageURL"))
             {
                 adImageURL = (string) output["imageURL"];
             }
-            if (output.Contains ("navigateURL"))
+            if (output != null && output.Contains ("navigateURL"))
             {
                 adNavigateURL = (string) output["navigateURL"];
             }

@@ -493,6 +493,11 @@ public partial class PLController : MonoBehaviour
             {
                 PageManager.Instance.GetTextGameObject("RegisterPage_Email_Missing_Text").textGO.SetActive(true);
             }
+
+            if (string.IsNullOrEmpty(country))
+            {
+                PageManager.Instance.GetTextGameObject("RegisterPage_Country_Missing_Text").textGO.SetActive(true);
+            }
         }
         else
         {

@@ -310,7 +310,7 @@ public partial class PLController : MonoBehaviour
         PageManager.Instance.GetImageGameObject("FriendPage_Friend6_Image").imageGO.SetActive(false);
 
         // Show Loading Wheel
-        ToggleLoadingWheel(true, false, friendProfilePageLoadingWheelXPos, friendProfilePageLoadingWheelYPos);
+        ToggleLoadingWheel(true, false, friendPageLoadingWheelXPos, friendPageLoadingWheelYPos);
 
         // Turn Off Event System
         ToggleEventSystem(false);
@@ -328,7 +328,7 @@ public partial class PLController : MonoBehaviour
         ToggleEventSystem(false);
 
         // Show Loading Wheel
-        ToggleLoadingWheel(true, false, friendProfilePageLoadingWheelXPos, friendProfilePageLoadingWheelYPos);
+        ToggleLoadingWheel(true, false, friendPageLoadingWheelXPos, friendPageLoadingWheelYPos);
 
         // Call Search User Request
         StartCoroutine(PLEngine.Instance.SearchUserRequest(username, password, version, platform, isMember, world, "1", "999", searchUserName));

@@ -399,7 +399,7 @@ public partial class PLController : MonoBehaviour {
 		case Page.AddFriend :
 			Debug.Log ("Add Friend Error");
 			if (_errorType.Equals (PLEngine.ErrorType.Www)) {
-				ShowAlertDialog ("Could not connect to server. Press Ok to reconnect", RetryAcceptFriendRequest);
+				ShowAlertDialog ("Could not connect to server. Press Ok to reconnect", RetryAddFriendRequest);
 			} else if (_errorType.Equals (PLEngine.ErrorType.Header)) {
 				ShowAlertDialog (_error, BackToFriendProfilePage);
 			} else if (_errorType.Equals (PLEngine.ErrorType.Json)) {
@@ -641,10 +641,10 @@ public partial class PLController : MonoBehaviour {
 		currentPersonalRankPage = 0;
 
 		numberOfFriendRankPerPage = 4;
-		currentPersonalRankPage = 0;
+		currentFriendRankPage = 0;
 
 		numberOfTopRankPerPage = 4;
-		currentTopRankPage = 4;
+		currentTopRankPage = 0;
 
 		PLEngine.Instance.OnRetrieveNotificationJobComplete -= SetupNotificationPage;
 		PLEngine.Instance.OnRetrieveNotificationJobComplete += CompleteNotificationRequest;

@@ -376,10 +376,10 @@ public partial class PLController : MonoBehaviour {
         currentPersonalRankPage = 0;
 
         numberOfFriendRankPerPage = 4;
-        currentPersonalRankPage = 0;
+        currentFriendRankPage = 0;
 
         numberOfTopRankPerPage = 4;
-        currentTopRankPage = 4;
+        currentTopRankPage = 0;
 
 
         numberOfSearchUserPerPage = 6;
@@ -554,7 +554,6 @@ public partial class PLController : MonoBehaviour {
 
         Debug.Log("Setting up Profile Image Callback");
         PLEngine.Instance.OnProfilePictureJobComplete += SetupFriendPage;
-        PLEngine.Instance.OnProfilePictureError += Error;
         #endregion
     }
     #endregion

@@ -1242,6 +1242,7 @@ public class PLManager : MonoBehaviour {
 	/// </param>
 	void DialogMessage(string title, string message, string positiveButton, string negativeButton) {
 		EtceteraAndroid.showAlert(title, message, positiveButton); 
+		EtceteraAndroidManager.alertButtonClickedEvent -= RedirectAppStore;
 		EtceteraAndroidManager.alertButtonClickedEvent += RedirectAppStore;
 	}
 	
@@ -1810,7 +1811,7 @@ public class PLManager : MonoBehaviour {
 			world = gameWorld + "-M";
 		}
 		
-		string tempString = string.Format("_username={0}&_password={1}&_isMember={2}&_world={3}&_version={4}&_platform={5}", PlayerPrefs.GetString("_username"), PlayerPrefs.GetString("_password"), PlayerPrefs.GetString("_isMember"), world, plVersion, Application.platform);
+		string tempString = string.Format("_username={0}&_password={1}&_isMember={2}&_world={3}&_version={4}&_platform={5}", WWW.EscapeURL(PlayerPrefs.GetString("_username")), WWW.EscapeURL(PlayerPrefs.GetString("_password")), WWW.EscapeURL(PlayerPrefs.GetString("_isMember")), WWW.EscapeURL(world), WWW.EscapeURL(plVersion), WWW.EscapeURL(Application.platform.ToString()));
 		return tempString;
 	}
 	
@@ -2388,13 +2389,13 @@ public class PLManager : MonoBehaviour {
 		
 		if(www.error == null) {
 			Debug.Log("WWW Ok!: " + www.text);
-			IDictionary output = (IDictionary)MiniJSON.Json.Deserialize(www.text);
+			IDictionary output = MiniJSON.Json.Deserialize(www.text) as IDictionary;
 			
-			if(output.Contains("imageURL")) {
+			if(output != null && output.Contains("imageURL")) {
 				adImageURL = (string)output["imageURL"];
 			}
 			
-			if(output.Contains("navigateURL")) {
+			if(output != null && output.Contains("navigateURL")) {
 				adNavigateURL = (string)output["navigateURL"];
 			}
 			
@@ -2421,7 +2422,7 @@ public class PLManager : MonoBehaviour {
 		
 		if(www.error == null) {
 			Debug.Log("Ad image successfully retrieved");
-			adImageTexture = new Texture2D(960, 150);
+			Destroy(adImageTexture);
 			adImageTexture = www.texture;
 			SetAdImage();
 		}
