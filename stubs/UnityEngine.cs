@@ -263,7 +263,7 @@ namespace UnityEngine
             var waking = behaviours.Where(b => !b.awoken && b.gameObject.activeInHierarchy).ToArray();
             // One that an earlier Awake deactivated wakes (Awake, OnEnable) when it is activated again, as in the engine.
             var woken = new List<MonoBehaviour>();
-            foreach (var b in waking) if (!b.awoken && b.gameObject.activeInHierarchy) { b.awoken = true; woken.Add(b); Call(b, "Awake"); }
+            foreach (var b in waking) if (!b.awoken && !b.destroyed && b.gameObject.activeInHierarchy) { b.awoken = true; woken.Add(b); Call(b, "Awake"); }
             foreach (var b in woken) if (!b.destroyed && b.gameObject.activeInHierarchy) Call(b, "OnEnable");
         }
 
