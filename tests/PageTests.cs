@@ -34,7 +34,13 @@ public class PageTests : IDisposable
         Assert.NotNull(Text("RegisterPage_Country_Missing_Text"));   // no country chosen yet
         Run("click RegisterPage_Country_DropDown", "click Malaysia", "click RegisterPage_Term_Toggle", "click RegisterPage_Confirm_Button");
         Assert.True(Engine.RunUntil(() => Text("BraneVio_PopUp_Dialog_Text") == "Register Successful", 20f));
-        Run("click BraneVio_PopUp_Okay_Button", "type User_Username_InputField " + user, "type User_Password_InputField pw", "click User_Login_Button");
+        Run("click BraneVio_PopUp_Okay_Button");
+        LogIn(user, "pw");
+    }
+
+    static void LogIn(string user, string password)
+    {
+        Run("type User_Username_InputField " + user, "type User_Password_InputField " + password, "click User_Login_Button");
         Assert.True(Engine.RunUntil(() => Text("Profile_User_Name_Text") != null, 30f));
     }
 
@@ -45,10 +51,7 @@ public class PageTests : IDisposable
         var screensAdvert = UnityEngine.Object.FindObjectOfType<PLManager>().advertGO.GetComponent<SpriteRenderer>();
         Assert.Null(advert.GetComponent<Image>().sprite);
         Assert.True(Engine.RunUntil(() => advert.GetComponent<Image>().sprite != null && screensAdvert.sprite?.texture != null, 20f));
-        var log = new StringWriter(); var console = Console.Out;
-        Console.SetOut(log);
-        try { Run("click BraneVioAdvert"); } finally { Console.SetOut(console); }
-        Assert.Contains("OpenURL: http://127.0.0.1:8657/", log.ToString());
+        Assert.Contains("OpenURL: http://127.0.0.1:8657/", Captured.Log(() => Run("click BraneVioAdvert")));
     }
 
     [Fact]
@@ -67,16 +70,13 @@ public class PageTests : IDisposable
         Assert.True(Engine.RunUntil(() => PageManager.Instance.GetButtonGameObject("User_Register_Button").buttonRef.interactable, 20f));
         Run("click BraneVio_UserButton", "type User_Username_InputField demo", "type User_Password_InputField wrong", "click User_Login_Button");
         Assert.True(Engine.RunUntil(() => GameObject.Find("BraneVio_PopUp_Okay_Button") != null, 20f));
-        var log = new StringWriter(); var console = Console.Out;
-        Console.SetOut(log);
-        try
+        string log = Captured.Log(() =>
         {
-            Run("click BraneVio_PopUp_Okay_Button", "type User_Username_InputField demo", "type User_Password_InputField demo", "click User_Login_Button");
-            Assert.True(Engine.RunUntil(() => Text("Profile_User_Name_Text") != null, 30f));
+            Run("click BraneVio_PopUp_Okay_Button");
+            LogIn("demo", "demo");
             Engine.RunUntil(() => false, 1f);
-        }
-        finally { Console.SetOut(console); }
-        Assert.Single(System.Text.RegularExpressions.Regex.Matches(log.ToString(), "Complete Loading"));
+        });
+        Assert.Single(System.Text.RegularExpressions.Regex.Matches(log, "Complete Loading"));
     }
 
     [Fact]
@@ -84,8 +84,8 @@ public class PageTests : IDisposable
     {
         // Alone on the server, the demo player has no quick match opponent, so the server closes quick match.
         Assert.True(Engine.RunUntil(() => PageManager.Instance.GetButtonGameObject("User_Register_Button").buttonRef.interactable, 20f));
-        Run("click BraneVio_UserButton", "type User_Username_InputField demo", "type User_Password_InputField demo", "click User_Login_Button");
-        Assert.True(Engine.RunUntil(() => Text("Profile_User_Name_Text") != null, 30f));
+        Run("click BraneVio_UserButton");
+        LogIn("demo", "demo");
         Run("click Profile_Play_Button");
         Assert.True(Engine.RunUntil(() => Text("PlayMenu_GroupChallenge_IndexPage_Text") == "1 / 1", 20f));
     }

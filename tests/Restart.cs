@@ -17,3 +17,15 @@ static class Restart
         Engine.Tick(1f / 30f);
     }
 }
+
+/// <summary>What the program logs (Debug.Log goes to the console) while an action runs.</summary>
+static class Captured
+{
+    public static string Log(Action action)
+    {
+        var log = new StringWriter(); var console = Console.Out;
+        Console.SetOut(log);
+        try { action(); } finally { Console.SetOut(console); }
+        return log.ToString();
+    }
+}

@@ -50,11 +50,7 @@ public class ScreenTests : IDisposable
         Assert.True(Engine.RunUntil(() => Gui().Contains("COINS"), 20f));
         Assert.Equal("100", Gui()[1]);
         // The scene loaded again brings a second manager, which gives way to the first: it wakes no further.
-        var log = new System.IO.StringWriter(); var console = Console.Out;
-        Console.SetOut(log);
-        try { UnityEngine.Object.Instantiate(PLManager.Instance.gameObject); Engine.Tick(1f / 30f); }
-        finally { Console.SetOut(console); }
-        Assert.DoesNotContain("Exception", log.ToString());
+        Assert.DoesNotContain("Exception", Captured.Log(() => { UnityEngine.Object.Instantiate(PLManager.Instance.gameObject); Engine.Tick(1f / 30f); }));
         Assert.True(PlayerPrefs.HasKey("_password") && Shown("SKScreen"));
     }
 
@@ -126,11 +122,9 @@ public class ScreenTests : IDisposable
         Assert.True(Engine.RunUntil(() => Shown("LBScreen"), 20f));
         Run("click LBCurrentType", "click LBCurrentType");   // the period picker opens and closes
         Assert.True(!Shown("LBTypeFilter") && Shown("LBTable"));
-        var log = new System.IO.StringWriter(); var console = Console.Out;
-        Console.SetOut(log);
-        try { Run("click World"); Gui(); Run("click World"); Gui(); } finally { Console.SetOut(console); }
+        string log = Captured.Log(() => { Run("click World"); Gui(); Run("click World"); Gui(); });
         Assert.True(!Shown("LBLeagueTable") && Shown("LBTable"));
-        Assert.DoesNotContain("Exception", log.ToString());
+        Assert.DoesNotContain("Exception", log);
     }
 
     [Fact]
