@@ -177,50 +177,46 @@ public class gameFramework : MonoBehaviour
 	}		
 	
 	public virtual void initStage() {
-		bool music = true;
 		bgmPlayer = new GameObject("BGMusicObject");
 		bgm = (AudioSource) bgmPlayer.AddComponent(typeof(AudioSource));
 		bgmPlayer.AddComponent(typeof(AudioListener));
 		
 		bgmPlayer.transform.position = gameManager.Get().UICamera.transform.position;	
 		bgm.clip = backgroundMusic;		
-		if (gameData.music == music) {
+		if (gameData.music) {
 			bgm.volume = 0.5f;	
 		}
 		bgm.loop = true;
 		
 		gameState = gState.MainMenu;
 		setState(gameState);
-		if (gameData.music == music) {
+		if (gameData.music) {
 			AudioSource.PlayClipAtPoint(seClick, gameManager.Get().UICamera.transform.position, 1);
 		}
 	}
 	
 	public virtual void startGame() {
-		bool music = true;
 		gameState = gState.Opening;
 		setState(gameState);
-		if (gameData.music == music) {
+		if (gameData.music) {
 			AudioSource.PlayClipAtPoint(seClick, gameManager.Get().UICamera.transform.position, 1);
 		}
 	}
 	
 	public virtual void skipOpening() {
-		bool music = true;
 		gameState = gState.GamePlay;
 		setState(gameState);
-		if (gameData.music == music) {
+		if (gameData.music) {
 			AudioSource.PlayClipAtPoint(seClick, gameManager.Get().UICamera.transform.position, 1);
 		}
 	}
 	
 	public virtual void pauseGame() {
-		bool music = true;
 		if (gameState != gState.GamePlay) {
 			return;	
 		}
 			
-		if (isPause == music) {
+		if (isPause) {
 			isPause = false;
 			pauseSprite.spriteName = "Button_Pause";
 			panelPause.SetActiveRecursively(false);			
@@ -231,7 +227,7 @@ public class gameFramework : MonoBehaviour
 			if (plManager.plGameMode == PLManager.PLGameMode.ScoreChallenge || plManager.plGameMode == PLManager.PLGameMode.GrandPrize) {
 				stage_Pause_MainMenu.SetActive(false);
 			}		
-			if (gameData.music == music) {
+			if (gameData.music) {
 				soundSprite.spriteName = "Button_PauseSoundOn";	
 			} else if (gameData.music == false) {
 				soundSprite.spriteName = "Button_PauseSoundOff";	
@@ -240,8 +236,7 @@ public class gameFramework : MonoBehaviour
 	}
 	
 	public virtual void soundControl() {
-		bool music = true;
-		if (gameData.music == music) {
+		if (gameData.music) {
 			gameData.music = false;
 			soundSprite.spriteName = "Button_PauseSoundOff";
 			soundMenuSprite.spriteName = "Button_SoundOff";
@@ -261,7 +256,6 @@ public class gameFramework : MonoBehaviour
 	}
 	
 	public virtual void backMenu() {
-		bool music = true;
 		for (int i=0; i<antList.Length; i++) {
 			if(antList[i] != null) {
 				Destroy(antList[i].theObject);
@@ -300,21 +294,20 @@ public class gameFramework : MonoBehaviour
 			
 		gameState = gState.MainMenu;
 		setState(gameState);
-		if (gameData.music == music) {
+		if (gameData.music) {
 			AudioSource.PlayClipAtPoint(seClick, gameManager.Get().UICamera.transform.position, 1);
 		}
 		plGameOverButton.SetActive(false);
 	}
 	
 	public virtual void replayGame() {
-		bool music = true;
-		if (gameData.music == music) {
+		if (gameData.music) {
 			bgm.volume = 0.5f;
 		}
 		
 		gameState = gState.GamePlay;
 		setState(gameState);
-		if (gameData.music == music) {
+		if (gameData.music) {
 			AudioSource.PlayClipAtPoint(seClick, gameManager.Get().UICamera.transform.position, 1);
 		}
 	}
@@ -324,7 +317,6 @@ public class gameFramework : MonoBehaviour
 	}
 	
 	public virtual void setState(gState currentState) {
-		bool music = true;
 		switch(currentState) {
 			case gState.MainMenu:
 				panelMainMenu.SetActiveRecursively(true);
@@ -337,10 +329,10 @@ public class gameFramework : MonoBehaviour
 				mainMenu_Play.SetActive(false);
 				highScoreLabel.GetComponent<UILabel>().text = string.Empty + gameData.saveScore;
 				eyeStart = Time.time;
-				if (bgm.isPlaying == music) {
+				if (bgm.isPlaying) {
 					bgm.Stop();
 				}
-				if (gameData.music == music) {
+				if (gameData.music) {
 					bgm.volume = 0.5f;
 				} else if (gameData.music == false) {
 					bgm.volume = 0f;
@@ -349,7 +341,7 @@ public class gameFramework : MonoBehaviour
 				if (gameData.music == false) {
 					soundSprite.spriteName = "Button_SoundOff";
 					soundMenuSprite.spriteName = "Button_SoundOff";
-				} else if (gameData.music == music) {
+				} else if (gameData.music) {
 					soundSprite.spriteName = "Button_SoundOn";
 					soundMenuSprite.spriteName = "Button_SoundOn";
 				}
@@ -576,8 +568,7 @@ public class gameFramework : MonoBehaviour
 	}
 	
 	public virtual void controlCharacter(int controlId) {
-		bool music = true;
-		if (isPause == music) {
+		if (isPause) {
 			return;	
 		}
 		
@@ -586,7 +577,7 @@ public class gameFramework : MonoBehaviour
 			if(cha1State == chrState.Idle) { 
 				cha1State = chrState.Shoot;
 				cha1ShootStart = Time.time;
-				if (gameData.music == music) {
+				if (gameData.music) {
 					AudioSource.PlayClipAtPoint(seShoot, gameManager.Get().UICamera.transform.position, 1);
 				}
 			}
@@ -597,7 +588,7 @@ public class gameFramework : MonoBehaviour
 			if(cha2State == chrState.Idle) { 
 				cha2State = chrState.Shoot;
 				cha2ShootStart = Time.time;
-				if (gameData.music == music) {
+				if (gameData.music) {
 					AudioSource.PlayClipAtPoint(seShoot, gameManager.Get().UICamera.transform.position, 1);
 				}
 			}
@@ -608,7 +599,7 @@ public class gameFramework : MonoBehaviour
 			if(cha3State == chrState.Idle) { 
 				cha3State = chrState.Shoot;
 				cha3ShootStart = Time.time;
-				if (gameData.music == music) {
+				if (gameData.music) {
 					AudioSource.PlayClipAtPoint(seShoot, gameManager.Get().UICamera.transform.position, 1);
 				}
 			}
@@ -616,7 +607,6 @@ public class gameFramework : MonoBehaviour
 	}
 	
 	public virtual void controlLeaf(int controlId) {
-		bool music = true;
 		bool drop = false;
 		GameObject newC;
 		if(controlId == 1) {
@@ -641,7 +631,7 @@ public class gameFramework : MonoBehaviour
 				drop = true;
 			}
 		}
-		if(drop && gameData.music == music) {
+		if(drop && gameData.music) {
 					AudioSource.PlayClipAtPoint(seWater, gameManager.Get().UICamera.transform.position, 1);
 				}
 	}	
@@ -937,7 +927,6 @@ public class gameFramework : MonoBehaviour
 	}
 	
 	public virtual void eatAnt(int tongue, int id) {
-		bool music = true;
 		if (antList[id].type == 1 || antList[id].type == 2 || antList[id].type == 3) {
 			antList[id].state = 1;
 		} else if (antList[id].type == 4) {
@@ -1004,7 +993,7 @@ public class gameFramework : MonoBehaviour
 			antList[id].state = 1;
 			antList[id].eater = tongue;
 			if(antList[id].theWater == null) {
-				if(gameData.music == music) {
+				if(gameData.music) {
 					AudioSource.PlayClipAtPoint(seExplosion, gameManager.Get().UICamera.transform.position, 1);
 				}
 			}
@@ -1056,10 +1045,9 @@ public class gameFramework : MonoBehaviour
 	}
 	
 	public virtual void antEnter(int id) {
-		bool music = true;
 		life--;
 		if (antList[id].type == 6) bomberCount--;
-		if (gameData.music == music) {
+		if (gameData.music) {
 			AudioSource.PlayClipAtPoint(seLeaf, gameManager.Get().UICamera.transform.position, 1);
 		}
 			
@@ -1082,7 +1070,7 @@ public class gameFramework : MonoBehaviour
 			cha3State = chrState.Shock;
 			gameEndStart = Time.time;
 			charAniStart = Time.time;
-			if (gameData.music == music) {
+			if (gameData.music) {
 				bgm.volume = 0.1f;
 			}
 		}
@@ -1151,7 +1139,6 @@ public class gameFramework : MonoBehaviour
 	}	
 	
 	public virtual void Update() {
-		bool music = true;
 		//Logo Timer
 		if(gameManager.currentScene == scenes.Logo) { 
 			if(Time.time-logoStart > 0) {
@@ -1175,7 +1162,7 @@ public class gameFramework : MonoBehaviour
 					}
 					break;
 				case gState.GamePlay:
-					if (isPause == music) return;
+					if (isPause) return;
 					
 					//Ant spawn timer (1 difficulty)
 					int d;

@@ -108,8 +108,7 @@ public partial class IOManager : MonoBehaviour {
 		}
 	}
 	public void Update() {
-		bool check = true;
-		if (gameManager.Get().startInput == check) {
+		if (gameManager.Get().startInput) {
 			keyInputList keyInput = inputsList[inputsList.Length - 1].GetComponent(typeof(keyInputList)) as keyInputList;
 			for (int i = 0; i < keyInput.inputs.Length; i++) {
 				if (Input.GetKey(keyInput.inputs[i])) {
