@@ -76,9 +76,9 @@ public class GameController : MonoBehaviour {
 
 	public virtual void Init()
 	{
-		this.gameManager = GameObject.FindWithTag("GameManager").GetComponent<gameManager>() as gameManager;
-		this.gameFramework = GameObject.FindWithTag("GameManager").GetComponent<gameFramework>() as gameFramework;
-		ioManager = GameObject.FindWithTag("GameManager").GetComponent<IOManager>() as IOManager;
+		this.gameManager = GameObject.FindWithTag("GameManager").GetComponent<gameManager>();
+		this.gameFramework = GameObject.FindWithTag("GameManager").GetComponent<gameFramework>();
+		ioManager = GameObject.FindWithTag("GameManager").GetComponent<IOManager>();
 		
 		uiRoot2D = GameObject.FindWithTag("UIRoot2D");
 		panelBackground = GameObject.FindWithTag("PanelBackground");

@@ -8,7 +8,7 @@ using System;
 using UnityEngine;
 
 [Serializable]
-[RequireComponent((typeof(Animation)))]
+[RequireComponent(typeof(Animation))]
 public class animationTester : MonoBehaviour
 {
     public Animation animRef;
@@ -34,7 +34,6 @@ public class animationTester : MonoBehaviour
 
     public virtual void Update()
     {
-        int i = default(int);
         int animCount = animRef.GetClipCount();
 
         if (!loop)
@@ -54,7 +53,7 @@ public class animationTester : MonoBehaviour
         if (animRef.wrapMode == WrapMode.Loop && !animRef.isPlaying)
             play = false;
 
-        for (i = 0; i < animCount; i++)
+        for (int i = 0; i < animCount; i++)
         {
             if (Input.GetKeyDown("space")) animRef.Play(whichAnimation);
             if (i == 0 && Input.GetKeyDown(KeyCode.LeftShift))

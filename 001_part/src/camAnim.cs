@@ -95,7 +95,7 @@ public class camAnim : MonoBehaviour
 
     public virtual camAnim initAnim(Array newAnim, int sz)
     {
-        steps = (int[])(object)newAnim.ToBuiltin(typeof(int));
+        steps = (int[])newAnim.ToBuiltin(typeof(int));
         size = sz;
         return this;
     }

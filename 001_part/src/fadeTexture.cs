@@ -82,7 +82,7 @@ public class fadeTexture : MonoBehaviour
     public virtual void destroy()
     {
         Debug.Log("Destoryed Fader");
-        UnityEngine.Object.Destroy((this.gameObject));
+        UnityEngine.Object.Destroy(this.gameObject);
     }
 
     public virtual void Update()

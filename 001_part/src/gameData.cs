@@ -15,7 +15,7 @@ public class gameData : MonoBehaviour {
 	[System.NonSerialized]
 	public static int saveScore = 0;
 	// Build Settings scene names, one for each value of the scenes enum (Starting, Loading, Logo, Stage).
-	// The scenes are named after the enum; gameFramework loads sceneNames[3] (Stage) after the logo.
+	// The scenes are named after the enum; gameFramework loads the Stage one after the logo.
 	[System.NonSerialized]
 	public static string[] sceneNames = new string[] { "Starting", "Loading", "Logo", "Stage" };
 	// Lines typed out by gameFramework.typeDialogue(1..3) during the opening.

@@ -411,27 +411,25 @@ public class gameFramework : MonoBehaviour
 				leaf2Counter = Time.time;
 				
 				//water
-				GameObject newB = panelStage;
 				if (water1 != null) {
 					Destroy(water1);
 				}
 				if (water2 != null) {
 					Destroy(water2);	
 				}
-				water1 = (GameObject) Object.Instantiate(waterLeaf, newB.transform.position, newB.transform.rotation);		
-				water1.transform.parent = newB.transform;
+				water1 = (GameObject) Object.Instantiate(waterLeaf, panelStage.transform.position, panelStage.transform.rotation);		
+				water1.transform.parent = panelStage.transform;
 				moveObj(water1, new Vector3(-253.2125f, 410, water1.transform.position.z), new Vector3(0, 0, 0), new Vector3(1, 1, 1)); //moveObj(obj, move to, orient to, scale to)				
-				water2 = (GameObject) Object.Instantiate(waterLeaf, newB.transform.position, newB.transform.rotation);		
-				water2.transform.parent = newB.transform;
+				water2 = (GameObject) Object.Instantiate(waterLeaf, panelStage.transform.position, panelStage.transform.rotation);		
+				water2.transform.parent = panelStage.transform;
 				moveObj(water2, new Vector3(242.2125f, 410, water2.transform.position.z), new Vector3(0, 0, 0), new Vector3(1, 1, 1)); //moveObj(obj, move to, orient to, scale to)
 				
 				GameObject childCh;
-				childCh = null;
-				childCh = mainCha1.transform.GetChild(0).gameObject as GameObject;
+				childCh = mainCha1.transform.GetChild(0).gameObject;
 				cha1Sprite = childCh.GetComponent("UISprite") as UISprite;
-				childCh = mainCha2.transform.GetChild(0).gameObject as GameObject;
+				childCh = mainCha2.transform.GetChild(0).gameObject;
 				cha2Sprite = childCh.GetComponent("UISprite") as UISprite;
-				childCh = mainCha3.transform.GetChild(0).gameObject as GameObject;
+				childCh = mainCha3.transform.GetChild(0).gameObject;
 				cha3Sprite = childCh.GetComponent("UISprite") as UISprite;
 				
 				characterStart = Time.time;
@@ -608,13 +606,11 @@ public class gameFramework : MonoBehaviour
 	
 	public virtual void controlLeaf(int controlId) {
 		bool drop = false;
-		GameObject newC;
 		if(controlId == 1) {
 			if(leaf1State == leafState.Standby) {
 				Destroy(water1);
-				newC = panelStage;					
-				water1 = (GameObject) Object.Instantiate(waterDrop, newC.transform.position, newC.transform.rotation);		
-				water1.transform.parent = newC.transform;
+				water1 = (GameObject) Object.Instantiate(waterDrop, panelStage.transform.position, panelStage.transform.rotation);		
+				water1.transform.parent = panelStage.transform;
 				moveObj(water1, new Vector3(-253.2125f, 280, 469), new Vector3(0, 0, 0), new Vector3(1, 1, 1)); //moveObj(obj, move to, orient to, scale to)
 				leaf1State = leafState.Drop;
 				drop = true;
@@ -623,9 +619,8 @@ public class gameFramework : MonoBehaviour
 		if(controlId == 2) {
 			if(leaf2State == leafState.Standby) {
 				Destroy(water2);
-				newC = panelStage;					
-				water2 = (GameObject) Object.Instantiate(waterDrop, newC.transform.position, newC.transform.rotation);		
-				water2.transform.parent = newC.transform;
+				water2 = (GameObject) Object.Instantiate(waterDrop, panelStage.transform.position, panelStage.transform.rotation);		
+				water2.transform.parent = panelStage.transform;
 				moveObj(water2, new Vector3(242.2125f, 280, 469), new Vector3(0, 0, 0), new Vector3(1, 1, 1)); //moveObj(obj, move to, orient to, scale to)
 				leaf2State = leafState.Drop;
 				drop = true;
@@ -782,7 +777,7 @@ public class gameFramework : MonoBehaviour
 				newAnt = new antClass(1);
 				newAnt.theObject = newO;
 				GameObject childAnt;
-				childAnt = newAnt.theObject.transform.GetChild(0).gameObject as GameObject;
+				childAnt = newAnt.theObject.transform.GetChild(0).gameObject;
 				UISprite sprite = childAnt.GetComponent("UISprite") as UISprite;
 				newAnt.theSprite = sprite;
 				int height;
@@ -800,7 +795,7 @@ public class gameFramework : MonoBehaviour
 				posAnt = (int) Mathf.Round(Random.Range(1, 4));
 				newAnt = new antClass(2);
 				newAnt.theObject = newO;
-				childAnt = newAnt.theObject.transform.GetChild(0).gameObject as GameObject;
+				childAnt = newAnt.theObject.transform.GetChild(0).gameObject;
 				sprite = childAnt.GetComponent("UISprite") as UISprite;
 				newAnt.theSprite = sprite;
 				if(posAnt == 1) { height = (int) a; depth = 2;}
@@ -817,7 +812,7 @@ public class gameFramework : MonoBehaviour
 				posAnt = (int) Mathf.Round(Random.Range(1, 4));
 				newAnt = new antClass(3);
 				newAnt.theObject = newO;
-				childAnt = newAnt.theObject.transform.GetChild(0).gameObject as GameObject;
+				childAnt = newAnt.theObject.transform.GetChild(0).gameObject;
 				sprite = childAnt.GetComponent("UISprite") as UISprite;
 				newAnt.theSprite = sprite;
 				if(posAnt == 1) { height = (int) a; depth = 2;}
@@ -834,7 +829,7 @@ public class gameFramework : MonoBehaviour
 				posAnt = (int) Mathf.Round(Random.Range(1, 4));
 				newAnt = new antClass(4);
 				newAnt.theObject = newO;
-				childAnt = newAnt.theObject.transform.GetChild(0).gameObject as GameObject;
+				childAnt = newAnt.theObject.transform.GetChild(0).gameObject;
 				sprite = childAnt.GetComponent("UISprite") as UISprite;
 				newAnt.theSprite = sprite;
 				if(posAnt == 1) { height = (int) a; depth = 2;}
@@ -851,7 +846,7 @@ public class gameFramework : MonoBehaviour
 				posAnt = (int) Mathf.Round(Random.Range(1, 4));
 				newAnt = new antClass(5);
 				newAnt.theObject = newO;
-				childAnt = newAnt.theObject.transform.GetChild(0).gameObject as GameObject;
+				childAnt = newAnt.theObject.transform.GetChild(0).gameObject;
 				sprite = childAnt.GetComponent("UISprite") as UISprite;
 				newAnt.theSprite = sprite;
 				if(posAnt == 1) { height = (int) a; depth = 2;}
@@ -867,7 +862,7 @@ public class gameFramework : MonoBehaviour
 				posAnt = (int) Mathf.Round(Random.Range(1, 4));
 				newAnt = new antClass(6);
 				newAnt.theObject = newO;
-				childAnt = newAnt.theObject.transform.GetChild(0).gameObject as GameObject;
+				childAnt = newAnt.theObject.transform.GetChild(0).gameObject;
 				sprite = childAnt.GetComponent("UISprite") as UISprite;
 				newAnt.theSprite = sprite;
 				if(posAnt == 1) { height = (int) a; depth = 2;}
@@ -946,18 +941,17 @@ public class gameFramework : MonoBehaviour
 				Destroy(armor3);
 			}
 			
-			GameObject newC = panelStage;		
 			
-			if(tongue == 1) armor1 = (GameObject) Object.Instantiate(lightArmor, newC.transform.position, newC.transform.rotation);		
-			if(tongue == 1) armor1.transform.parent = newC.transform;
+			if(tongue == 1) armor1 = (GameObject) Object.Instantiate(lightArmor, panelStage.transform.position, panelStage.transform.rotation);		
+			if(tongue == 1) armor1.transform.parent = panelStage.transform;
 			if(tongue == 1) moveObj(armor1, new Vector3(antList[id].theObject.transform.position.x, antList[id].theObject.transform.position.y, antList[id].theObject.transform.position.z), new Vector3(0, 0, 0), new Vector3(1, 1, 1));
 			
-			if(tongue == 2) armor2 = (GameObject) Object.Instantiate(lightArmor, newC.transform.position, newC.transform.rotation);		
-			if(tongue == 2) armor2.transform.parent = newC.transform;
+			if(tongue == 2) armor2 = (GameObject) Object.Instantiate(lightArmor, panelStage.transform.position, panelStage.transform.rotation);		
+			if(tongue == 2) armor2.transform.parent = panelStage.transform;
 			if(tongue == 2) moveObj(armor2, new Vector3(antList[id].theObject.transform.position.x, antList[id].theObject.transform.position.y, antList[id].theObject.transform.position.z), new Vector3(0, 0, 0), new Vector3(1, 1, 1));
 			
-			if(tongue == 3) armor3 = (GameObject) Object.Instantiate(lightArmor, newC.transform.position, newC.transform.rotation);		
-			if(tongue == 3) armor3.transform.parent = newC.transform;
+			if(tongue == 3) armor3 = (GameObject) Object.Instantiate(lightArmor, panelStage.transform.position, panelStage.transform.rotation);		
+			if(tongue == 3) armor3.transform.parent = panelStage.transform;
 			if(tongue == 3) moveObj(armor3, new Vector3(antList[id].theObject.transform.position.x, antList[id].theObject.transform.position.y, antList[id].theObject.transform.position.z), new Vector3(0, 0, 0), new Vector3(1, 1, 1));
 		} else if (antList[id].type == 5) {
 			antList[id].type = 4;
@@ -976,18 +970,17 @@ public class gameFramework : MonoBehaviour
 				Destroy(armor3);
 			}
 			
-			GameObject newC = panelStage;		
 			
-			if(tongue == 1) armor1 = (GameObject) Object.Instantiate(heavyArmor, newC.transform.position, newC.transform.rotation);		
-			if(tongue == 1) armor1.transform.parent = newC.transform;
+			if(tongue == 1) armor1 = (GameObject) Object.Instantiate(heavyArmor, panelStage.transform.position, panelStage.transform.rotation);		
+			if(tongue == 1) armor1.transform.parent = panelStage.transform;
 			if(tongue == 1) moveObj(armor1, new Vector3(antList[id].theObject.transform.position.x, antList[id].theObject.transform.position.y, antList[id].theObject.transform.position.z), new Vector3(0, 0, 0), new Vector3(1, 1, 1));
 			
-			if(tongue == 2) armor2 = (GameObject) Object.Instantiate(heavyArmor, newC.transform.position, newC.transform.rotation);		
-			if(tongue == 2) armor2.transform.parent = newC.transform;
+			if(tongue == 2) armor2 = (GameObject) Object.Instantiate(heavyArmor, panelStage.transform.position, panelStage.transform.rotation);		
+			if(tongue == 2) armor2.transform.parent = panelStage.transform;
 			if(tongue == 2) moveObj(armor2, new Vector3(antList[id].theObject.transform.position.x, antList[id].theObject.transform.position.y, antList[id].theObject.transform.position.z), new Vector3(0, 0, 0), new Vector3(1, 1, 1));
 			
-			if(tongue == 3) armor3 = (GameObject) Object.Instantiate(heavyArmor, newC.transform.position, newC.transform.rotation);		
-			if(tongue == 3) armor3.transform.parent = newC.transform;
+			if(tongue == 3) armor3 = (GameObject) Object.Instantiate(heavyArmor, panelStage.transform.position, panelStage.transform.rotation);		
+			if(tongue == 3) armor3.transform.parent = panelStage.transform;
 			if(tongue == 3) moveObj(armor3, new Vector3(antList[id].theObject.transform.position.x, antList[id].theObject.transform.position.y, antList[id].theObject.transform.position.z), new Vector3(0, 0, 0), new Vector3(1, 1, 1));
 		} else if (antList[id].type == 6) {
 			antList[id].state = 1;
@@ -1087,15 +1080,14 @@ public class gameFramework : MonoBehaviour
 	}	
 	
 	public virtual void bombChameleon(int chaId) {
-		GameObject newC = panelBomb;
 		if(chaId == 1) { 
 			cha1State = chrState.Stun;
 			cha1StunStart = Time.time;
 			if (explo1 != null) {
 				Destroy(explo1);
 			}
-			explo1 = (GameObject) Object.Instantiate(explosion, newC.transform.position, newC.transform.rotation);	//Instantiate object	
-			explo1.transform.parent = newC.transform;
+			explo1 = (GameObject) Object.Instantiate(explosion, panelBomb.transform.position, panelBomb.transform.rotation);	//Instantiate object	
+			explo1.transform.parent = panelBomb.transform;
 			moveObj(explo1, new Vector3(-274.1062f, -169.1074f, 145.0635f), new Vector3(0, 0, 0), new Vector3(1, 1, 1));
 			explo1Counter = Time.time;
 		}
@@ -1105,8 +1097,8 @@ public class gameFramework : MonoBehaviour
 			if (explo2 != null) {
 				Destroy(explo2);
 			}
-			explo2 = (GameObject) Object.Instantiate(explosion, newC.transform.position, newC.transform.rotation);	//Instantiate object	
-			explo2.transform.parent = newC.transform;
+			explo2 = (GameObject) Object.Instantiate(explosion, panelBomb.transform.position, panelBomb.transform.rotation);	//Instantiate object	
+			explo2.transform.parent = panelBomb.transform;
 			moveObj(explo2, new Vector3(24.64996f, -169.1074f, 145.0635f), new Vector3(0, 0, 0), new Vector3(1, 1, 1));
 			explo2Counter = Time.time;
 		}	
@@ -1116,8 +1108,8 @@ public class gameFramework : MonoBehaviour
 			if (explo3 != null) {
 				Destroy(explo3);
 			}
-			explo3 = (GameObject) Object.Instantiate(explosion, newC.transform.position, newC.transform.rotation);	//Instantiate object	
-			explo3.transform.parent = newC.transform;
+			explo3 = (GameObject) Object.Instantiate(explosion, panelBomb.transform.position, panelBomb.transform.rotation);	//Instantiate object	
+			explo3.transform.parent = panelBomb.transform;
 			moveObj(explo3, new Vector3(354.64996f, -169.1074f, 145.0635f), new Vector3(0, 0, 0), new Vector3(1, 1, 1));
 			explo3Counter = Time.time;
 		}	
@@ -1142,7 +1134,7 @@ public class gameFramework : MonoBehaviour
 		//Logo Timer
 		if(gameManager.currentScene == scenes.Logo) { 
 			if(Time.time-logoStart > 0) {
-				Application.LoadLevel(gameData.sceneNames[3]);
+				Application.LoadLevel(gameData.sceneNames[(int)scenes.Stage]);
 				gameManager.currentScene = scenes.Stage;
 			}
 		} else if(gameManager.currentScene == scenes.Stage) {
@@ -1512,7 +1504,7 @@ public class gameFramework : MonoBehaviour
 								cha1State = chrState.Idle;
 							}
 							
-							if (explo1 != null) childT = explo1.transform.GetChild(0).gameObject as GameObject;
+							if (explo1 != null) childT = explo1.transform.GetChild(0).gameObject;
 							if (explo1 != null) spriteT = childT.GetComponent("UISprite") as UISprite;
 							
 							if((Time.time-explo1Counter >= 0)&&(Time.time-explo1Counter <= 0.2f)) {
@@ -1560,7 +1552,7 @@ public class gameFramework : MonoBehaviour
 								cha2State = chrState.Idle;
 							}
 							
-							if (explo2 != null) childT = explo2.transform.GetChild(0).gameObject as GameObject;
+							if (explo2 != null) childT = explo2.transform.GetChild(0).gameObject;
 							if (explo2 != null) spriteT = childT.GetComponent("UISprite") as UISprite;
 							if((Time.time-explo2Counter >= 0)&&(Time.time-explo2Counter <= 0.2f)) {
 								spriteT.spriteName = "Explosion01";
@@ -1607,7 +1599,7 @@ public class gameFramework : MonoBehaviour
 								cha3State = chrState.Idle;
 							}
 							
-							if (explo3 != null) childT = explo3.transform.GetChild(0).gameObject as GameObject;
+							if (explo3 != null) childT = explo3.transform.GetChild(0).gameObject;
 							if (explo3 != null) spriteT = childT.GetComponent("UISprite") as UISprite;
 							
 							if((Time.time-explo3Counter >= 0)&&(Time.time-explo3Counter <= 0.2f)) {
@@ -1652,9 +1644,8 @@ public class gameFramework : MonoBehaviour
 						if(water1.transform.position.y <= -350) {
 							Destroy(water1);
 							leaf1State = leafState.Wait;
-							GameObject newC = panelStage;					
-							water1 = (GameObject) Object.Instantiate(waterLeaf, newC.transform.position, newC.transform.rotation);		
-							water1.transform.parent = newC.transform;
+							water1 = (GameObject) Object.Instantiate(waterLeaf, panelStage.transform.position, panelStage.transform.rotation);		
+							water1.transform.parent = panelStage.transform;
 							moveObj(water1, new Vector3(-253.2125f, 390, 234.4023f), new Vector3(0, 0, 0), new Vector3(1, 1, 1)); //moveObj(obj, move to, orient to, scale to)
 						}
 					}
@@ -1685,9 +1676,8 @@ public class gameFramework : MonoBehaviour
 						if(water2.transform.position.y <= -350) {
 							Destroy(water2);
 							leaf2State = leafState.Wait;
-							GameObject newC = panelStage;					
-							water2 = (GameObject) Object.Instantiate(waterLeaf, newC.transform.position, newC.transform.rotation);		
-							water2.transform.parent = newC.transform;
+							water2 = (GameObject) Object.Instantiate(waterLeaf, panelStage.transform.position, panelStage.transform.rotation);		
+							water2.transform.parent = panelStage.transform;
 							moveObj(water2, new Vector3(242.2125f, 390, 234.4023f), new Vector3(0, 0, 0), new Vector3(1, 1, 1)); //moveObj(obj, move to, orient to, scale to)
 						}
 					}
