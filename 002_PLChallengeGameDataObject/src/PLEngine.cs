@@ -1157,20 +1157,18 @@ public sealed class PLEngine
 	}
 
 
-	public IEnumerator RetrievePictureRequest(string _url, int index, Action<WWW, int> _www)
+	public IEnumerator RetrievePictureRequest(string _url, int index, Action<WWW, int> _onLoaded)
 	{
-		string tempURL = _url;
-
 		OnProfilePictureStartRequest();
-		WWW www = new WWW(tempURL);
+		WWW www = new WWW(_url);
 		yield return www;
 
 		if (www.isDone && www.error == null) 
 		{
-			Debug.Log("Profile Picture Request URL : " + _url + " " + _www);
+			Debug.Log("Profile Picture Request URL : " + _url + " " + _onLoaded);
 
 			OnProfilePictureSuccessfullyRequest();
-			_www(www, index);
+			_onLoaded(www, index);
 			OnProfilePictureJobComplete();
 		}
 
