@@ -335,11 +335,11 @@ public class UISystem : MonoBehaviour
         {
             // Event id 1 is sent on activation and 2 on deactivation. Listeners registered with
             // LeanTween for those ids receive this object's UISystem as the event data.
-            LeanTween.dispatchEvent(1, GetComponent<UISystem>());
+            LeanTween.dispatchEvent((int)Events.ListenerTransitionIn, GetComponent<UISystem>());
         }
         else
         {
-            LeanTween.dispatchEvent(2, GetComponent<UISystem>());
+            LeanTween.dispatchEvent((int)Events.ListenerTransitionOut, GetComponent<UISystem>());
         }
     }
 
