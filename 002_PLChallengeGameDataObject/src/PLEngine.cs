@@ -176,7 +176,7 @@ public sealed class PLEngine
 	public Action OnRetrievePracticeDetailsCompleteRequest = () => {
 		Initialize();
 	};
-	private string retrievePracticeDetails = "game/single/detail?";
+	private string retrievePracticeDetailsApiUrl = "game/single/detail?";
 
 	//Play Practice Game
 	public Action OnPlayPracticeGameStartRequest = () => {
@@ -441,7 +441,7 @@ public sealed class PLEngine
 	public Action OnPlayTournamentGameCompleteRequest = () => {
 		Initialize();
 	};
-	private string playTournamentStatusApiUrl = "game/tournament/play";
+	private string playTournamentApiUrl = "game/tournament/play";
 
 	//Submit Tournament Score
 	public Action OnSubmitTournamentScoreStartRequest = () => {
@@ -561,7 +561,7 @@ public sealed class PLEngine
 	public Action OnRetrieveHistoryCompleteRequest = () => {
 		Initialize();
 	};
-	private string retrieveHistoryStatusApiUrl = "user/history?";
+	private string retrieveHistoryApiUrl = "user/history?";
 
 	//Retrieve Friend List
 	public Action OnRetrieveFriendListStartRequest = () => {
@@ -1198,10 +1198,10 @@ public sealed class PLEngine
 	{
 		braneVioURL = GetBraneVioURL(_isMember, isStaging);
 
-		string tempURL = string.Format(braneVioURL + retrievePracticeDetails + "username={0}&password={1}&version={2}&platform={3}&isMember={4}&world={5}&game={6}",
+		string tempURL = string.Format(braneVioURL + retrievePracticeDetailsApiUrl + "username={0}&password={1}&version={2}&platform={3}&isMember={4}&world={5}&game={6}",
 		                               WWW.EscapeURL(_username), WWW.EscapeURL(_password), WWW.EscapeURL(_version), WWW.EscapeURL(_platform), WWW.EscapeURL(_isMember), WWW.EscapeURL(_world), WWW.EscapeURL(_game));
 		
-		Debug.Log("Retrieve Practice Details URL : " + braneVioURL + retrievePracticeDetails);
+		Debug.Log("Retrieve Practice Details URL : " + braneVioURL + retrievePracticeDetailsApiUrl);
 
 		OnRetrievePracticeDetailsStartRequest();
 		WWW www = new WWW(tempURL);
@@ -1911,7 +1911,7 @@ public sealed class PLEngine
 	{
 		braneVioURL = GetBraneVioURL(_isMember, isStaging);
 
-		string tempURL = braneVioURL + playTournamentStatusApiUrl;
+		string tempURL = braneVioURL + playTournamentApiUrl;
 		
 		Debug.Log("Play Group Challenge Game Request URL : " + tempURL);
 
@@ -2226,10 +2226,10 @@ public sealed class PLEngine
 	{
 		braneVioURL = GetBraneVioURL(_isMember, isStaging);
 
-		string tempURL = string.Format(braneVioURL + retrieveHistoryStatusApiUrl + "username={0}&password={1}&version={2}&platform={3}&isMember={4}&world={5}&page={6}&length={7}",
+		string tempURL = string.Format(braneVioURL + retrieveHistoryApiUrl + "username={0}&password={1}&version={2}&platform={3}&isMember={4}&world={5}&page={6}&length={7}",
 		                               WWW.EscapeURL(_username), WWW.EscapeURL(_password), WWW.EscapeURL(_version), WWW.EscapeURL(_platform), WWW.EscapeURL(_isMember), WWW.EscapeURL(_world), WWW.EscapeURL(_page), WWW.EscapeURL(_length));
 		
-		Debug.Log("Retrieve History Request URL : " + braneVioURL + retrieveHistoryStatusApiUrl);
+		Debug.Log("Retrieve History Request URL : " + braneVioURL + retrieveHistoryApiUrl);
 		
 		OnRetrieveHistoryStartRequest();
 		WWW www = new WWW(tempURL);
