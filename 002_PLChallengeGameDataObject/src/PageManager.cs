@@ -846,7 +846,6 @@ public class PageManager : MonoBehaviour
 
             Button tempButton = obj.GetComponent<Button>();
             Image tempImage = obj.GetComponent<Image>();
-            LayoutElement tempLayoutElement = obj.GetComponent<LayoutElement>();
 
             tempButton.transition = childButtonTransitionType;
 
