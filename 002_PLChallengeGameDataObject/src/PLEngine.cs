@@ -3060,9 +3060,9 @@ public sealed class PLEngine
 
 	public void PrintDict(Dictionary<string, object> _dict)
 	{
-		foreach(KeyValuePair<string, object> JSONNode in _dict)
+		foreach(KeyValuePair<string, object> pair in _dict)
 		{
-			Debug.Log("Key: " + JSONNode.Key + " ; Value: " + JSONNode.Value);
+			Debug.Log("Key: " + pair.Key + " ; Value: " + pair.Value);
 		}
 	}
 	
