@@ -532,8 +532,6 @@ public static class DataManager
 	
 	public static void ParseNotificationData (Dictionary<string, object> _dictionary)
 	{
-		Dictionary<string, object> _notificationDictionary = new Dictionary<string, object>();
-		
 		// -------- Friend Request -----------
 		if (_dictionary.ContainsKey ("UserList"))
 		{
