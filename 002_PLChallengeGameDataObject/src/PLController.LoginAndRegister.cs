@@ -339,10 +339,10 @@ public partial class PLController : MonoBehaviour
     }
     void GetTextureOnWeb()
     {
-        StartCoroutine(PLEngine.Instance.RetrievePictureRequest(PlayerData.Instance.ProfilePicURL, 0, nud));
+        StartCoroutine(PLEngine.Instance.RetrievePictureRequest(PlayerData.Instance.ProfilePicURL, 0, IgnoreProfileTextureData));
     }
 
-    public void nud(WWW _www, int index)
+    public void IgnoreProfileTextureData(WWW _www, int _index)
     {
     }
     #endregion
