@@ -179,9 +179,9 @@ public partial class PLController : MonoBehaviour {
 			if (_errorType.Equals (PLEngine.ErrorType.Www)) {
 				ShowAlertDialog ("Could not connect to server. Press Ok to reconnect", RetryGetQuickMatchDetails);
 			} else if (_errorType.Equals (PLEngine.ErrorType.Header)) {
-				ShowAlertDialog (_error, None);
+				ShowAlertDialog (_error, HideLoadingWheel);
 			} else if (_errorType.Equals (PLEngine.ErrorType.Json)) {
-				ShowAlertDialog (_error, None);
+				ShowAlertDialog (_error, HideLoadingWheel);
 			}
 			break;
 
@@ -324,9 +324,9 @@ public partial class PLController : MonoBehaviour {
 			if (_errorType.Equals (PLEngine.ErrorType.Www)) {
 				ShowAlertDialog ("Could not connect to server. Press Ok to reconnect", RetryGetNotificationList);
 			} else if (_errorType.Equals (PLEngine.ErrorType.Header)) {
-				ShowAlertDialog (_error, None);
+				ShowAlertDialog (_error, HideLoadingWheel);
 			} else if (_errorType.Equals (PLEngine.ErrorType.Json)) {
-				ShowAlertDialog (_error, None);
+				ShowAlertDialog (_error, HideLoadingWheel);
 			}
 			break;
 
@@ -577,7 +577,7 @@ public partial class PLController : MonoBehaviour {
 		SubmitScore ();
 	}
 
-	private void None ()
+	private void HideLoadingWheel ()
 	{
 		ToggleLoadingWheel (false, false, 0, 0);
 	}
