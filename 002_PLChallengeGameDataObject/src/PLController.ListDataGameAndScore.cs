@@ -741,8 +741,8 @@ public partial class PLController : MonoBehaviour
         Debug.Log("Setting up GameOver button");
         gameOverObject = GameObject.Find("BraneVioGameOver");
         gameOverButtonObject = GameObject.Find("BraneVioGameOverButton");
-        Button _gameOverButton = gameOverButtonObject.GetComponent<Button>();
-        TranslateManager.Instance.TranslateCustomButton(_gameOverButton);
+        Button gameOverButton = gameOverButtonObject.GetComponent<Button>();
+        TranslateManager.Instance.TranslateCustomButton(gameOverButton);
         IOManager.Instance.SetCustomCallBack(gameOverButtonObject.GetComponent<Button>(), () => CompleteGame());
         gameOverObject.SetActive(false);
     }

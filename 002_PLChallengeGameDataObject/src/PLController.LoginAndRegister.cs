@@ -452,11 +452,11 @@ public partial class PLController : MonoBehaviour
         email = IOManager.Instance.GetInputFieldDataString("RegisterPage_Email_TextField");
         birthDate = day + "-" + month + "-" + year;
         acceptTerm = PageManager.Instance.GetToggleGameObject("RegisterPage_Term_Toggle").toggleRef.isOn;
-        string tempCountry = PageManager.Instance.GetDropDownGameObject("RegisterPage_Country_DropDown").GetText();
+        string countryName = PageManager.Instance.GetDropDownGameObject("RegisterPage_Country_DropDown").GetText();
         
-        if (CountryData.Instance.CountryDictionary.ContainsKey(tempCountry))
+        if (CountryData.Instance.CountryDictionary.ContainsKey(countryName))
         {
-            country = CountryData.Instance.CountryDictionary[tempCountry];
+            country = CountryData.Instance.CountryDictionary[countryName];
         }
 
         if (string.IsNullOrEmpty(username) ||
@@ -558,9 +558,9 @@ public partial class PLController : MonoBehaviour
         ChangeScene("RegisterPage");
     }
 
-    void AcceptTerm(bool _remember)
+    void AcceptTerm(bool _accept)
     {
-        Debug.Log(_remember);
+        Debug.Log(_accept);
     }
     #endregion
 

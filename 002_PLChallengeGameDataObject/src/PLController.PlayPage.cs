@@ -239,8 +239,8 @@ public partial class PLController : MonoBehaviour
 
     void IncreaseQuickMatchBet()
     {
-        int temp;
-        if (!int.TryParse(quickMatchBet, out temp))
+        int currentBet;
+        if (!int.TryParse(quickMatchBet, out currentBet))
         {
             return;
         }
@@ -263,7 +263,7 @@ public partial class PLController : MonoBehaviour
             return;
         }
 
-        int increasedBet = temp + betInterval;
+        int increasedBet = currentBet + betInterval;
 
         if (increasedBet <= maxBet)
         {
@@ -274,8 +274,8 @@ public partial class PLController : MonoBehaviour
 
     void DecreaseQuickMatchBet()
     {
-        int temp;
-        if (!int.TryParse(quickMatchBet, out temp))
+        int currentBet;
+        if (!int.TryParse(quickMatchBet, out currentBet))
         {
             return;
         }
@@ -298,7 +298,7 @@ public partial class PLController : MonoBehaviour
             return;
         }
 
-        int decreasedBet = temp - betInterval;
+        int decreasedBet = currentBet - betInterval;
 
         if (decreasedBet >= minBet)
         {
