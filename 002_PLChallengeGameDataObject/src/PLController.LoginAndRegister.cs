@@ -466,7 +466,7 @@ public partial class PLController : MonoBehaviour
             string.IsNullOrEmpty(email) ||
             string.IsNullOrEmpty(birthDate) ||
             string.IsNullOrEmpty(country) ||
-            acceptTerm == false)
+            !acceptTerm)
         {
             Debug.Log("Error (empty text field)");
             if (string.IsNullOrEmpty(username))

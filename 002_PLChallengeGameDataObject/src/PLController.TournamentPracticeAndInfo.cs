@@ -193,7 +193,7 @@ public partial class PLController : MonoBehaviour
 
         float start = Time.realtimeSinceStartup;
 
-        while (isPlaying == true)
+        while (isPlaying)
         {
             Debug.Log("PlayTime: " + Convert.ToString(Math.Floor(playTimer)));
             playTimer = Time.realtimeSinceStartup - start;
