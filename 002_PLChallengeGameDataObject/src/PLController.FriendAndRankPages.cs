@@ -74,8 +74,8 @@ public partial class PLController: MonoBehaviour
         if (currentPage == PLController.Page.Friend)
         {
             // Set Button Call Backs
-            IOManager.Instance.SetButtonCallBack("FriendPage_IndexPage_Previous_Button", PreviousList, 6);
-            IOManager.Instance.SetButtonCallBack("FriendPage_IndexPage_Next_Button", NextList, 6);
+            IOManager.Instance.SetButtonCallBack("FriendPage_IndexPage_Previous_Button", PreviousList, (int)ListPage.Friend);
+            IOManager.Instance.SetButtonCallBack("FriendPage_IndexPage_Next_Button", NextList, (int)ListPage.Friend);
 			IOManager.Instance.SetButtonCallBack("FriendPage_Friend1_Button", SetupFriendProfilePage, 1);
 			IOManager.Instance.SetButtonCallBack("FriendPage_Friend2_Button", SetupFriendProfilePage, 2);
 			IOManager.Instance.SetButtonCallBack("FriendPage_Friend3_Button", SetupFriendProfilePage, 3);
@@ -88,7 +88,7 @@ public partial class PLController: MonoBehaviour
                 friendCount = PlayerData.Instance.FriendList.Count;
                 maxFriendPages = GetNumberOfPages(friendCount, numberOfFriendPerPage);
                 currentFriendPage = 0;
-                NextList(6);
+                NextList((int)ListPage.Friend);
             }   
         }
         #endregion
@@ -97,8 +97,8 @@ public partial class PLController: MonoBehaviour
         else if(currentPage == PLController.Page.SearchUser)
         {
             // Set Button Call Backs
-            IOManager.Instance.SetButtonCallBack("FriendPage_IndexPage_Previous_Button", PreviousList, 7);
-            IOManager.Instance.SetButtonCallBack("FriendPage_IndexPage_Next_Button", NextList, 7);
+            IOManager.Instance.SetButtonCallBack("FriendPage_IndexPage_Previous_Button", PreviousList, (int)ListPage.SearchUser);
+            IOManager.Instance.SetButtonCallBack("FriendPage_IndexPage_Next_Button", NextList, (int)ListPage.SearchUser);
             IOManager.Instance.SetButtonCallBack("FriendPage_Friend1_Button", SetupSearchUserPage, 1);
 			IOManager.Instance.SetButtonCallBack("FriendPage_Friend2_Button", SetupSearchUserPage, 2);
 			IOManager.Instance.SetButtonCallBack("FriendPage_Friend3_Button", SetupSearchUserPage, 3);
@@ -111,7 +111,7 @@ public partial class PLController: MonoBehaviour
                 searchUserCount = InfoData.Instance.SearchedUsers.Count;
                 maxSearchUserPages = GetNumberOfPages(searchUserCount, numberOfSearchUserPerPage);
                 currentSearchUserPage = 0;
-                NextList(7);
+                NextList((int)ListPage.SearchUser);
             }
         }
         #endregion

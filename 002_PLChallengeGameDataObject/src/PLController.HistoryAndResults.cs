@@ -93,8 +93,8 @@ public partial class PLController : MonoBehaviour
 
 		ClearHistoryListData ();
 
-		IOManager.Instance.SetButtonCallBack ("Info_History_Previous_Button", PreviousList, 5);
-		IOManager.Instance.SetButtonCallBack ("Info_History_Next_Button", NextList, 5);
+		IOManager.Instance.SetButtonCallBack ("Info_History_Previous_Button", PreviousList, (int)ListPage.History);
+		IOManager.Instance.SetButtonCallBack ("Info_History_Next_Button", NextList, (int)ListPage.History);
 
 		IOManager.Instance.SetButtonCallBack ("Info_History_Room1_Button", SetupHistoryDataPage, 1);
 		IOManager.Instance.SetButtonCallBack ("Info_History_Room2_Button", SetupHistoryDataPage, 2);
@@ -105,7 +105,7 @@ public partial class PLController : MonoBehaviour
 			historyCount = InfoData.Instance.History.Count;
 			maxHistoryPages = GetNumberOfPages (historyCount, numberOfHistoryPerPage);
 			currentHistoryPage = 0;
-			NextList (5);
+			NextList ((int)ListPage.History);
 		}
 	}
 

@@ -401,8 +401,8 @@ public partial class PLController : MonoBehaviour
         PageManager.Instance.GetImageGameObject("PlayMenu_GroupChallenge_Room2_TextBackground_Image").imageGO.SetActive(true);
         PageManager.Instance.GetImageGameObject("PlayMenu_GroupChallenge_Room3_TextBackground_Image").imageGO.SetActive(true);
 
-        IOManager.Instance.SetButtonCallBack("PlayMenu_GroupChallenge_Next_Button", NextList, 1);
-        IOManager.Instance.SetButtonCallBack("PlayMenu_GroupChallenge_Previous_Button", PreviousList, 1);
+        IOManager.Instance.SetButtonCallBack("PlayMenu_GroupChallenge_Next_Button", NextList, (int)ListPage.GroupChallenge);
+        IOManager.Instance.SetButtonCallBack("PlayMenu_GroupChallenge_Previous_Button", PreviousList, (int)ListPage.GroupChallenge);
         IOManager.Instance.SetButtonCallBack("PlayMenu_GroupChallenge_Room1_Button", SetupGroupChallengeRoomPage, 1);
         IOManager.Instance.SetButtonCallBack("PlayMenu_GroupChallenge_Room2_Button", SetupGroupChallengeRoomPage, 2);
         IOManager.Instance.SetButtonCallBack("PlayMenu_GroupChallenge_Room3_Button", SetupGroupChallengeRoomPage, 3);
@@ -412,7 +412,7 @@ public partial class PLController : MonoBehaviour
             groupChallengeCount = GameData.Instance.GroupChallengeData.Count;
             maxGroupChallengePages = GetNumberOfPages(groupChallengeCount, numberOfGroupChallengePerPage);
             currentGroupChallengePage = 0;
-            NextList(1);
+            NextList((int)ListPage.GroupChallenge);
         }
     }
 
@@ -445,7 +445,7 @@ public partial class PLController : MonoBehaviour
             opponentCount = GameData.Instance.GroupChallengeData[groupChallengeRowNumber[_row]].OpponentDataList.Count;
             maxOpponentPages = GetNumberOfPages(opponentCount, numberOfOpponentPerPage);
             currentOpponentPage = 0;
-            NextList(2);
+            NextList((int)ListPage.GroupChallengeRoom);
         }
         string fee = GameData.Instance.GroupChallengeData[groupChallengeRowNumber[_row]].GemAmount;
 
@@ -453,8 +453,8 @@ public partial class PLController : MonoBehaviour
         PageManager.Instance.GetTextGameObject("PlayMenu_GroupChallengeRoom_Fee_Text").SetText(fee);
         gameID = GameData.Instance.GroupChallengeData[groupChallengeRowNumber[_row]].GameID;
 
-        IOManager.Instance.SetButtonCallBack("PlayMenu_GroupChallengeRoom_Next_Button", NextList, 2);
-        IOManager.Instance.SetButtonCallBack("PlayMenu_GroupChallengeRoom_Previous_Button", PreviousList, 2);
+        IOManager.Instance.SetButtonCallBack("PlayMenu_GroupChallengeRoom_Next_Button", NextList, (int)ListPage.GroupChallengeRoom);
+        IOManager.Instance.SetButtonCallBack("PlayMenu_GroupChallengeRoom_Previous_Button", PreviousList, (int)ListPage.GroupChallengeRoom);
         IOManager.Instance.SetButtonCallBack("PlayMenu_GroupChallengeRoom_Play_Button", StartGame);
         IOManager.Instance.SetButtonCallBack("PlayMenu_GroupChallengeRoom_Back_Button", BackToGroupChallengeList);
     }

@@ -323,8 +323,8 @@ public partial class PLController : MonoBehaviour
         PageManager.Instance.GetImageGameObject("Info_Notification_2_TextBackground_Image").imageGO.SetActive(true);
         PageManager.Instance.GetImageGameObject("Info_Notification_3_TextBackground_Image").imageGO.SetActive(true);
         ClearNotificationListData();
-        IOManager.Instance.SetButtonCallBack("Info_Notification_Previous_Button", PreviousList, 3);
-        IOManager.Instance.SetButtonCallBack("Info_Notification_Next_Button", NextList, 3);
+        IOManager.Instance.SetButtonCallBack("Info_Notification_Previous_Button", PreviousList, (int)ListPage.Notification);
+        IOManager.Instance.SetButtonCallBack("Info_Notification_Next_Button", NextList, (int)ListPage.Notification);
         IOManager.Instance.SetButtonCallBack("Info_Notification_1_Description_Button", GetNotificationData, 1);
         IOManager.Instance.SetButtonCallBack("Info_Notification_2_Description_Button", GetNotificationData, 2);
         IOManager.Instance.SetButtonCallBack("Info_Notification_3_Description_Button", GetNotificationData, 3);
@@ -334,7 +334,7 @@ public partial class PLController : MonoBehaviour
             notificationCount = InfoData.Instance.Notification.Count;
             maxNotificationPages = GetNumberOfPages(notificationCount, numberOfNotificationPerPage);
             currentNotificationPage = 0;
-            NextList(3);
+            NextList((int)ListPage.Notification);
         }
     }
 
@@ -493,15 +493,15 @@ public partial class PLController : MonoBehaviour
         PageManager.Instance.GetImageGameObject("Info_News_Title_Description_Background_Image").imageGO.SetActive(true);
         PageManager.Instance.GetImageGameObject("Info_News_Title_Description_TextBackground_Image").imageGO.SetActive(true);
         ClearNewsListData();
-        IOManager.Instance.SetButtonCallBack("Info_News_Previous_Button", PreviousList, 4);
-        IOManager.Instance.SetButtonCallBack("Info_News_Next_Button", NextList, 4);
+        IOManager.Instance.SetButtonCallBack("Info_News_Previous_Button", PreviousList, (int)ListPage.News);
+        IOManager.Instance.SetButtonCallBack("Info_News_Next_Button", NextList, (int)ListPage.News);
 
         if (InfoData.Instance.News != null)
         {
             newsCount = InfoData.Instance.News.Count;
             maxNewsPages = GetNumberOfPages(newsCount, numberOfNewsPerPage);
             currentNewsPage = 0;
-            NextList(4);
+            NextList((int)ListPage.News);
         }
     }
 
