@@ -70,7 +70,7 @@ public partial class PLController : MonoBehaviour {
 	{
 		_page = Mathf.Clamp (_page, 1, Mathf.Max (1, _pages));
 		for (int row = 0; row < _perPage && (_page - 1) * _perPage + row < _count; row++) {
-			SetListData (row, (_page - 1) * _perPage + row, (int)_listPage);
+			SetListData (row, (_page - 1) * _perPage + row, _listPage);
 		}
 		SetPageNumbering (_indexText, _pages == 0 ? 0 : _page, _pages);
 		return _page;

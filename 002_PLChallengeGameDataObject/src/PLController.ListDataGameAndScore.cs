@@ -6,11 +6,11 @@ public partial class PLController : MonoBehaviour
 {
     #region Button Manager
 
-    private void SetListData(int _row, int _rowNumber, int _page)
+    private void SetListData(int _row, int _rowNumber, ListPage _listPage)
     {
-        switch (_page)
+        switch (_listPage)
         {
-            case 1: // Group Challenge
+            case ListPage.GroupChallenge:
                 {
                     GroupChallengeRoomData data = GameData.Instance.GroupChallengeData[_rowNumber];
 
@@ -39,7 +39,7 @@ public partial class PLController : MonoBehaviour
                     groupChallengeRowNumber.Add(_rowNumber);
                     break;
                 }
-            case 2:
+            case ListPage.GroupChallengeRoom:
                 {
                     OpponentData data = GameData.Instance.GroupChallengeData[groupChallengeRowNumber[groupChallengeChosenRow]].OpponentDataList[_rowNumber];
 
@@ -58,7 +58,7 @@ public partial class PLController : MonoBehaviour
 
                     break;
                 }
-            case 3: // Notification
+            case ListPage.Notification:
                 {
                     NotificationData data = InfoData.Instance.Notification[_rowNumber];
 
@@ -84,7 +84,7 @@ public partial class PLController : MonoBehaviour
                     notificationRowNumber.Add(_rowNumber);
                     break;
                 }
-            case 4: // News
+            case ListPage.News:
                 {
                     NewsData data = InfoData.Instance.News[_rowNumber];
 
@@ -103,7 +103,7 @@ public partial class PLController : MonoBehaviour
 
                     break;
                 }
-            case 5: // History
+            case ListPage.History:
                 {
                     HistoryData data = InfoData.Instance.History[_rowNumber];
 
@@ -186,7 +186,7 @@ public partial class PLController : MonoBehaviour
                     historyRowNumber.Add(_rowNumber);
                     break;
                 }
-            case 6: // Friend
+            case ListPage.Friend:
                 {
                     FriendData data = PlayerData.Instance.FriendList[_rowNumber];
                     
@@ -228,7 +228,7 @@ public partial class PLController : MonoBehaviour
                     friendRowNumber.Add(_rowNumber);
                     break;
                 }
-            case 7: // Search
+            case ListPage.SearchUser:
                 {
                     FriendData data = InfoData.Instance.SearchedUsers[_rowNumber];
 
@@ -269,7 +269,7 @@ public partial class PLController : MonoBehaviour
                     searchUserRowNumber.Add(_rowNumber);
                     break;
                 }
-            case 8: // Rank Personal
+            case ListPage.PersonalRank:
                 {
                     FriendData data = InfoData.Instance.PersonalRankUser[_rowNumber];
 
@@ -299,7 +299,7 @@ public partial class PLController : MonoBehaviour
 
                     break;
                 }
-            case 9: // Rank Friends
+            case ListPage.FriendRank:
                 {
                     FriendData data = PlayerData.Instance.FriendList[_rowNumber];
 
@@ -333,7 +333,7 @@ public partial class PLController : MonoBehaviour
 
                     break;
                 }
-            case 10: // Rank Top
+            case ListPage.TopRank:
                 {
                     FriendData data = InfoData.Instance.TopRankUsers[_rowNumber];
 
