@@ -868,7 +868,7 @@ public class PLManager : MonoBehaviour {
 	/// </summary>
 	public void StartSingleGame() {
 		beforeStartSingleGameDelegate();
-		string url = string.Format(braneVioAPI + "/api/game/single/play", new object[0]);
+		string url = string.Format(braneVioAPI + "/api/game/single/play");
 		
 		WWWForm postParam = this.GetAuthPostParam();
 		Debug.Log("Sending request for url: " + url);
@@ -929,18 +929,18 @@ public class PLManager : MonoBehaviour {
 			groupChallengeGameID = 0;
 			pvpGameID = gameID;
 			if(pvpType == "Tournament" || pvpType == "History" || pvpType == "GroupChallengePlayer") {
-				url = string.Format(braneVioAPI + "/api/game/pvp/play", new object[0]);
+				url = string.Format(braneVioAPI + "/api/game/pvp/play");
 				postParam = this.GetAuthPostParam();
 				postParam.AddField("gems", gems);
 				postParam.AddField("player", playerID.ToString());
 			}
 			else if(pvpType == "Incoming") {
-				url = string.Format(braneVioAPI + "/api/game/pvp/accept", new object[0]);
+				url = string.Format(braneVioAPI + "/api/game/pvp/accept");
 				postParam = this.GetAuthPostParam();
 				postParam.AddField("game", gameID.ToString());
 			}
 			else if(pvpType == "Leaderboard" || pvpType == "Friends" || pvpType == "SearchFriends") {
-				url = string.Format(braneVioAPI + "/api/game/pvp/play", new object[0]);
+				url = string.Format(braneVioAPI + "/api/game/pvp/play");
 				postParam = this.GetAuthPostParam();
 				postParam.AddField("gems", gems);
 				postParam.AddField("player", playerID.ToString());
@@ -991,7 +991,7 @@ public class PLManager : MonoBehaviour {
 
 		WWWForm postParam = this.GetAuthPostParam();
 
-		url = string.Format(braneVioAPI + "/api/game/pvp/reject", new object[0]);
+		url = string.Format(braneVioAPI + "/api/game/pvp/reject");
 		postParam = this.GetAuthPostParam();
 		postParam.AddField("game", gameID.ToString());
 		
@@ -1039,7 +1039,7 @@ public class PLManager : MonoBehaviour {
 		pvpGameID = 0;
 		groupChallengeGameID = gameID;
 		
-		url = string.Format(braneVioAPI + "/api/game/tournament/play", new object[0]);
+		url = string.Format(braneVioAPI + "/api/game/tournament/play");
 		postParam.AddField("game", gameID.ToString());
 		
 		Debug.Log("Sending request for url: " + url);
@@ -1085,7 +1085,7 @@ public class PLManager : MonoBehaviour {
 		updateTime += (int)updateInterval;
 		WWWForm postParam = this.GetAuthPostParam();
 		postParam.AddField("time", updateInterval.ToString());
-		string url = string.Format(braneVioAPI + "/api/user/play", new object[0]);
+		string url = string.Format(braneVioAPI + "/api/user/play");
 
 		Debug.Log("Sending request for url: " + url);
 		WWW www = new WWW(url, postParam);
@@ -1263,7 +1263,7 @@ public class PLManager : MonoBehaviour {
 		beforeLogoutDelegate();
 		logoutDelegate();
 		
-		string url = string.Format(braneVioAPI + "/api/auth/logout?", new object[0]);
+		string url = string.Format(braneVioAPI + "/api/auth/logout?");
 		url += GetAuthURLParam();
 		Debug.Log("Sending request for url: " + url.Split('?')[0]);
 		WWW www = new WWW(url);
@@ -1401,7 +1401,7 @@ public class PLManager : MonoBehaviour {
 	#region Register
 	
 	public void RegisterUser(string email, string password, string name) {
-		string url = string.Format(braneVioAPI + "/api/user/register", new object[0]);
+		string url = string.Format(braneVioAPI + "/api/user/register");
 		WWWForm postParam = new WWWForm();
 		postParam.AddField("email", email);
 		postParam.AddField("password", password);
@@ -1456,7 +1456,7 @@ public class PLManager : MonoBehaviour {
 	/// Retrieves the stock.
 	/// </summary>
 	public void RetrieveStock() {
-		string url = string.Format(braneVioAPI + "/api/user/stock?", new object[0]);
+		string url = string.Format(braneVioAPI + "/api/user/stock?");
 		url += GetAuthURLParam();
 		Debug.Log("Sending request for url: " + url.Split('?')[0]);
 		WWW www = new WWW(url);
@@ -1689,7 +1689,7 @@ public class PLManager : MonoBehaviour {
 	/// Retrieves the leagues.
 	/// </summary>
 	public void RetrieveLeagues() {
-		string url = string.Format(braneVioAPI + "/api/game/pvp/allLeague?", new object[0]);
+		string url = string.Format(braneVioAPI + "/api/game/pvp/allLeague?");
 		url += ("&" + GetAuthURLParam());
 		Debug.Log("Sending request for url: " + url.Split('?')[0]);
 		WWW www = new WWW(url);
@@ -1874,7 +1874,7 @@ public class PLManager : MonoBehaviour {
 	
 	public void submitSingleModeScore(double score) {
 		Debug.Log("id " + singleGameID + "score " + score);
-		string url = string.Format(braneVioAPI + "/api/game/single/score", new object[0]);
+		string url = string.Format(braneVioAPI + "/api/game/single/score");
 
 		WWWForm postParam = this.GetAuthPostParam();
 		postParam.AddField("game", singleGameID.ToString());
@@ -1923,7 +1923,7 @@ public class PLManager : MonoBehaviour {
 	}
 	
 	public void submitPVPModeScore(double score) {
-		string url = string.Format(braneVioAPI + "/api/game/pvp/score", new object[0]);
+		string url = string.Format(braneVioAPI + "/api/game/pvp/score");
 
 		WWWForm postParam = this.GetAuthPostParam();
 		postParam.AddField("game", pvpGameID.ToString());
@@ -1972,7 +1972,7 @@ public class PLManager : MonoBehaviour {
 	}
 	
 	public void submitGroupChallengeModeScore(double score) {
-		string url = string.Format(braneVioAPI + "/api/game/tournament/score", new object[0]);
+		string url = string.Format(braneVioAPI + "/api/game/tournament/score");
 
 		WWWForm postParam = this.GetAuthPostParam();
 		postParam.AddField("game", groupChallengeGameID.ToString());
@@ -2085,7 +2085,7 @@ public class PLManager : MonoBehaviour {
 	/// Identifier.
 	/// </param>
 	public void AddFriend(long id) {
-		string url = string.Format(braneVioAPI + "/api/friend/follow", new object[0]);
+		string url = string.Format(braneVioAPI + "/api/friend/follow");
 		WWWForm postParam = this.GetAuthPostParam();
 		postParam.AddField("id", id.ToString());
 		Debug.Log("Sending request for url: " + url);
@@ -2124,7 +2124,7 @@ public class PLManager : MonoBehaviour {
 	/// Identifier.
 	/// </param>
 	public void DeleteFriend(long id) {
-		string url = string.Format(braneVioAPI + "/api/friend/unfollow", new object[0]);
+		string url = string.Format(braneVioAPI + "/api/friend/unfollow");
 		WWWForm postParam = this.GetAuthPostParam();
 		postParam.AddField("id", id.ToString());
 		Debug.Log("Sending request for url: " + url);
@@ -2274,7 +2274,7 @@ public class PLManager : MonoBehaviour {
 		}
 		
 		if(proceedErrorScreen) {
-			GameObject[] gameObjects = FindObjectsOfType<GameObject>() as GameObject[];
+			GameObject[] gameObjects = FindObjectsOfType<GameObject>();
 			loadingScreenGO.SetActive(false);
 	
 			for (int i = 0; i < gameObjects.Length; i++) {
@@ -2315,7 +2315,7 @@ public class PLManager : MonoBehaviour {
 			return;
 		}
 		
-		GameObject[] gameObjects = FindObjectsOfType<GameObject>() as GameObject[];
+		GameObject[] gameObjects = FindObjectsOfType<GameObject>();
 		errorScreenGO.SetActive(false);
 
 		for (int i = 0; i < gameObjects.Length; i++) {
