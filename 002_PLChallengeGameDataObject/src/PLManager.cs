@@ -1210,9 +1210,9 @@ public class PLManager : MonoBehaviour {
 			Debug.Log("WWW Error: "+ www.error);
 			
 			if(www.responseHeaders.ContainsKey("ERROR")) {
-				string[] tempString = www.responseHeaders["ERROR"].ToString().Split(' ');
+				string[] errorWords = www.responseHeaders["ERROR"].ToString().Split(' ');
 				
-				if(tempString.Length > 2 && tempString[2].Equals("outdated.")) {
+				if(errorWords.Length > 2 && errorWords[2].Equals("outdated.")) {
 					DialogMessage("Update", "v" + plVersion + " is outdated. Please download the latest version", "Ok", string.Empty);
 				}
 				else{	
@@ -1246,7 +1246,7 @@ public class PLManager : MonoBehaviour {
 		EtceteraAndroidManager.alertButtonClickedEvent += RedirectAppStore;
 	}
 	
-	void RedirectAppStore(string tempString) {
+	void RedirectAppStore(string button) {
 		Application.OpenURL("market://details?id=" + bundleIdentifier);
 	}
 	
@@ -1811,8 +1811,7 @@ public class PLManager : MonoBehaviour {
 			world = gameWorld + "-M";
 		}
 		
-		string tempString = string.Format("_username={0}&_password={1}&_isMember={2}&_world={3}&_version={4}&_platform={5}", WWW.EscapeURL(PlayerPrefs.GetString("_username")), WWW.EscapeURL(PlayerPrefs.GetString("_password")), WWW.EscapeURL(PlayerPrefs.GetString("_isMember")), WWW.EscapeURL(world), WWW.EscapeURL(plVersion), WWW.EscapeURL(Application.platform.ToString()));
-		return tempString;
+		return string.Format("_username={0}&_password={1}&_isMember={2}&_world={3}&_version={4}&_platform={5}", WWW.EscapeURL(PlayerPrefs.GetString("_username")), WWW.EscapeURL(PlayerPrefs.GetString("_password")), WWW.EscapeURL(PlayerPrefs.GetString("_isMember")), WWW.EscapeURL(world), WWW.EscapeURL(plVersion), WWW.EscapeURL(Application.platform.ToString()));
 	}
 	
 	public WWWForm GetAuthPostParam() {
@@ -2435,15 +2434,15 @@ public class PLManager : MonoBehaviour {
 		if(adImageTexture != null) {
 			advertGO.GetComponent<SpriteRenderer>().sprite = Sprite.Create(adImageTexture, new Rect(0, 0, adImageTexture.width, adImageTexture.height), new Vector2(0.5f, 0.5f), 100);
 			
-			float tempWidth = 960f / adImageTexture.width;
-			float tempHeight = 150f / adImageTexture.height;
+			float scaleX = 960f / adImageTexture.width;
+			float scaleY = 150f / adImageTexture.height;
 			
-			advertGO.transform.localScale = new Vector3(tempWidth, tempHeight, 1);
+			advertGO.transform.localScale = new Vector3(scaleX, scaleY, 1);
 
 			AdmobAd.Instance().LoadBannerAd(new Vector2((Screen.width*0.5f), (Screen.height*0.15f)), AdmobAd.AdLayout.Bottom_Left, Vector3.zero, true, null, AdmobAd.TagForChildrenDirectedTreatment.Unset);
 			AdmobAd.Instance().HideBannerAd();
 
-			advertGO.GetComponent<BoxCollider2D>().size = new Vector2(9.6f/tempWidth, 1.5f/tempHeight);
+			advertGO.GetComponent<BoxCollider2D>().size = new Vector2(9.6f/scaleX, 1.5f/scaleY);
 		}
 	}
 	
