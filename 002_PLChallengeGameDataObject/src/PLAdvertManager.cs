@@ -109,9 +109,9 @@ public class PLAdvertManager : MonoBehaviour
         }
     }
 
-    public void SetAdsObject (GameObject _object)
+    public void SetAdsObject (GameObject advertObject)
     {
-        advertGO = _object;
+        advertGO = advertObject;
     }
     
     void SetAdSprite ()
@@ -119,7 +119,7 @@ public class PLAdvertManager : MonoBehaviour
         if (advertGO.GetComponent<Image> () != null)
         {
             Image img = advertGO.GetComponent<Image> ();
-            img.sprite = Sprite.Create (adImageTexture, new Rect(0f, 0f, (float) adImageTexture.width, (float) adImageTexture.height), new Vector2(0.5f, 0.5f), 100);
+            img.sprite = Sprite.Create (adImageTexture, new Rect(0f, 0f, adImageTexture.width, adImageTexture.height), new Vector2(0.5f, 0.5f), 100);
 			img.color = new Color(255f, 255f, 255f, 255f);
         }
     }
@@ -130,7 +130,7 @@ public class PLAdvertManager : MonoBehaviour
         {
             advertGO = new GameObject ();
             SpriteRenderer renderer = advertGO.AddComponent <SpriteRenderer>();
-            renderer.sprite = Sprite.Create (adImageTexture, new Rect(0f, 0f, (float) adImageTexture.width, (float) adImageTexture.height), new Vector2(0.5f, 0.5f), 100);
+            renderer.sprite = Sprite.Create (adImageTexture, new Rect(0f, 0f, adImageTexture.width, adImageTexture.height), new Vector2(0.5f, 0.5f), 100);
             float ratioWidth = 960f / adImageTexture.width;
             float ratioHeight = 150f / adImageTexture.height;
             advertGO.transform.localScale = new Vector3(ratioWidth, ratioHeight, 1);
@@ -170,7 +170,7 @@ public class PLAdvertManager : MonoBehaviour
         AdmobAd.Instance ().ShowInterstitialAd ();
     }
 
-    private void OnFailedToReceiveAdInterstitial (string _error)
+    private void OnFailedToReceiveAdInterstitial (string error)
     {
         LoadAdmobInterstitialAd ();
     }
