@@ -18,8 +18,8 @@ public class HomeButton : MonoBehaviour {
 	{
 		if(Input.GetMouseButtonDown(0))
 		{
-			Vector3 temp = plManager.plCamera.ScreenToWorldPoint(Input.mousePosition);
-			Vector2 worldPoint = new Vector2(temp.x, temp.y);
+			Vector3 touchPoint = plManager.plCamera.ScreenToWorldPoint(Input.mousePosition);
+			Vector2 worldPoint = new Vector2(touchPoint.x, touchPoint.y);
 			
 			if(collider2D == Physics2D.OverlapPoint(worldPoint))
 			{
