@@ -179,16 +179,16 @@ public class HMPracticeScreen : MonoBehaviour {
 			minString = minutes.ToString ();
 		}
 
-		int temp = Mathf.RoundToInt (seconds % 60F);
-		string tmpString;
+		int secs = Mathf.RoundToInt (seconds % 60F);
+		string secString;
 
-		if (temp < 10) {
-			tmpString = "0" + temp;
+		if (secs < 10) {
+			secString = "0" + secs;
 		} else {
-			tmpString = temp.ToString ();
+			secString = secs.ToString ();
 		}
 
-		return minString + ":" + tmpString;
+		return minString + ":" + secString;
 	}
 	
 	/// <summary>
@@ -197,26 +197,26 @@ public class HMPracticeScreen : MonoBehaviour {
 	/// </summary>
 	private string FormatTimeToHourMin (int seconds)
 	{
-		int temp = Mathf.RoundToInt (seconds / 60F);
-		int temp2 = Mathf.FloorToInt (temp % 60F);
-		string temp2String;
+		int totalMinutes = Mathf.RoundToInt (seconds / 60F);
+		int minutes = Mathf.FloorToInt (totalMinutes % 60F);
+		string minString;
 
-		if (temp2 < 10) {
-			temp2String = "0" + temp2;
+		if (minutes < 10) {
+			minString = "0" + minutes;
 		} else {
-			temp2String = temp2.ToString ();
+			minString = minutes.ToString ();
 		}
 
-		int temp3 = Mathf.FloorToInt (temp / 60F);
-		string temp3String;
+		int hours = Mathf.FloorToInt (totalMinutes / 60F);
+		string hourString;
 
-		if (temp3 < 10) {
-			temp3String = "0" + temp3;
+		if (hours < 10) {
+			hourString = "0" + hours;
 		} else {
-			temp3String = temp3.ToString ();
+			hourString = hours.ToString ();
 		}
 
-		return temp3String + ":" + temp2String;
+		return hourString + ":" + minString;
 	}
 	
 	/// <summary>
@@ -225,26 +225,26 @@ public class HMPracticeScreen : MonoBehaviour {
 	/// </summary>
 	private string FormatTimeToHourMinBlink (int seconds)
 	{
-		int temp = Mathf.RoundToInt (seconds / 60F);
+		int totalMinutes = Mathf.RoundToInt (seconds / 60F);
 		
-		int temp2 = Mathf.FloorToInt (temp % 60F);
-		string temp2String;
+		int minutes = Mathf.FloorToInt (totalMinutes % 60F);
+		string minString;
 
-		if (temp2 < 10) {
-			temp2String = "0" + temp2;
+		if (minutes < 10) {
+			minString = "0" + minutes;
 		} else {
-			temp2String = temp2.ToString ();
+			minString = minutes.ToString ();
 		}
 
-		int temp3 = Mathf.FloorToInt (temp / 60F);
-		string temp3String;
+		int hours = Mathf.FloorToInt (totalMinutes / 60F);
+		string hourString;
 
-		if (temp3 < 10) {
-			temp3String = "0" + temp3;
+		if (hours < 10) {
+			hourString = "0" + hours;
 		} else {
-			temp3String = temp3.ToString ();
+			hourString = hours.ToString ();
 		}
 
-		return temp3String + "h    " + temp2String + "m";
+		return hourString + "h    " + minString + "m";
 	}
 }
