@@ -246,13 +246,13 @@ public class GCTable : MonoBehaviour {
 	{
 		// Touch y counts up from the bottom of the screen while GUI y counts down, so the value is
 		// flipped before the scroll offset is added and the margins are removed.
-		float row = Screen.height - touchPos.y;
-		row += scrollPosition.y;
-		row -= windowRect.y;
-		row -= listMargin.y;
+		float y = Screen.height - touchPos.y;
+		y += scrollPosition.y;
+		y -= windowRect.y;
+		y -= listMargin.y;
 		// Example: Screen.height 1080 and touch y 700 give 380; with scroll 0, windowRect.y 20,
 		// listMargin.y 0 and rows 120 tall, this is 360 / 120, which is row 3.
-		int rowIndex = (int) (row / rowSize.y);
+		int rowIndex = (int) (y / rowSize.y);
 		rowIndex = Mathf.Min(rowIndex, numRows);   // Last row might have 0 height depending
 		return rowIndex;
 	}

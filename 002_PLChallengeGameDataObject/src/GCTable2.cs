@@ -215,11 +215,11 @@ public class GCTable2 : MonoBehaviour {
 	{
 		// Example: Screen.height 1080 and touch y 680 give 400; adding scroll 100 and subtracting
 		// windowRect.y 20 and listMargin.y 0 gives 480, which with rows 120 tall is row 4.
-		float row = Screen.height - touchPos.y;
-		row += scrollPosition.y;
-		row -= windowRect.y;
-		row -= listMargin.y;
-		int rowIndex = (int) (row / rowSize.y);
+		float y = Screen.height - touchPos.y;
+		y += scrollPosition.y;
+		y -= windowRect.y;
+		y -= listMargin.y;
+		int rowIndex = (int) (y / rowSize.y);
 		rowIndex = Mathf.Min(rowIndex, numRows);   // Last row might have 0 height depending
 		return rowIndex;
 	}
