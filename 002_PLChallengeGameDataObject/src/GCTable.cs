@@ -307,7 +307,7 @@ public class GCTable : MonoBehaviour {
 	
 	// Formatting seconds as minutes and seconds
 	private string FormatTimeToMinSecBlink(int seconds){
-		string por = "";
+		string timeString = "";
 				
 		// Example: 125 seconds gives m = 2 and sec = 5, which is formatted as "02m    05s".
 		int m = Mathf.FloorToInt (seconds / 60.00f);
@@ -327,9 +327,9 @@ public class GCTable : MonoBehaviour {
 			s = sec.ToString ();
 		}
 		
-		por = mstr + "m    " + s + "s";
+		timeString = mstr + "m    " + s + "s";
 		
-		return por;
+		return timeString;
 	}
 	
 }
