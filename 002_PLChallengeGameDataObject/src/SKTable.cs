@@ -229,7 +229,7 @@ public class SKTable : MonoBehaviour {
 		
 		// Row 0 is always the coin entry; the later rows are gems whose label and icon depend on
 		// the "_isMember" preference being exactly "true".
-		PLGemsDataObject.PLGemsData thisGameData = gemsStock[row]; //get current game data entry
+		PLGemsDataObject.PLGemsData gemsData = gemsStock[row]; //get current gems data entry
 		bool isMember = (PlayerPrefs.GetString("_isMember") == "true");
 		
 		GUI.DrawTexture(PLScreenFunctions.PLScreenHelper.PLRectRow(0f, 0f, 1550f, 120f, rowOffset),rowBGTexture);
@@ -240,7 +240,7 @@ public class SKTable : MonoBehaviour {
 			gemName = "COINS";
 		} else {
 			if (isMember) {
-				gemName = plManager.gemMemberName + " " + thisGameData.grade;
+				gemName = plManager.gemMemberName + " " + gemsData.grade;
 			} else {
 				gemName = plManager.gemNonMemberName;
 			}
@@ -280,7 +280,7 @@ public class SKTable : MonoBehaviour {
 		}
 		
 		GUI.DrawTexture(PLScreenFunctions.PLScreenHelper.PLRectRow(573f, 20f, 80f, 80f, rowOffset), gemIconTexture);
-		GUI.Label(PLScreenFunctions.PLScreenHelper.PLRectRow(1021f, 31f, 500f, 100f, rowOffset),thisGameData.amount.ToString());
+		GUI.Label(PLScreenFunctions.PLScreenHelper.PLRectRow(1021f, 31f, 500f, 100f, rowOffset),gemsData.amount.ToString());
 		
 		// An empty button covering the whole row catches clicks.
 		if (GUI.Button(PLScreenFunctions.PLScreenHelper.PLRectRow(0f, 0f, 1550f, 120f, rowOffset), string.Empty)) {
